@@ -74,6 +74,19 @@ namespace Telvovik
 
         private void frmMain_LoadAsync()
         {
+            // The menus, lists and dialogs belong to the window's thread, so the album is built there.
+            this.Invoke(new MethodInvoker(this.LoadAlbum));
+
+            // Any value above zero turns on the automatic check. Zero or a negative value leaves
+            // it off.
+            if (Settings.AutoCheckUpdates > 0)
+            {
+                checkUpdates(true);
+            }
+        }
+
+        private void LoadAlbum()
+        {
 			// Add dynamic items to the drop-down rotate menu
 			int IconWidth = 60;
 			int IconHeight = 30;
@@ -103,13 +116,6 @@ namespace Telvovik
                 // If no template is chosen, there is no album to show, so the application exits
                 // instead of staying disabled.
                 Application.Exit();
-            }
-
-            // Any value above zero turns on the automatic check. Zero or a negative value leaves
-            // it off.
-            if (Settings.AutoCheckUpdates > 0)
-            {
-                checkUpdates(true);
             }
         }
 

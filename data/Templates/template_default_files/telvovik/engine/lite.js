@@ -1,0 +1,1 @@
+/* Telvovik lite engine */

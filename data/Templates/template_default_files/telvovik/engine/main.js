@@ -1,0 +1,1 @@
+/* Telvovik main engine */
