@@ -44,10 +44,10 @@ namespace Telvovik
             try
             {
                 // 13 is the length of "<script src=\"", so i points at the first character of the
-                // file name. j is the first "\">" anywhere in the text. If the tag is missing or j
-                // comes before i, Substring throws and the catch reports an invalid template.
+                // file name. j is the first "\">" after it. If the tag is missing, Substring
+                // throws and the catch reports an invalid template.
                 i = TemplateText.IndexOf("<script src=\"") + 13;
-                j = TemplateText.IndexOf("\">");
+                j = TemplateText.IndexOf("\">", i);
                 EngineFile = new FileInfo(
                     Path.Combine(
                         TemplateFile.DirectoryName,

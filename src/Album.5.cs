@@ -65,9 +65,8 @@ namespace Telvovik
             Settings.LabelShowStop    = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelShowStop",       1,   Settings.LabelShowStop));
             // Tooltip entries such as this one go through getJavaScriptDecodedRaw, while plain
             // labels use getJavaScriptDecoded. The choice is made per key and does not follow a
-            // naming rule strictly. For example, LabelNBarShoTip at line 72 uses the plain
-            // decoder. When adding or moving a key, copy the decoder used by its counterpart, or
-            // the decoded text may come out in a different form.
+            // naming rule strictly. When adding or moving a key, copy the decoder used by its
+            // counterpart, or the decoded text may come out in a different form.
             Settings.LabelOptionsTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelOptionsTip",  1,   Settings.LabelOptionsTip));
             Settings.LabelOptionsOff  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelOptionsOff",  1,   Settings.LabelOptionsOff));
             Settings.LabelStatPrefix  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelStatPrefix",     1,   Settings.LabelStatPrefix));
@@ -92,7 +91,7 @@ namespace Telvovik
             Settings.LabelMdiaTipMed  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelMdiaTipMed",      1,   Settings.LabelMdiaTipMed));
             Settings.LabelMdiaTipPix  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelMdiaTipPix",      1,   Settings.LabelMdiaTipPix));
             Settings.LabelMdiaTipByt  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelMdiaTipByt",      1,   Settings.LabelMdiaTipByt));
-            Settings.LabelNBarShoTip  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelNBarShoTip",      1,   Settings.LabelNBarShoTip));
+            Settings.LabelNBarShoTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelNBarShoTip",   1,   Settings.LabelNBarShoTip));
             Settings.LabelNBarFirTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelNBarFirTip",   1,   Settings.LabelNBarFirTip));
             Settings.LabelNBarPreTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelNBarPreTip",   1,   Settings.LabelNBarPreTip));
             Settings.LabelNBarNexTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelNBarNexTip",   1,   Settings.LabelNBarNexTip));

@@ -81,8 +81,8 @@ namespace Telvovik
 			buffer.Append(VariablePrefix + "LabelShowStart  = \"" + getJavaScriptEncoded(Settings.LabelShowStart) + "\"" + Newline);
 
 			buffer.Append(VariablePrefix + "LabelShowStop   = \"" + getJavaScriptEncoded(Settings.LabelShowStop) + "\"" + Newline);
-			buffer.Append(VariablePrefix + "LabelBasic      = \"" + getJavaScriptEncoded(Settings.LabelBasic) + "\"" + Newline);
-			buffer.Append(VariablePrefix + "LabelBasicMsg   = \"" + getJavaScriptEncoded(Settings.LabelBasicMsg) + "\"" + Newline);
+			buffer.Append(VariablePrefix + "BasicLabel      = \"" + getJavaScriptEncoded(Settings.LabelBasic) + "\"" + Newline);
+			buffer.Append(VariablePrefix + "BasicMessage    = \"" + getJavaScriptEncoded(Settings.LabelBasicMsg) + "\"" + Newline);
 			// Tooltip entries (names ending in Tip, and LabelOptionsOff here) go through
 			// getJavaScriptEncodedRaw, not getJavaScriptEncoded. When you add a new tooltip,
 			// choose the encoder that matches its neighbours in the same group, because the page
