@@ -11,7 +11,7 @@ namespace Telvovik
     private string ScriptBuildThemes(string Mode)
     {
       string jPrefix = "album"; //for uniquness against other Javanscript variables
-      string Newline = Environment.NewLine;
+      string Newline = "\r\n";
 
       StringBuilder sbResult = new StringBuilder (4096);
 
@@ -166,7 +166,7 @@ namespace Telvovik
     private string ScriptBuildVariants(string Mode)
     {
       string jPrefix = "album"; //for uniquness against other Javanscript variables
-      string Newline = Environment.NewLine;
+      string Newline = "\r\n";
 
       StringBuilder sbResult = new StringBuilder(2048);
 
@@ -408,7 +408,7 @@ namespace Telvovik
     private string ScriptBuildPages(string Mode)
     {
       string jPrefix = "album"; //for uniquness against other Javanscript variables
-      string Newline = Environment.NewLine;
+      string Newline = "\r\n";
 
       StringBuilder sbResult = new StringBuilder (65536);
 
@@ -487,6 +487,9 @@ namespace Telvovik
       }
 
       StreamWriter wr = new StreamWriter(fiOutput.FullName, false, System.Text.Encoding.Default);
+      // getScriptString finds keys after "\r\n", so the script keeps that line end on every
+      // platform.
+      wr.NewLine = "\r\n";
 
       // The sections are written in a fixed order, each followed by a blank line. Pages come last
       // and get no trailing blank line.
