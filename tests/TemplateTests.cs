@@ -67,6 +67,123 @@ public class TemplateTests
 		Assert.Equal("Default", App.Do(() => App.Window.lvwThemes.Items[0].Text));
 	}
 
+	[Fact]
+	public void SaveThenOpenKeepsTheAlbum()
+	{
+		App.NewAlbum();
+		App.Do(() =>
+		{
+			new AlbumTheme(App.Window.lvwThemes.Items[0]).Name = "Sunny";
+			new AlbumVariant(App.Window.lvwVariants.Items[0]).Name = "Fine";
+		});
+		App.AddPhotos(App.MakePhotos(2));
+		App.Do(() =>
+		{
+			Album a = App.Window.Album;
+			a.Title = "Holiday";
+			a.Description = "By the sea";
+			new AlbumPage(App.Window.lvwPages.Items[1]).Description = "Beach";
+			a.albLanguageSettings.LabelBasic = "Plain view";
+			a.albLanguageSettings.LabelNBarShoTip = "Show\r\nslides";
+		});
+		string page = Save();
+		App.NewAlbum();
+
+		AnswerFile(page);
+		App.Handler("mnuOpen_Click");
+		App.WaitLoaded();
+		App.Do(() =>
+		{
+			frmMain w = App.Window;
+			Assert.Equal(2, w.lvwPages.Items.Count);
+			Assert.Equal("Beach", new AlbumPage(w.lvwPages.Items[1]).Description);
+			Assert.Equal("Holiday", w.Album.Title);
+			Assert.Equal("By the sea", w.Album.Description);
+			Assert.Equal("Sunny", w.lvwThemes.Items[0].Text);
+			Assert.Equal("Fine", w.lvwVariants.Items[0].Text);
+			Assert.Equal("Plain view", w.Album.albLanguageSettings.LabelBasic);
+			Assert.Equal("Show\r\nslides", w.Album.albLanguageSettings.LabelNBarShoTip);
+			Assert.Equal(Path.GetDirectoryName(page), w.Album.OutputRootFolder.FullName);
+			Assert.False(w.Album.Changed);
+		});
+	}
+
+	[Fact]
+	public void ImportAddsTheOtherAlbumsPhotos()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(2));
+		App.Do(() => { App.Window.Album.Title = "Trip"; });
+		string page = Save();
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+
+		AnswerFile(page);
+		App.Answer<frmImport>(f => f.AcceptButton.PerformClick());
+		App.Handler("mnuImport_Click");
+		App.WaitLoaded();
+		App.Do(() =>
+		{
+			Assert.Equal(3, App.Window.lvwPages.Items.Count);
+			Assert.True(App.Window.Album.Changed);
+		});
+		App.NewAlbum();
+	}
+
+	[Fact]
+	public void ApplyTemplateChangesThemesAndVariantsAndKeepsPhotos()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(2));
+		string list = MakeTemplates("Telvovik 3.0.2005.04.23");
+		WithList(list, () =>
+		{
+			App.Answer<frmTemplate>(f => Pick(f, 1));
+			App.Answer<frmImport>(f => f.AcceptButton.PerformClick());
+			App.Handler("mnuApply_Click");
+		});
+		App.WaitLoaded();
+		App.Do(() =>
+		{
+			frmMain w = App.Window;
+			Assert.Equal("Second", w.lvwThemes.Items[0].Text);
+			Assert.Equal(1, w.lvwThemes.Items.Count);
+			Assert.Equal("Fine", w.lvwVariants.Items[0].Text);
+			Assert.Equal(1, w.lvwVariants.Items.Count);
+			Assert.Equal(2, w.lvwPages.Items.Count);
+		});
+		App.NewAlbum();
+	}
+
+	/// <summary>
+	/// File > Save of the current album into a new folder: an album page is put there first, so
+	/// Save takes its "Save" path and shows no file dialog. Returns the page.
+	/// </summary>
+	static string Save()
+	{
+		string root = Path.Combine(App.Temp, "album-" + Guid.NewGuid().ToString("N"));
+		string page = Path.Combine(root, "album.htm");
+		Directory.CreateDirectory(root);
+		File.WriteAllText(page, "");
+		App.Do(() =>
+		{
+			App.Window.Album.OutputRootFolder = new DirectoryInfo(root);
+			App.Window.Album.AlbumPageOutputName = "album.htm";
+		});
+		Thread answer = App.Answer<frmAfterSave>(f => f.CancelButton.PerformClick());
+		App.Handler("mnuSave_Click");
+		answer.Join();
+		return page;
+	}
+
+	/// <summary>Answers the next Open dialog with the file given, as a user typing its path.</summary>
+	static void AnswerFile(string path) => AnswerForm("DialogForm", f =>
+	{
+		object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+		((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = path;
+		((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+	});
+
 	/// <summary>
 	/// Copies the default template into a fresh folder and adds second.htm beside it: its page
 	/// carries an attribute before the script tag, and its script names the theme "Second", the
