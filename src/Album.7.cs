@@ -156,6 +156,11 @@ namespace Telvovik
               Variant.Path = Variant.Path.Remove(0, WorkImagePathStem.Length);
           }
         }
+        else
+        {
+          // The stem stays in the variant path, so openPages must not add it again.
+          WorkImagePathStem = "";
+        }
       }
     }
 

@@ -74,7 +74,9 @@ public class TemplateTests
 		App.Do(() =>
 		{
 			new AlbumTheme(App.Window.lvwThemes.Items[0]).Name = "Sunny";
-			new AlbumVariant(App.Window.lvwVariants.Items[0]).Name = "Fine";
+			AlbumVariant variant = new AlbumVariant(App.Window.lvwVariants.Items[0]);
+			variant.Name = "Fine";
+			variant.Path = "fine/";
 		});
 		App.AddPhotos(App.MakePhotos(2));
 		App.Do(() =>
