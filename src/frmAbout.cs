@@ -208,7 +208,7 @@ namespace Telvovik {
 			
 			try {
 				// Passes the stored target to the shell, which opens it with the default handler.
-				System.Diagnostics.Process.Start(e.Link.LinkData.ToString());
+				frmMain.OpenWithDesktop(e.Link.LinkData.ToString());
 			}
 			catch(Exception ex) {
 				// The message shows both the clicked text span and its target.

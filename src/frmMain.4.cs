@@ -252,7 +252,7 @@ namespace Telvovik
 						{
 							try
 							{
-								System.Diagnostics.Process.Start(fileToOpen.FullName);
+								OpenWithDesktop(fileToOpen.FullName);
 							}
 							catch (Exception ex)
 							{

@@ -87,12 +87,12 @@ namespace Telvovik {
 						try {
 							Uri recDownloadPage;
 							// Only absolute http or https addresses are passed on, because
-							// Process.Start would otherwise run or open whatever the response
+							// the desktop would otherwise run or open whatever the response
 							// named.
 							if (!Uri.TryCreate(strDownloadPage, UriKind.Absolute, out recDownloadPage) || (recDownloadPage.Scheme != Uri.UriSchemeHttp && recDownloadPage.Scheme != Uri.UriSchemeHttps)) {
 								throw new ArgumentException("Invalid download page address.");
 							}
-							Process.Start(recDownloadPage.AbsoluteUri);
+							OpenWithDesktop(recDownloadPage.AbsoluteUri);
 						} catch (Exception ex) {
 							// This failure gets its own message even in background mode, because
 							// the user has just asked to open the page.
@@ -171,9 +171,23 @@ namespace Telvovik {
 			try {
 				// The guide is opened by its file association, so whatever program handles its
 				// type must be installed.
-				Process.Start(recUserGuide.FullName);
+				OpenWithDesktop(recUserGuide.FullName);
 			} catch (Exception ex) {
 				MessageBox.Show(this, "Unable to open User Guide:\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+		}
+		/// <summary>
+		/// Opens a file or address with the desktop's default program, as double-clicking it would.
+		/// </summary>
+		internal static void OpenWithDesktop(string Target) {
+			// Mono's Process.Start does not pass a document or address on to the desktop's opener
+			// on Unix, so xdg-open is started directly there.
+			if (Environment.OSVersion.Platform == PlatformID.Unix) {
+				ProcessStartInfo recStartInfo = new ProcessStartInfo("xdg-open", "\"" + Target + "\"");
+				recStartInfo.UseShellExecute = false;
+				Process.Start(recStartInfo);
+			} else {
+				Process.Start(Target);
 			}
 		}
 		private void mnuViewList_Click(object sender, EventArgs e) {
@@ -521,7 +535,7 @@ namespace Telvovik {
 				return;
 			}
 			try {
-				Process.Start(recPreview.FullName);
+				OpenWithDesktop(recPreview.FullName);
 			} catch (Exception ex) {
 				MessageBox.Show("Unable to launch preview: " + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}

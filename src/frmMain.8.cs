@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 
 namespace Telvovik
@@ -37,8 +38,60 @@ namespace Telvovik
 		private void mnuListRotate_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue B"); }
 		private string[] GetFileList(string[] paths) { throw new NotImplementedException("Issue B"); }
 		private void mnuListOpen_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue C"); }
-		private void mnuListOpenImage_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue G"); }
-		private void mnuListOpenMedia_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue G"); }
+		private void mnuListOpenImage_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				if (lvwPages.FocusedItem.Selected)
+				{
+					OpenPageFile(new AlbumPage(lvwPages.FocusedItem).ImageSourcePath, "photo");
+				}
+			}
+			catch
+			{
+			}
+		}
+		private void mnuListOpenMedia_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				if (lvwPages.FocusedItem.Selected)
+				{
+					OpenPageFile(new AlbumPage(lvwPages.FocusedItem).MediaSourcePath, "audio/video");
+				}
+			}
+			catch
+			{
+			}
+		}
+		/// <summary>
+		/// Opens a photo's source file with the desktop's program for it, or warns, as Preview in
+		/// Browser does.
+		/// </summary>
+		private void OpenPageFile(string FilePath, string Kind)
+		{
+			FileInfo recFile = null;
+			try
+			{
+				recFile = new FileInfo(FilePath);
+			}
+			catch
+			{
+			}
+			if (recFile == null || !recFile.Exists)
+			{
+				MessageBox.Show("Unable to locate " + Kind + ".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			try
+			{
+				OpenWithDesktop(recFile.FullName);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("Unable to open " + Kind + ": " + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+		}
 	}
 
 	internal static class FolderBrowserDialogExtensions
