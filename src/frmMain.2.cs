@@ -75,6 +75,11 @@ namespace Telvovik
         private void frmMain_LoadAsync()
         {
             // The menus, lists and dialogs belong to the window's thread, so the album is built there.
+            // Mono records that thread only after Load returns; until then Invoke would run here.
+            while (!this.InvokeRequired)
+            {
+                System.Threading.Thread.Sleep(10);
+            }
             this.Invoke(new MethodInvoker(this.LoadAlbum));
 
             // Any value above zero turns on the automatic check. Zero or a negative value leaves

@@ -740,8 +740,8 @@ namespace Telvovik
 			LoadThread = null;
 			if (s1 > 0)
 			{
-				UpdatePreview();
-				UpdateStatus(true);
+				// The refresh rewrites the window's text boxes, so it runs on the window's thread.
+				BeginInvoke(new MethodInvoker(delegate { UpdatePreview(); UpdateStatus(true); }));
 			}
 		}
 
