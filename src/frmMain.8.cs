@@ -36,7 +36,47 @@ namespace Telvovik
 		private void mnuListMoveLast_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue B"); }
 		private void mnuListRotate_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue B"); }
 		private string[] GetFileList(string[] paths) { throw new NotImplementedException("Issue B"); }
-		private void mnuListOpen_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue C"); }
+		/// <summary>
+		/// Properties of the focused photo, theme or variant; also reached by Enter, double-click and Insert.
+		/// </summary>
+		private void mnuListOpen_Click(object sender, System.EventArgs e)
+		{
+			ListView lvw = getCurrentListView();
+			ListViewItem item;
+			try
+			{
+				item = lvw.FocusedItem;
+				// Enter and double-click can come with nothing selected.
+				if (!item.Selected) {return;}
+			}
+			catch
+			{
+				return;
+			}
+			frmProperties frmForm = new frmProperties();
+			frmForm.MainForm = this;
+			if (lvw == lvwPages) {frmForm.Page = new AlbumPage(item);}
+			if (lvw == lvwThemes) {frmForm.Theme = new AlbumTheme(item);}
+			if (lvw == lvwVariants) {frmForm.Variant = new AlbumVariant(item);}
+			frmForm.GetData();
+			frmForm.ShowDialog(this);
+			if (frmForm.DialogResult != DialogResult.OK)
+			{
+				UpdateStatus(false);
+				return;
+			}
+			Cursor.Current = Cursors.WaitCursor;
+			// Only this variant's images go stale; zeroed sizes make the loader make them again.
+			if (frmForm.Variant != null && frmForm.Variant.ReloadRequired)
+			{
+				frmForm.Variant.ClearPageProperties();
+			}
+			// A turned photo is left unloaded; a new photo file has already loaded in its setter.
+			UpdateImages();
+			UpdatePreview();
+			UpdateStatus(true);
+			Cursor.Current = Cursors.Default;
+		}
 		private void mnuListOpenImage_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue G"); }
 		private void mnuListOpenMedia_Click(object sender, System.EventArgs e) { throw new NotImplementedException("Issue G"); }
 	}
