@@ -113,6 +113,7 @@ public static class App
 	/// <summary>Starts a new album from the default template, as File > New does without a prompt.</summary>
 	public static void NewAlbum()
 	{
+		WaitLoaded();
 		Do(() => { Window.Album.Changed = false; });
 		Call("AlbumNew", false);
 		Call("UpdateStatus", false);
