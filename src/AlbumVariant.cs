@@ -224,9 +224,10 @@ namespace Telvovik {
 				return this.BaseItem.SubItems[0].Text;
 			}
 			set {
-				// Renaming also resets Path from the new name, replacing any path set earlier.
+				// Renaming also resets Path from the new name, replacing any path set earlier. The
+				// path ends in "/", as the album script's paths do.
 				if (value != this.Name) {
-					this.Path = value;
+					this.Path = value + "/";
 					this.BaseItem.SubItems[0].Text = value;
 					this.UpdateStatus(false);
 				}

@@ -76,7 +76,6 @@ public class TemplateTests
 			new AlbumTheme(App.Window.lvwThemes.Items[0]).Name = "Sunny";
 			AlbumVariant variant = new AlbumVariant(App.Window.lvwVariants.Items[0]);
 			variant.Name = "Fine";
-			variant.Path = "fine/";
 		});
 		App.AddPhotos(App.MakePhotos(2));
 		App.Do(() =>
