@@ -711,7 +711,7 @@ namespace Telvovik {
 				MessageBox.Show(Application.ProductName + " can't apply watermarks unless your album contains at least one photo.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
-			if (lvwPages.Items.Count < 1) {
+			if (lvwVariants.Items.Count < 1) {
 				MessageBox.Show(Application.ProductName + " can't apply watermarks unless your album contains at least one quality variant.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}

@@ -43,6 +43,12 @@ namespace Telvovik
 
 	internal static class FolderBrowserDialogExtensions
 	{
-		public static string GetFolder(this FolderBrowserDialog dialog) { throw new NotImplementedException("Issue F"); }
+		/// <summary>
+		/// The folder picked, or "" when the dialog is cancelled: frmMain.GetFolder tests for "".
+		/// </summary>
+		public static string GetFolder(this FolderBrowserDialog dialog)
+		{
+			return dialog.ShowDialog() == DialogResult.OK ? dialog.SelectedPath : string.Empty;
+		}
 	}
 }
