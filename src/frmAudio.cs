@@ -90,7 +90,7 @@ namespace Telvovik
 			this.btnBrowseAudio.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseAudio.Location = new System.Drawing.Point(248, 32);
 			this.btnBrowseAudio.Name = "btnBrowseAudio";
-			this.btnBrowseAudio.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseAudio.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseAudio.TabIndex = 1;
 			this.btnBrowseAudio.Text = "Browse...";
 			this.btnBrowseAudio.Click += new System.EventHandler(this.btnBrowseAudio_Click);
@@ -100,7 +100,7 @@ namespace Telvovik
 			this.btnClear.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnClear.Location = new System.Drawing.Point(316, 32);
 			this.btnClear.Name = "btnClear";
-			this.btnClear.Size = new System.Drawing.Size(60, 20);
+			this.btnClear.Size = new System.Drawing.Size(60, 22);
 			this.btnClear.TabIndex = 2;
 			this.btnClear.Text = "Clear";
 			this.btnClear.Click += new System.EventHandler(this.btnClear_Click);

@@ -135,7 +135,7 @@ namespace Telvovik
 			this.btnBrowseEngineLite.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseEngineLite.Location = new System.Drawing.Point(316, 36);
 			this.btnBrowseEngineLite.Name = "btnBrowseEngineLite";
-			this.btnBrowseEngineLite.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseEngineLite.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseEngineLite.TabIndex = 2;
 			this.btnBrowseEngineLite.Text = "Browse...";
 			this.btnBrowseEngineLite.Click += new System.EventHandler(this.btnBrowseEngineLite_Click);
@@ -162,7 +162,7 @@ namespace Telvovik
 			this.btnBrowseEngineMain.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseEngineMain.Location = new System.Drawing.Point(316, 64);
 			this.btnBrowseEngineMain.Name = "btnBrowseEngineMain";
-			this.btnBrowseEngineMain.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseEngineMain.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseEngineMain.TabIndex = 4;
 			this.btnBrowseEngineMain.Text = "Browse...";
 			this.btnBrowseEngineMain.Click += new System.EventHandler(this.btnBrowseEngineMain_Click);
@@ -189,7 +189,7 @@ namespace Telvovik
 			this.btnBrowseBaseStylesheet.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseBaseStylesheet.Location = new System.Drawing.Point(316, 92);
 			this.btnBrowseBaseStylesheet.Name = "btnBrowseBaseStylesheet";
-			this.btnBrowseBaseStylesheet.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseBaseStylesheet.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseBaseStylesheet.TabIndex = 6;
 			this.btnBrowseBaseStylesheet.Text = "Browse...";
 			this.btnBrowseBaseStylesheet.Click += new System.EventHandler(this.btnBrowseBaseStylesheet_Click);
@@ -216,7 +216,7 @@ namespace Telvovik
 			this.btnBrowseIconCompany.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseIconCompany.Location = new System.Drawing.Point(316, 120);
 			this.btnBrowseIconCompany.Name = "btnBrowseIconCompany";
-			this.btnBrowseIconCompany.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseIconCompany.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseIconCompany.TabIndex = 8;
 			this.btnBrowseIconCompany.Text = "Browse...";
 			this.btnBrowseIconCompany.Click += new System.EventHandler(this.btnBrowseIconCompany_Click);
@@ -243,7 +243,7 @@ namespace Telvovik
 			this.btnBrowseIconProduct.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseIconProduct.Location = new System.Drawing.Point(316, 148);
 			this.btnBrowseIconProduct.Name = "btnBrowseIconProduct";
-			this.btnBrowseIconProduct.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseIconProduct.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseIconProduct.TabIndex = 10;
 			this.btnBrowseIconProduct.Text = "Browse...";
 			this.btnBrowseIconProduct.Click += new System.EventHandler(this.btnBrowseIconProduct_Click);
@@ -270,7 +270,7 @@ namespace Telvovik
 			this.btnBrowseIconMedia.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseIconMedia.Location = new System.Drawing.Point(316, 176);
 			this.btnBrowseIconMedia.Name = "btnBrowseIconMedia";
-			this.btnBrowseIconMedia.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseIconMedia.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseIconMedia.TabIndex = 12;
 			this.btnBrowseIconMedia.Text = "Browse...";
 			this.btnBrowseIconMedia.Click += new System.EventHandler(this.btnBrowseIconMedia_Click);

@@ -361,7 +361,6 @@ namespace Telvovik
 			// 
 			// txtDefaultTemplate
 			// 
-			this.txtDefaultTemplate.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtDefaultTemplate.Location = new System.Drawing.Point(172, 8);
 			this.txtDefaultTemplate.Name = "txtDefaultTemplate";
 			this.txtDefaultTemplate.Size = new System.Drawing.Size(164, 21);
@@ -370,10 +369,9 @@ namespace Telvovik
 			// 
 			// btnBrowseDefaultTemplate
 			// 
-			this.btnBrowseDefaultTemplate.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseDefaultTemplate.Location = new System.Drawing.Point(340, 8);
 			this.btnBrowseDefaultTemplate.Name = "btnBrowseDefaultTemplate";
-			this.btnBrowseDefaultTemplate.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseDefaultTemplate.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseDefaultTemplate.TabIndex = 2;
 			this.btnBrowseDefaultTemplate.Text = "Browse...";
 			this.btnBrowseDefaultTemplate.Click += new System.EventHandler(this.btnBrowseDefaultTemplate_Click);
@@ -758,7 +756,6 @@ namespace Telvovik
 			// 
 			// txtSourcePath
 			// 
-			this.txtSourcePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtSourcePath.Location = new System.Drawing.Point(100, 8);
 			this.txtSourcePath.Name = "txtSourcePath";
 			this.txtSourcePath.Size = new System.Drawing.Size(236, 21);
@@ -767,10 +764,9 @@ namespace Telvovik
 			// 
 			// btnBrowseSourcePath
 			// 
-			this.btnBrowseSourcePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseSourcePath.Location = new System.Drawing.Point(340, 8);
 			this.btnBrowseSourcePath.Name = "btnBrowseSourcePath";
-			this.btnBrowseSourcePath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseSourcePath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseSourcePath.TabIndex = 2;
 			this.btnBrowseSourcePath.Text = "Browse...";
 			this.btnBrowseSourcePath.Click += new System.EventHandler(this.btnBrowseSourcePath_Click);
@@ -785,7 +781,6 @@ namespace Telvovik
 			// 
 			// txtOutputPath
 			// 
-			this.txtOutputPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtOutputPath.Location = new System.Drawing.Point(100, 32);
 			this.txtOutputPath.Name = "txtOutputPath";
 			this.txtOutputPath.Size = new System.Drawing.Size(236, 21);
@@ -794,10 +789,9 @@ namespace Telvovik
 			// 
 			// btnBrowseOutputPath
 			// 
-			this.btnBrowseOutputPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseOutputPath.Location = new System.Drawing.Point(340, 32);
 			this.btnBrowseOutputPath.Name = "btnBrowseOutputPath";
-			this.btnBrowseOutputPath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseOutputPath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseOutputPath.TabIndex = 5;
 			this.btnBrowseOutputPath.Text = "Browse...";
 			this.btnBrowseOutputPath.Click += new System.EventHandler(this.btnBrowseOutputPath_Click);
@@ -812,7 +806,6 @@ namespace Telvovik
 			// 
 			// txtTemplatePath
 			// 
-			this.txtTemplatePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtTemplatePath.Location = new System.Drawing.Point(100, 56);
 			this.txtTemplatePath.Name = "txtTemplatePath";
 			this.txtTemplatePath.Size = new System.Drawing.Size(236, 21);
@@ -821,10 +814,9 @@ namespace Telvovik
 			// 
 			// btnBrowseTemplatePath
 			// 
-			this.btnBrowseTemplatePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseTemplatePath.Location = new System.Drawing.Point(340, 56);
 			this.btnBrowseTemplatePath.Name = "btnBrowseTemplatePath";
-			this.btnBrowseTemplatePath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseTemplatePath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseTemplatePath.TabIndex = 8;
 			this.btnBrowseTemplatePath.Text = "Browse...";
 			this.btnBrowseTemplatePath.Click += new System.EventHandler(this.btnBrowseTemplatePath_Click);
@@ -839,7 +831,6 @@ namespace Telvovik
 			// 
 			// txtEnginePath
 			// 
-			this.txtEnginePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtEnginePath.Location = new System.Drawing.Point(100, 80);
 			this.txtEnginePath.Name = "txtEnginePath";
 			this.txtEnginePath.Size = new System.Drawing.Size(236, 21);
@@ -848,10 +839,9 @@ namespace Telvovik
 			// 
 			// btnBrowseEnginePath
 			// 
-			this.btnBrowseEnginePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseEnginePath.Location = new System.Drawing.Point(340, 80);
 			this.btnBrowseEnginePath.Name = "btnBrowseEnginePath";
-			this.btnBrowseEnginePath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseEnginePath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseEnginePath.TabIndex = 11;
 			this.btnBrowseEnginePath.Text = "Browse...";
 			this.btnBrowseEnginePath.Click += new System.EventHandler(this.btnBrowseEnginePath_Click);
@@ -866,7 +856,6 @@ namespace Telvovik
 			// 
 			// txtThemePath
 			// 
-			this.txtThemePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtThemePath.Location = new System.Drawing.Point(100, 104);
 			this.txtThemePath.Name = "txtThemePath";
 			this.txtThemePath.Size = new System.Drawing.Size(236, 21);
@@ -875,10 +864,9 @@ namespace Telvovik
 			// 
 			// btnBrowseThemePath
 			// 
-			this.btnBrowseThemePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseThemePath.Location = new System.Drawing.Point(340, 104);
 			this.btnBrowseThemePath.Name = "btnBrowseThemePath";
-			this.btnBrowseThemePath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseThemePath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseThemePath.TabIndex = 14;
 			this.btnBrowseThemePath.Text = "Browse...";
 			this.btnBrowseThemePath.Click += new System.EventHandler(this.btnBrowseThemePath_Click);
@@ -893,7 +881,6 @@ namespace Telvovik
 			// 
 			// txtImagePath
 			// 
-			this.txtImagePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtImagePath.Location = new System.Drawing.Point(100, 128);
 			this.txtImagePath.Name = "txtImagePath";
 			this.txtImagePath.Size = new System.Drawing.Size(236, 21);
@@ -902,10 +889,9 @@ namespace Telvovik
 			// 
 			// btnBrowseImagePath
 			// 
-			this.btnBrowseImagePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseImagePath.Location = new System.Drawing.Point(340, 128);
 			this.btnBrowseImagePath.Name = "btnBrowseImagePath";
-			this.btnBrowseImagePath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseImagePath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseImagePath.TabIndex = 17;
 			this.btnBrowseImagePath.Text = "Browse...";
 			this.btnBrowseImagePath.Click += new System.EventHandler(this.btnBrowseImagePath_Click);
@@ -920,7 +906,6 @@ namespace Telvovik
 			// 
 			// txtMediaPath
 			// 
-			this.txtMediaPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtMediaPath.Location = new System.Drawing.Point(100, 152);
 			this.txtMediaPath.Name = "txtMediaPath";
 			this.txtMediaPath.Size = new System.Drawing.Size(236, 21);
@@ -929,10 +914,9 @@ namespace Telvovik
 			// 
 			// btnBrowseMediaPath
 			// 
-			this.btnBrowseMediaPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseMediaPath.Location = new System.Drawing.Point(340, 152);
 			this.btnBrowseMediaPath.Name = "btnBrowseMediaPath";
-			this.btnBrowseMediaPath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseMediaPath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseMediaPath.TabIndex = 20;
 			this.btnBrowseMediaPath.Text = "Browse...";
 			this.btnBrowseMediaPath.Click += new System.EventHandler(this.btnBrowseMediaPath_Click);
@@ -947,7 +931,6 @@ namespace Telvovik
 			// 
 			// txtUserGuidePath
 			// 
-			this.txtUserGuidePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtUserGuidePath.Location = new System.Drawing.Point(100, 176);
 			this.txtUserGuidePath.Name = "txtUserGuidePath";
 			this.txtUserGuidePath.Size = new System.Drawing.Size(236, 21);
@@ -956,10 +939,9 @@ namespace Telvovik
 			// 
 			// btnBrowseUserGuidePath
 			// 
-			this.btnBrowseUserGuidePath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseUserGuidePath.Location = new System.Drawing.Point(340, 176);
 			this.btnBrowseUserGuidePath.Name = "btnBrowseUserGuidePath";
-			this.btnBrowseUserGuidePath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseUserGuidePath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseUserGuidePath.TabIndex = 23;
 			this.btnBrowseUserGuidePath.Text = "Browse...";
 			this.btnBrowseUserGuidePath.Click += new System.EventHandler(this.btnBrowseUserGuidePath_Click);
@@ -974,7 +956,6 @@ namespace Telvovik
 			// 
 			// txtPublishLogPath
 			// 
-			this.txtPublishLogPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtPublishLogPath.Location = new System.Drawing.Point(100, 200);
 			this.txtPublishLogPath.Name = "txtPublishLogPath";
 			this.txtPublishLogPath.Size = new System.Drawing.Size(236, 21);
@@ -983,10 +964,9 @@ namespace Telvovik
 			// 
 			// btnBrowsePublishLogPath
 			// 
-			this.btnBrowsePublishLogPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowsePublishLogPath.Location = new System.Drawing.Point(340, 200);
 			this.btnBrowsePublishLogPath.Name = "btnBrowsePublishLogPath";
-			this.btnBrowsePublishLogPath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowsePublishLogPath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowsePublishLogPath.TabIndex = 26;
 			this.btnBrowsePublishLogPath.Text = "Browse...";
 			this.btnBrowsePublishLogPath.Click += new System.EventHandler(this.btnBrowsePublishLogPath_Click);
@@ -1001,7 +981,6 @@ namespace Telvovik
 			// 
 			// txtTemplateListPath
 			// 
-			this.txtTemplateListPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.txtTemplateListPath.Location = new System.Drawing.Point(100, 224);
 			this.txtTemplateListPath.Name = "txtTemplateListPath";
 			this.txtTemplateListPath.Size = new System.Drawing.Size(236, 21);
@@ -1010,10 +989,9 @@ namespace Telvovik
 			// 
 			// btnBrowseTemplateListPath
 			// 
-			this.btnBrowseTemplateListPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.btnBrowseTemplateListPath.Location = new System.Drawing.Point(340, 224);
 			this.btnBrowseTemplateListPath.Name = "btnBrowseTemplateListPath";
-			this.btnBrowseTemplateListPath.Size = new System.Drawing.Size(60, 20);
+			this.btnBrowseTemplateListPath.Size = new System.Drawing.Size(60, 22);
 			this.btnBrowseTemplateListPath.TabIndex = 29;
 			this.btnBrowseTemplateListPath.Text = "Browse...";
 			this.btnBrowseTemplateListPath.Click += new System.EventHandler(this.btnBrowseTemplateListPath_Click);

@@ -1,0 +1,169 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Telvovik;
+using Xunit;
+
+public class EditDialogTests
+{
+	static T Control<T>(Form f, string name) => (T)f.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+
+	/// <summary>Runs a menu handler and answers the dialog it opens: the edit given, then OK.</summary>
+	static void Edit<T>(string handler, Action<T> edit) where T : Form
+	{
+		Thread answer = App.Answer<T>(f => { edit(f); Control<Button>(f, "btnOK").PerformClick(); });
+		App.Handler(handler);
+		answer.Join();
+	}
+
+	/// <summary>
+	/// File > Save into a new folder as "album.htm": the page is made first, so Save takes its
+	/// plain path and shows no file dialog. Returns the folder.
+	/// </summary>
+	static string Save()
+	{
+		string root = Path.Combine(App.Temp, "edit-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(root);
+		File.WriteAllText(Path.Combine(root, "album.htm"), "");
+		App.Do(() =>
+		{
+			App.Window.Album.Title = "Edits";
+			App.Window.Album.OutputRootFolder = new DirectoryInfo(root);
+			App.Window.Album.AlbumPageOutputName = "album.htm";
+		});
+		SaveAgain();
+		return root;
+	}
+
+	static void SaveAgain()
+	{
+		Thread answer = App.Answer<frmAfterSave>(f => f.Close());
+		App.Handler("mnuSave_Click");
+		answer.Join();
+	}
+
+	[Fact]
+	public void BackgroundAudioIsSavedWithTheAlbumAndClearedWhole()
+	{
+		App.NewAlbum();
+		string audio = Path.Combine(App.Temp, "tune.mp3");
+		File.WriteAllText(audio, "audio");
+		Edit<frmAudio>("mnuEditAudio_Click", f => Control<TextBox>(f, "txtAudioFile").Text = audio);
+		Assert.True(App.Window.Album.Changed);
+
+		string root = Save();
+		Assert.Equal("audio", File.ReadAllText(Path.Combine(root, "album_files/content/media/tune.mp3")));
+		Assert.Contains("albumAudioFile   = \"tune.mp3\"", File.ReadAllText(Path.Combine(root, "album_files/album.js")));
+
+		Edit<frmAudio>("mnuEditAudio_Click", f => Control<Button>(f, "btnClear").PerformClick());
+		Assert.Equal("", App.Window.Album.AudioFileSourcePath);
+		Assert.Equal("", App.Window.Album.AudioFileOutputName);
+	}
+
+	[Fact]
+	public void SupportPathsAreNormalisedAndTheSavedAlbumUsesThem()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		App.Do(() => { App.Window.Album.Changed = false; });
+		Edit<frmPaths>("mnuSupportPaths_Click", f => Control<TextBox>(f, "txtImagePath").Text = "/My Pictures");
+		Assert.Equal("my_pictures/", App.Window.Album.AlbumImagePath);
+		Assert.True(App.Window.Album.Changed);
+
+		string root = Save();
+		Assert.True(File.Exists(Path.Combine(root, "album_files/my_pictures/standard/photo1.jpg")));
+		Assert.Contains("PathImage   = \"album_files/my_pictures/\"", File.ReadAllText(Path.Combine(root, "album_files/album.js")));
+	}
+
+	[Fact]
+	public void SupportFilesAreSavedUnderTheirSourceNames()
+	{
+		App.NewAlbum();
+		string lite = Path.Combine(App.Temp, "lite2.js");
+		File.WriteAllText(lite, "// lite");
+		Edit<frmFiles>("mnuSupportFiles_Click", f =>
+		{
+			Control<TextBox>(f, "txtAlbumScript").Text = "My Script.js";
+			Control<TextBox>(f, "txtEngineLite").Text = lite;
+		});
+
+		string root = Save();
+		Assert.Equal("// lite", File.ReadAllText(Path.Combine(root, "album_files/telvovik/engine/lite2.js")));
+		Assert.Contains("EngineLite  = \"lite2.js\"", File.ReadAllText(Path.Combine(root, "album_files/my_script.js")));
+	}
+
+	[Fact]
+	public void SupportFilesStayOpenWhileASlotIsEmpty()
+	{
+		App.NewAlbum();
+		bool open = false;
+		Thread answer = App.Answer<frmFiles>(f =>
+		{
+			Control<TextBox>(f, "txtIconMedia").Text = "";
+			// The warning is a modal message box over the dialog; close it once it shows.
+			new Thread(() =>
+			{
+				Form box = null;
+				App.Wait(() => { foreach (Form x in Application.OpenForms) if (x.GetType().Name == "MessageBoxForm") box = x; return box != null; });
+				box.Invoke(new MethodInvoker(box.Close));
+			}).Start();
+			Control<Button>(f, "btnOK").PerformClick();
+			open = f.Visible && f.DialogResult == DialogResult.None;
+			Control<Button>(f, "btnCancel").PerformClick();
+		});
+		App.Handler("mnuSupportFiles_Click");
+		answer.Join();
+		Assert.True(open);
+		Assert.Equal("media.gif", App.Window.Album.IconMedia.OutputName);
+	}
+
+	[Fact]
+	public void OptionsChangeTakesEffect()
+	{
+		App.NewAlbum();
+		Edit<frmOptions>("mnuToolsOptions_Click", f => Control<ComboBox>(f, "cboTitleBar").SelectedIndex = 0);
+		Assert.Equal(0, App.Window.Settings.TitleBar);
+		Assert.Equal("TelvovikMaker", App.Do(() => App.Window.Text));
+		App.Do(() => { App.Window.Settings.TitleBar = 1; });
+	}
+
+	[Fact]
+	public void WatermarkTextAndImageMarkTheSavedImages()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		string root = Save();
+		string mark = Path.Combine(App.Temp, "mark.png");
+		using (Bitmap b = new Bitmap(20, 20))
+		{
+			using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.Red);
+			b.Save(mark, ImageFormat.Png);
+		}
+		Edit<frmWatermark>("mnuWatermark_Click", f =>
+		{
+			Control<CheckBox>(f, "chbText").Checked = true;
+			Control<TextBox>(f, "txtText").Text = "WWWW";
+			Control<CheckBox>(f, "chbImage").Checked = true;
+			Control<TextBox>(f, "txtImage").Text = mark;
+			Control<RadioButton>(f, "rdbBR2").Checked = true;
+		});
+		App.WaitLoaded();
+		SaveAgain();
+		App.Do(() => { App.Window.Settings.WatermarkText = false; App.Window.Settings.WatermarkImage = false; });
+
+		// The photo is blue (0, 100, 200): the image mark reddens the bottom right corner, the
+		// white text lightens the top left.
+		using (Bitmap saved = new Bitmap(Path.Combine(root, "album_files/content/image/standard/photo1.jpg")))
+		{
+			Color corner = saved.GetPixel(saved.Width - 8, saved.Height - 8);
+			Assert.True(corner.R > 90 && corner.B < 150, corner.ToString());
+			bool text = false;
+			for (int x = 0; x < 40; x++) for (int y = 0; y < 20; y++) text |= saved.GetPixel(x, y).R > 90;
+			Assert.True(text);
+		}
+	}
+}
