@@ -50,6 +50,7 @@ public class EditDialogTests
 	public void BackgroundAudioIsSavedWithTheAlbumAndClearedWhole()
 	{
 		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
 		string audio = Path.Combine(App.Temp, "tune.mp3");
 		File.WriteAllText(audio, "audio");
 		Edit<frmAudio>("mnuEditAudio_Click", f => Control<TextBox>(f, "txtAudioFile").Text = audio);
@@ -83,6 +84,7 @@ public class EditDialogTests
 	public void SupportFilesAreSavedUnderTheirSourceNames()
 	{
 		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
 		string lite = Path.Combine(App.Temp, "lite2.js");
 		File.WriteAllText(lite, "// lite");
 		Edit<frmFiles>("mnuSupportFiles_Click", f =>
