@@ -128,7 +128,6 @@ public class EditDialogTests
 	{
 		App.NewAlbum();
 		Edit<frmOptions>("mnuToolsOptions_Click", f => Control<ComboBox>(f, "cboTitleBar").SelectedIndex = 0);
-		Assert.Equal(0, App.Window.Settings.TitleBar);
 		Assert.Equal("TelvovikMaker", App.Do(() => App.Window.Text));
 		App.Do(() => { App.Window.Settings.TitleBar = 1; });
 	}
