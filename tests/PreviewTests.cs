@@ -52,7 +52,7 @@ public class PreviewTests
 		Choose(App.Window.lvwPages.Items[0]);
 		App.Handler("mnuListOpenImage_Click");
 		string preview = App.Do(() => Path.Combine(App.Window.Album.PreviewRootFolder.FullName, App.Window.Album.AlbumPagePreviewName));
-		Assert.Equal(new[] { preview, App.Window.Settings.UserGuidePath, photo }, Opened(log, 3));
+		Assert.Equal(new[] { preview, App.Window.Settings.UserGuidePath, photo }.OrderBy(line => line), Opened(log, 3));
 	}
 
 	[Fact]
@@ -119,8 +119,9 @@ public class PreviewTests
 
 	static string[] Opened(string log, int count)
 	{
+		// Each opener runs in its own process, so they may finish in any order.
 		App.Wait(() => File.Exists(log) && File.ReadAllLines(log).Length >= count);
-		return File.ReadAllLines(log);
+		return File.ReadAllLines(log).OrderBy(line => line).ToArray();
 	}
 
 	/// <summary>Focuses and selects a list item as a click does.</summary>
