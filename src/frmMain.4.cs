@@ -722,6 +722,9 @@ namespace Telvovik
 				// automatically.
 				this.lvwPagesSorter.SortColumn = ColumnIndex;
 				this.lvwPagesSorter.Order = Order;
+				// Outside the icon views, Sorting None also drops the sorter, so it is attached
+				// again before each sort.
+				this.lvwPages.ListViewItemSorter = this.lvwPagesSorter;
 				this.lvwPages.Sorting = Order;
 				this.lvwPagesSorter.Order = SortOrder.None;
 				this.lvwPages.Sorting = System.Windows.Forms.SortOrder.None;

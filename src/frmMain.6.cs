@@ -836,7 +836,7 @@ namespace Telvovik
 					while (Index > 0)
 					{
 						Index--;
-						if (thisList.Items[Index].Bounds.Top < thisList.Items[dragIndex].Bounds.Top)
+						if (thisList.Items[Index].Bounds.Top < dragTarget.Bounds.Top)
 						{
 							break;
 						}
@@ -856,7 +856,7 @@ namespace Telvovik
 					while (Index < thisList.Items.Count - 1)
 					{
 						Index++;
-						if (thisList.Items[Index].Bounds.Top > thisList.Items[dragIndex].Bounds.Top)
+						if (thisList.Items[Index].Bounds.Top > dragTarget.Bounds.Top)
 						{
 							break;
 						}
@@ -888,7 +888,7 @@ namespace Telvovik
 				WorkFiles = GetFileList((String[])e.Data.GetData(DataFormats.FileDrop, true));
 				AddImages();
 				UpdateImages();
-				UpdateStatus(false);
+				UpdateStatus(true);
 				WorkFiles = null;
 				Cursor.Current = Cursors.Default;
 			}
