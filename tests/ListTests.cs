@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Telvovik;
 using Xunit;
@@ -39,31 +38,6 @@ public class ListTests
 		App.Do(() => { App.Field<TabControl>("tclEdit").SelectedTab = tab; });
 	}
 
-	/// <summary>
-	/// Runs what starts the image loader and waits for the loader's thread to end. The loader
-	/// clears LoadThread before its last refresh of the window, which App.WaitLoaded does not
-	/// wait for, and a list changed during that refresh can break it.
-	/// </summary>
-	static void Loading(Action start)
-	{
-		start();
-		Thread t = App.Field<Thread>("LoadThread");
-		if (t != null) t.Join(60000);
-	}
-
-	/// <summary>Adds photos as App.AddPhotos does, waiting for the loader as Loading does.</summary>
-	static void AddPhotos(int count)
-	{
-		string[] paths = App.MakePhotos(count);
-		Loading(() =>
-		{
-			App.Do(() => { W.WorkFiles = paths; });
-			App.Call("AddImages");
-			App.Call("UpdateImages");
-			App.Do(() => { W.WorkFiles = null; });
-		});
-	}
-
 	static void BasicTabs() => App.Handler("mnuAdvancedTabs_Click");
 
 	/// <summary>Opens the View menu, which brings its checks up to date, and clicks an item.</summary>
@@ -77,7 +51,7 @@ public class ListTests
 	public void ListMenuFollowsListAndSelection()
 	{
 		App.NewAlbum();
-		AddPhotos(3);
+		App.AddPhotos(App.MakePhotos(3));
 		Select(W.lvwPages, 1);
 		App.Do(() =>
 		{
@@ -111,7 +85,7 @@ public class ListTests
 	public void RenameEditsTheCaptionInPlace()
 	{
 		App.NewAlbum();
-		AddPhotos(2);
+		App.AddPhotos(App.MakePhotos(2));
 		Select(W.lvwPages, 1);
 		App.Handler("mnuListRename_Click");
 		// The list's edit box is not among its Controls, so it is found where the list keeps it.
@@ -135,7 +109,7 @@ public class ListTests
 	public void TitlePhotoMovesTheRoleAndRedrawsBothRows()
 	{
 		App.NewAlbum();
-		AddPhotos(3);
+		App.AddPhotos(App.MakePhotos(3));
 		Select(W.lvwPages, 2);
 		App.Handler("mnuListTitlePage_Click");
 		Raise("cmnList_Popup", W, EventArgs.Empty);
@@ -152,9 +126,10 @@ public class ListTests
 	public void PhotosDuplicateReloadAndDelete()
 	{
 		App.NewAlbum();
-		AddPhotos(2);
+		App.AddPhotos(App.MakePhotos(2));
 		Select(W.lvwPages, 0, 1);
-		Loading(() => App.Handler("mnuListDuplicate_Click"));
+		App.Handler("mnuListDuplicate_Click");
+		App.WaitLoaded();
 		App.Do(() =>
 		{
 			Assert.Equal("Photo1,Photo2,Photo1,Photo2", Captions(W.lvwPages));
@@ -200,7 +175,7 @@ public class ListTests
 	public void VariantsDuplicateTakeEachRoleAndDelete()
 	{
 		App.NewAlbum();
-		AddPhotos(1);
+		App.AddPhotos(App.MakePhotos(1));
 		ExpertTab(App.Field<TabPage>("tbpEdit2"));
 		Select(W.lvwVariants, 0);
 		App.Handler("mnuListDuplicate_Click");
@@ -234,7 +209,7 @@ public class ListTests
 	public void MoveCommandsKeepTheSelectionTogether()
 	{
 		App.NewAlbum();
-		AddPhotos(4);
+		App.AddPhotos(App.MakePhotos(4));
 		Select(W.lvwPages, 1, 3);
 		App.Handler("mnuListMoveFirst_Click");
 		Assert.Equal("Photo2,Photo4,Photo1,Photo3", Captions(W.lvwPages));
@@ -254,18 +229,22 @@ public class ListTests
 	public void RotateTurnsMirrorsAndResetsTheSelectedPhotos()
 	{
 		App.NewAlbum();
-		AddPhotos(1);
+		App.AddPhotos(App.MakePhotos(1));
 		Select(W.lvwPages, 0);
 		MenuItem[] edit = App.Do(() => Item("mnuRotate").MenuItems.Cast<MenuItem>().ToArray());
 		MenuItem[] list = App.Do(() => Item("mnuListRotate").MenuItems.Cast<MenuItem>().ToArray());
 		Func<AlbumPage> page = () => new AlbumPage(W.lvwPages.Items[0]);
 
-		Loading(() => App.Call("mnuListRotate_Click", edit[1], EventArgs.Empty));
+		App.Call("mnuListRotate_Click", edit[1], EventArgs.Empty);
+		App.WaitLoaded();
 		App.Do(() => { Assert.Equal(90, page().Rotate); Assert.True(page().ImageHeight[0] > page().ImageWidth[0]); });
-		Loading(() => App.Call("mnuListRotate_Click", list[2], EventArgs.Empty));
-		Loading(() => App.Call("mnuListRotate_Click", list[0], EventArgs.Empty));
+		App.Call("mnuListRotate_Click", list[2], EventArgs.Empty);
+		App.WaitLoaded();
+		App.Call("mnuListRotate_Click", list[0], EventArgs.Empty);
+		App.WaitLoaded();
 		App.Do(() => { Assert.Equal(180, page().Rotate); Assert.Equal(1, page().Flip); Assert.True(page().ImageWidth[0] > page().ImageHeight[0]); });
-		Loading(() => App.Call("mnuListRotate_Click", list[3], EventArgs.Empty));
+		App.Call("mnuListRotate_Click", list[3], EventArgs.Empty);
+		App.WaitLoaded();
 		App.Do(() => { Assert.Equal(-1, page().Rotate); Assert.Equal(-1, page().Flip); Assert.True(W.Album.Changed); });
 	}
 
@@ -273,7 +252,7 @@ public class ListTests
 	public void SortByCaptionThenByFilenameInDetailsView()
 	{
 		App.NewAlbum();
-		AddPhotos(3);
+		App.AddPhotos(App.MakePhotos(3));
 		App.Handler("mnuViewDetails_Click");
 		App.Do(() =>
 		{
@@ -297,12 +276,13 @@ public class ListTests
 		File.WriteAllText(Path.Combine(folder, "notes.txt"), "");
 		string single = App.MakePhotos(1)[0];
 		DataObject data = new DataObject(DataFormats.FileDrop, new[] { folder, single });
-		Loading(() => App.Do(() =>
+		App.Do(() =>
 		{
 			typeof(frmMain).GetMethod("List_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(W, new object[] { W.lvwPages, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
 			// Checked before the loader ends, which marks the album changed too.
 			Assert.True(W.Album.Changed);
-		}));
+		});
+		App.WaitLoaded();
 		Assert.Equal(4, App.Do(() => W.lvwPages.Items.Count));
 	}
 
@@ -342,7 +322,7 @@ public class ListTests
 	public void SelectAllThenInvert()
 	{
 		App.NewAlbum();
-		AddPhotos(3);
+		App.AddPhotos(App.MakePhotos(3));
 		App.Handler("mnuSelectAll_Click");
 		Assert.Equal(3, App.Do(() => W.lvwPages.SelectedItems.Count));
 		Select(W.lvwPages, 0);
