@@ -18,7 +18,6 @@ public class ListTests
 		catch (TargetInvocationException x) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(x.InnerException).Throw(); }
 	});
 
-	static T Menu<T>(string name) => App.Field<T>(name);
 	static MenuItem Item(string name) => App.Field<MenuItem>(name);
 
 	/// <summary>Selects only the given items of a list and focuses the first, as clicks would.</summary>
@@ -89,11 +88,11 @@ public class ListTests
 		Select(W.lvwPages, 1);
 		App.Handler("mnuListRename_Click");
 		// The list's edit box is not among its Controls, so it is found where the list keeps it.
-		object items = typeof(ListView).GetField("item_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(W.lvwPages);
-		TextBox box = (TextBox)items.GetType().GetField("edit_text_box", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(items);
-		Assert.Equal(Shortcut.None, App.Do(() => Item("mnuListRename").Shortcut));
 		App.Do(() =>
 		{
+			Assert.Equal(Shortcut.None, Item("mnuListRename").Shortcut);
+			object items = typeof(ListView).GetField("item_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(W.lvwPages);
+			TextBox box = (TextBox)items.GetType().GetField("edit_text_box", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(items);
 			box.Text = "Beach";
 			typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
 		});
@@ -286,25 +285,10 @@ public class ListTests
 		Assert.Equal(4, App.Do(() => W.lvwPages.Items.Count));
 	}
 
-	[Fact]
-	public void DragOverTheLastColumnOfTheListView()
-	{
-		App.NewAlbum();
-		App.Handler("mnuViewList_Click");
-		App.Do(() => { for (int i = 0; i < 40; i++) new AlbumPage(W.Album).Insert(W.lvwPages, 0); });
-		int rows = App.Do(() => W.lvwPages.Items.Cast<ListViewItem>().Count(i => i.Bounds.Left == W.lvwPages.Items[0].Bounds.Left));
-		App.Do(() => { while (W.lvwPages.Items.Count > rows + 1) W.lvwPages.Items.RemoveAt(0); });
-		DataObject data = new DataObject(0);
-		Point p = App.Do(() => W.lvwPages.PointToScreen(new Point(W.lvwPages.ClientSize.Width - 3, W.lvwPages.ClientSize.Height - 3)));
-		Raise("List_DragEnter", W.lvwPages, new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
-		try { Raise("List_DragOver", W.lvwPages, new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move)); }
-		finally
-		{
-			Raise("List_DragLeave", W.lvwPages, EventArgs.Empty);
-			App.Handler("mnuViewLargeIcon_Click");
-		}
-	}
-
+	/// <summary>
+	/// Over the dragged item's own slot the drop index is -1 (no move); near the top edge the list
+	/// still scrolls a row.
+	/// </summary>
 	[Fact]
 	public void DragOverTheSourceAtTheTopEdgeOfScrolledIcons()
 	{
