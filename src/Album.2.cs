@@ -775,7 +775,7 @@ namespace Telvovik
                 }
 
                 // delete target files
-                if (Settings.PublishDeleteOrphan && TargetFilePath.Count > 0)
+                if (TargetFilePath.Count > 0)
                 {
                     MainForm.ProgressDualDialog.MessageSub = "Deleting files...";
                     MainForm.ProgressDualDialog.ValueSub = 0;
@@ -797,7 +797,7 @@ namespace Telvovik
                 }
 
                 // delete target folders
-                if (Settings.PublishDeleteOrphan && TargetFolderPath.Count > 0)
+                if (TargetFolderPath.Count > 0)
                 {
                     MainForm.ProgressDualDialog.MessageSub = "Deleting folders...";
                     // This stage reports progress on the main bar, while the file deletion stage
