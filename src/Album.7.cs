@@ -11,7 +11,7 @@ namespace Telvovik
     private string ScriptBuildThemes(string Mode)
     {
       string jPrefix = "album"; //for uniquness against other Javanscript variables
-      string Newline = Environment.NewLine;
+      string Newline = "\r\n";
 
       StringBuilder sbResult = new StringBuilder (4096);
 
@@ -156,6 +156,11 @@ namespace Telvovik
               Variant.Path = Variant.Path.Remove(0, WorkImagePathStem.Length);
           }
         }
+        else
+        {
+          // The stem stays in the variant path, so openPages must not add it again.
+          WorkImagePathStem = "";
+        }
       }
     }
 
@@ -166,7 +171,7 @@ namespace Telvovik
     private string ScriptBuildVariants(string Mode)
     {
       string jPrefix = "album"; //for uniquness against other Javanscript variables
-      string Newline = Environment.NewLine;
+      string Newline = "\r\n";
 
       StringBuilder sbResult = new StringBuilder(2048);
 
@@ -408,7 +413,7 @@ namespace Telvovik
     private string ScriptBuildPages(string Mode)
     {
       string jPrefix = "album"; //for uniquness against other Javanscript variables
-      string Newline = Environment.NewLine;
+      string Newline = "\r\n";
 
       StringBuilder sbResult = new StringBuilder (65536);
 
@@ -487,6 +492,9 @@ namespace Telvovik
       }
 
       StreamWriter wr = new StreamWriter(fiOutput.FullName, false, System.Text.Encoding.Default);
+      // getScriptString finds keys after "\r\n", so the script keeps that line end on every
+      // platform.
+      wr.NewLine = "\r\n";
 
       // The sections are written in a fixed order, each followed by a blank line. Pages come last
       // and get no trailing blank line.
