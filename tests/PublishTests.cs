@@ -1,0 +1,142 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Telvovik;
+using Xunit;
+
+/// <summary>
+/// FTP Publish and Unpublish against the pure-ftpd that .ci/run starts on 127.0.0.1:21: one
+/// virtual user whose root is the folder TELVOVIK_FTP_ROOT (README, "FTP server").
+/// </summary>
+public class PublishTests
+{
+	readonly string Root = Server("TELVOVIK_FTP_ROOT");
+	readonly string User = Server("TELVOVIK_FTP_USER");
+	readonly string Password = Server("TELVOVIK_FTP_PASSWORD");
+
+	static string Server(string name) => Environment.GetEnvironmentVariable(name) ??
+		throw new InvalidOperationException(name + " is not set: the publish tests need the FTP server .ci/run starts (README, FTP server)");
+
+	[Fact]
+	public void PublishUploadsEveryFileOfTheSavedAlbum()
+	{
+		string folder = SaveAlbum();
+		Publish("one", Password);
+		Assert.Equal("Good", App.Window.Album.PublishResult);
+		foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+			Assert.True(File.Exists(Path.Combine(Root, "one", file.Substring(folder.Length + 1))), file);
+	}
+
+	[Fact]
+	public void PublishAgainSkipsUnchangedFiles()
+	{
+		SaveAlbum();
+		Publish("two", Password);
+		Publish("two", Password);
+		Assert.Equal("Good", App.Window.Album.PublishResult);
+		XmlNodeList files = Log().SelectNodes("/publishlog/publish[contains(@targetpath, '/two/')]/file");
+		Assert.True(files.Count > 5);
+		foreach (XmlElement file in files) Assert.Equal("Skip", file.GetAttribute("result"));
+	}
+
+	[Fact]
+	public void UnpublishRemovesTheFilesAndTheLogEntry()
+	{
+		SaveAlbum();
+		// Unpublish deletes what the log lists, whatever "delete orphans" says.
+		Publish("three", Password, false);
+		Assert.True(Directory.Exists(Path.Combine(Root, "three")));
+		App.Answer<frmUnpublish>(f =>
+		{
+			foreach (ListViewItem item in Get<ListView>(f, "lvwAlbums").Items) item.Selected = item.SubItems[1].Text.Contains("/three/");
+			// The logged password does not always decrypt (its cipher text goes through UTF-16), so it is typed in.
+			Get<TextBox>(f, "txtPassword").Text = Password;
+			Get<Button>(f, "btnOK").PerformClick();
+			Get<Button>(f, "btnCancel").PerformClick();
+		});
+		CloseResult();
+		App.Handler("mnuUnpublish_Click");
+		Assert.Equal("Good", App.Window.Album.PublishResult);
+		Assert.False(Directory.Exists(Path.Combine(Root, "three")));
+		Assert.Empty(Log().SelectNodes("/publishlog/publish[contains(@targetpath, '/three/')]"));
+	}
+
+	[Fact]
+	public void WrongPasswordGivesTheErrorResult()
+	{
+		SaveAlbum();
+		Publish("four", "wrong");
+		Assert.StartsWith("Album was not published due to the following problem:", App.Window.Album.PublishResult);
+		Assert.Contains("Login to 127.0.0.1 failed", App.Window.Album.PublishResult);
+		Assert.False(Directory.Exists(Path.Combine(Root, "four")));
+	}
+
+	/// <summary>Saves a new one-photo album with File > Save over an earlier page (no file dialog) and returns its folder.</summary>
+	static string SaveAlbum()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		string folder = Path.Combine(App.Temp, "publish-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		File.WriteAllText(Path.Combine(folder, "album.htm"), "");
+		App.Do(() =>
+		{
+			Album a = App.Window.Album;
+			a.Title = "Trip";
+			a.OutputRootFolder = new DirectoryInfo(folder);
+			a.AlbumPageOutputName = "album.htm";
+			a.Format = "Web Page, complete";
+		});
+		App.Answer<frmAfterSave>(f => f.CancelButton.PerformClick());
+		App.Handler("mnuSave_Click");
+		Assert.False(App.Window.Album.Changed);
+		return folder;
+	}
+
+	/// <summary>Runs File > FTP Publish, filling in the dialog and clicking Publish, and closes the result.</summary>
+	void Publish(string path, string password, bool deleteOrphan = true)
+	{
+		App.Answer<frmPublish>(f =>
+		{
+			Get<TextBox>(f, "txtHost").Text = "127.0.0.1";
+			Get<TextBox>(f, "txtPath").Text = path;
+			Get<TextBox>(f, "txtUsername").Text = User;
+			Get<TextBox>(f, "txtPassword").Text = password;
+			Get<CheckBox>(f, "chbSkipUnchanged").Checked = true;
+			Get<CheckBox>(f, "chbDeleteOrphan").Checked = deleteOrphan;
+			Get<Button>(f, "btnOK").PerformClick();
+		});
+		CloseResult();
+		App.Handler("mnuPublish_Click");
+	}
+
+	/// <summary>Closes the result MessageBox: the visible form other than the main window and the dialogs.</summary>
+	static void CloseResult()
+	{
+		Thread t = new Thread(() =>
+		{
+			DateTime end = DateTime.Now.AddSeconds(120);
+			while (DateTime.Now < end)
+			{
+				Form found = null;
+				try { foreach (Form f in Application.OpenForms) if (f.Visible && !(f is frmMain || f is frmPublish || f is frmUnpublish || f is frmProgressDual)) found = f; } catch { }
+				if (found != null) { found.BeginInvoke(new MethodInvoker(found.Close)); return; }
+				Thread.Sleep(50);
+			}
+		});
+		t.IsBackground = true;
+		t.Start();
+	}
+
+	static T Get<T>(Form f, string name) => (T)f.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+
+	static XmlDocument Log()
+	{
+		XmlDocument log = new XmlDocument();
+		log.Load(App.Window.Settings.PublishLogPath);
+		return log;
+	}
+}
