@@ -692,16 +692,20 @@ namespace Telvovik
 
 			if (lvwPages.Items.Count > 0 && lvwVariants.Items.Count > 0)
 			{
-				progressBar.Value = progressBar.Minimum;
-				statusBar.Panels[2].AutoSize = StatusBarPanelAutoSize.None;
-				statusBar.Panels[2].Width = 110;
-				statusBar.Panels[3].AutoSize = StatusBarPanelAutoSize.Spring;
-				ResizeProgressBar();
-
-				if (statusBar.Visible)
+				// The bars are drawn by the window's thread, so this thread posts its changes there.
+				BeginInvoke(new MethodInvoker(delegate
 				{
-					progressBar.BringToFront();
-				}
+					progressBar.Value = progressBar.Minimum;
+					statusBar.Panels[2].AutoSize = StatusBarPanelAutoSize.None;
+					statusBar.Panels[2].Width = 110;
+					statusBar.Panels[3].AutoSize = StatusBarPanelAutoSize.Spring;
+					ResizeProgressBar();
+
+					if (statusBar.Visible)
+					{
+						progressBar.BringToFront();
+					}
+				}));
 
 				UpdateLoadStatus(0);
 				// Each pass takes the first page that is still unloaded. The loop ends when none
@@ -730,10 +734,13 @@ namespace Telvovik
 				{
 					Thread.Sleep(500); // Show full bar
 				}
-				progressBar.SendToBack();
-				statusBar.Panels[3].AutoSize = StatusBarPanelAutoSize.None;
-				statusBar.Panels[3].Width = 0;
-				statusBar.Panels[2].AutoSize = StatusBarPanelAutoSize.Spring;
+				BeginInvoke(new MethodInvoker(delegate
+				{
+					progressBar.SendToBack();
+					statusBar.Panels[3].AutoSize = StatusBarPanelAutoSize.None;
+					statusBar.Panels[3].Width = 0;
+					statusBar.Panels[2].AutoSize = StatusBarPanelAutoSize.Spring;
+				}));
 			}
 			// Cleared before the final refresh, so UpdateImages can start a new thread and
 			// UpdateLoadStatus stops reporting.
@@ -780,6 +787,12 @@ namespace Telvovik
 
 		internal void UpdateLoadStatus(int Step)
 		{
+			// The loader calls this from its own thread; the bars are drawn by the window's thread.
+			if (InvokeRequired)
+			{
+				BeginInvoke(new MethodInvoker(delegate { UpdateLoadStatus(Step); }));
+				return;
+			}
 			if (LoadThread != null) // Only update during thread
 			{
 				int TotalPages;

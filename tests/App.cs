@@ -149,23 +149,43 @@ public static class App
 	}
 
 	/// <summary>Waits until the background image loader has finished.</summary>
-	public static void WaitLoaded() => Wait(() => Field<Thread>("LoadThread") == null, 60);
+	public static void WaitLoaded()
+	{
+		Wait(() => Field<Thread>("LoadThread") == null, 60);
+		// The loader's last refresh is posted to the window's thread; let it run first.
+		Thread.Sleep(100);
+		Do(() => { });
+	}
 
 	/// <summary>
 	/// Answers the next modal form of type T that opens, on its own thread, with the action given
 	/// (a button click, say). Returns the thread that waits for it.
 	/// </summary>
-	public static Thread Answer<T>(Action<T> act, int seconds = 30) where T : Form
+	public static Thread Answer<T>(Action<T> act, int seconds = 60) where T : Form => Answer(f => f is T, f => act((T)f), seconds);
+
+	/// <summary>
+	/// Answers the next visible form that matches. The answer waits a moment, since a form asked
+	/// before its modal loop runs may ignore it; with repeat (for answers that may come twice, such
+	/// as closing a message box) it is given again until the form has gone.
+	/// </summary>
+	public static Thread Answer(Func<Form, bool> match, Action<Form> act, int seconds = 60, bool repeat = false)
 	{
 		Thread t = new Thread(() =>
 		{
 			DateTime end = DateTime.Now.AddSeconds(seconds);
+			Form found = null;
 			while (DateTime.Now < end)
 			{
-				T found = null;
-				try { foreach (Form f in Application.OpenForms) if (f is T x && x.Visible) found = x; } catch { }
-				if (found != null) { found.BeginInvoke(new MethodInvoker(() => act(found))); return; }
-				Thread.Sleep(50);
+				try { if (found == null) foreach (Form f in Application.OpenForms) if (f.Visible && !(f is frmMain) && match(f)) found = f; } catch { }
+				if (found != null)
+				{
+					if (found.IsDisposed || !found.Visible) return;
+					Thread.Sleep(300);
+					try { found.BeginInvoke(new MethodInvoker(() => { if (!found.IsDisposed && found.Visible) act(found); })); } catch { }
+					if (!repeat) return;
+					Thread.Sleep(500);
+				}
+				else Thread.Sleep(50);
 			}
 		});
 		t.IsBackground = true;

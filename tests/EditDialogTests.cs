@@ -107,12 +107,7 @@ public class EditDialogTests
 		{
 			Control<TextBox>(f, "txtIconMedia").Text = "";
 			// The warning is a modal message box over the dialog; close it once it shows.
-			new Thread(() =>
-			{
-				Form box = null;
-				App.Wait(() => { foreach (Form x in Application.OpenForms) if (x.GetType().Name == "MessageBoxForm") box = x; return box != null; });
-				box.Invoke(new MethodInvoker(box.Close));
-			}).Start();
+			App.Answer(x => x.GetType().Name == "MessageBoxForm", x => x.Close(), repeat: true);
 			Control<Button>(f, "btnOK").PerformClick();
 			open = f.Visible && f.DialogResult == DialogResult.None;
 			Control<Button>(f, "btnCancel").PerformClick();

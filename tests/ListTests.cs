@@ -345,4 +345,16 @@ public class ListTests
 		Raise("mnuView_Popup", W, EventArgs.Empty);
 		App.Do(() => Assert.True(Item("mnuViewBasic").Checked && W.lvwPages.GridLines && !Item("mnuToolBar").Checked));
 	}
+
+	[Fact]
+	public void InsertPutsANewPhotoAtTheFocusAndOpensItsProperties()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(2));
+		Select(W.lvwPages, 1);
+		App.Answer<frmProperties>(f => { f.txtCaption.Text = "Inserted"; f.btnOK.PerformClick(); });
+		App.Handler("mnuListInsert_Click");
+		Assert.Equal("Photo1,Inserted,Photo2", Captions(W.lvwPages));
+		App.Do(() => Assert.True(W.lvwPages.Items[1].Selected && W.Album.Changed));
+	}
 }

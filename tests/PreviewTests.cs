@@ -136,18 +136,11 @@ public class PreviewTests
 	static Func<string> AnswerMessageBox(DialogResult button)
 	{
 		string text = null;
-		Thread answer = new Thread(() =>
+		Thread answer = App.Answer(f => f.GetType().Name == "MessageBoxForm", box =>
 		{
-			Form box = null;
-			App.Wait(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible)) != null);
-			box.BeginInvoke(new MethodInvoker(() =>
-			{
-				text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-				box.DialogResult = button;
-			}));
-		});
-		answer.IsBackground = true;
-		answer.Start();
+			text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+			box.DialogResult = button;
+		}, repeat: true);
 		return () => { answer.Join(); App.Wait(() => text != null); return text; };
 	}
 

@@ -114,22 +114,7 @@ public class PublishTests
 	}
 
 	/// <summary>Closes the result MessageBox: the visible form other than the main window and the dialogs.</summary>
-	static void CloseResult()
-	{
-		Thread t = new Thread(() =>
-		{
-			DateTime end = DateTime.Now.AddSeconds(120);
-			while (DateTime.Now < end)
-			{
-				Form found = null;
-				try { foreach (Form f in Application.OpenForms) if (f.Visible && !(f is frmMain || f is frmPublish || f is frmUnpublish || f is frmProgressDual)) found = f; } catch { }
-				if (found != null) { found.BeginInvoke(new MethodInvoker(found.Close)); return; }
-				Thread.Sleep(50);
-			}
-		});
-		t.IsBackground = true;
-		t.Start();
-	}
+	static void CloseResult() => App.Answer(f => !(f is frmPublish || f is frmUnpublish || f is frmProgressDual), f => f.Close(), 120, true);
 
 	static T Get<T>(Form f, string name) => (T)f.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
 

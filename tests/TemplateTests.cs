@@ -231,20 +231,5 @@ public class TemplateTests
 	});
 
 	/// <summary>Answers the next visible form whose type has the given name (Mono's own dialogs are internal), on its thread.</summary>
-	static void AnswerForm(string typeName, Action<Form> act)
-	{
-		Thread t = new Thread(() =>
-		{
-			DateTime end = DateTime.Now.AddSeconds(30);
-			while (DateTime.Now < end)
-			{
-				Form found = null;
-				try { foreach (Form f in Application.OpenForms) if (f.GetType().Name == typeName && f.Visible) found = f; } catch { }
-				if (found != null) { found.BeginInvoke(new MethodInvoker(() => act(found))); return; }
-				Thread.Sleep(50);
-			}
-		});
-		t.IsBackground = true;
-		t.Start();
-	}
+	static void AnswerForm(string typeName, Action<Form> act) => App.Answer(f => f.GetType().Name == typeName, act, repeat: true);
 }
