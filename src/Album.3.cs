@@ -183,8 +183,9 @@ namespace Telvovik
 
 
 		/// <summary>
-		/// Any format other than jpeg, jpg or png leaves the name unchanged. So does an invalid
-		/// path, because of the catch below.
+		/// The extensions match AlbumVariant.Extension, under which Save writes the variant images.
+		/// Any other format leaves the name unchanged. So does an invalid path, because of the
+		/// catch below.
 		/// </summary>
 		public static string getAdjustedFilename(string Filename, string Format)
 		{
@@ -197,9 +198,13 @@ namespace Telvovik
 				{
 					return System.IO.Path.ChangeExtension(Filename, "jpg");
 				}
-				else if (Format.ToLower() == "png")
+				else if (Format.ToLower() == "png" || Format.ToLower() == "gif" || Format.ToLower() == "bmp")
 				{
-					return System.IO.Path.ChangeExtension(Filename, "png"); 
+					return System.IO.Path.ChangeExtension(Filename, Format.ToLower()); 
+				}
+				else if (Format.ToLower() == "tiff")
+				{
+					return System.IO.Path.ChangeExtension(Filename, "tif");
 				}
 				else
 				{

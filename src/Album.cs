@@ -374,13 +374,15 @@ namespace Telvovik
 				string FolderPath1 = Path.Combine(OutputRootFolder.FullName, AlbumImagePath);
 				string FolderPath2 = Path.Combine(OutputRootFolder.FullName, AlbumMediaPath);
 				string CommonPath1 = getCommonPath(FolderPath1, FolderPath2);
+				// getCommonPath ends in a separator, so the root is compared with one as well.
+				string RootPath = OutputRootFolder.FullName.Replace("/", "\\").TrimEnd('\\') + "\\";
 
 				// A shared parent is deleted as a single folder only when it lies strictly inside
 				// the output root, so the root itself or a folder outside it is never removed
 				// whole. With root C:\out and paths img\a and img\b, the common path C:\out\img
 				// qualifies; with paths a and b, the common path equals the root and each folder
 				// is deleted on its own.
-				if ((CommonPath1.Replace("/", "\\").IndexOf(OutputRootFolder.FullName.Replace("/", "\\")) == 0) && (CommonPath1.Length > OutputRootFolder.FullName.Length))
+				if ((CommonPath1.Replace("/", "\\").IndexOf(RootPath) == 0) && (CommonPath1.Length > RootPath.Length))
 				{
 					DeleteSavedAlbumFolder(CommonPath1);
 				}
@@ -395,7 +397,7 @@ namespace Telvovik
 				string CommonPath2 = getCommonPath(FolderPath3, FolderPath4);
 
 				// Same rule for the engine and theme folders.
-				if ((CommonPath2.Replace("/", "\\").IndexOf(OutputRootFolder.FullName.Replace("/", "\\")) == 0) && (CommonPath2.Length > OutputRootFolder.FullName.Length))
+				if ((CommonPath2.Replace("/", "\\").IndexOf(RootPath) == 0) && (CommonPath2.Length > RootPath.Length))
 				{
 					DeleteSavedAlbumFolder(CommonPath2);
 				}
@@ -413,7 +415,9 @@ namespace Telvovik
 			try
 			{
 				DirectoryInfo AlbumFolder = new DirectoryInfo(FolderPath);
-				if (AlbumFolder.Exists)
+				// An empty image, media, engine or theme path names the output root itself, which
+				// also holds files that are not the album's.
+				if (AlbumFolder.Exists && AlbumFolder.FullName.TrimEnd('/', '\\') != OutputRootFolder.FullName.TrimEnd('/', '\\'))
 				{
 					try
 					{

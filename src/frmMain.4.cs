@@ -205,6 +205,10 @@ namespace Telvovik
 						return false;
 					}
 				}
+				else
+				{
+					Settings.OverwriteMode = "Ask";
+				}
 				// The chosen location becomes the default for the next Save As and the album's
 				// output target.
 				Settings.OutputPath = OutputFileInfo.DirectoryName;

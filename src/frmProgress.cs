@@ -169,13 +169,8 @@ namespace Telvovik
 
 		public new void Hide()
 		{
-			workerClosing = true;
-			if (InvokeRequired)
-			{
-				BeginInvoke(new MethodInvoker(base.Hide));
-				return;
-			}
-			base.Hide();
+			// Closed, not hidden: on Mono a modal loop ended by hiding leaves the owner unable to close.
+			Close();
 		}
 
 		public new void Close()
@@ -191,10 +186,12 @@ namespace Telvovik
 
 		private void ShowState()
 		{
-			lblTitle.Text = title;
-			lblMessage.Text = stop ? "Stopping..." : message;
-			pgbProgress.Maximum = maximum;
-			pgbProgress.Value = this.value;
+			// Only changes are drawn, so the timer does not repaint the window ten times a second.
+			string text = stop ? "Stopping..." : message;
+			if (lblTitle.Text != title) {lblTitle.Text = title;}
+			if (lblMessage.Text != text) {lblMessage.Text = text;}
+			if (pgbProgress.Maximum != maximum) {pgbProgress.Maximum = maximum;}
+			if (pgbProgress.Value != this.value) {pgbProgress.Value = this.value;}
 		}
 
 		private void frmProgress_Shown(object sender, System.EventArgs e)
@@ -214,8 +211,11 @@ namespace Telvovik
 			if (! WorkerThread.IsAlive)
 			{
 				tmrWorker.Enabled = false;
-				workerClosing = true;
-				base.Close();
+				if (Visible)
+				{
+					workerClosing = true;
+					base.Close();
+				}
 			}
 		}
 

@@ -12,9 +12,10 @@ public class SaveTests
 	/// A three-photo album with a title and background audio, set to save as "album.htm" in a new
 	/// folder, as the Save As dialog leaves it. Returns that folder.
 	/// </summary>
-	static string NewAlbum(string format)
+	static string NewAlbum(string format, string variantFormat = "JPEG")
 	{
 		App.NewAlbum();
+		App.Do(() => { new AlbumVariant(App.Window.lvwVariants.Items[0]).Format = variantFormat; });
 		App.AddPhotos(App.MakePhotos(3));
 		string root = Path.Combine(App.Temp, "save-" + Guid.NewGuid().ToString("N"));
 		string audio = Path.Combine(App.Temp, "music.mp3");
@@ -66,18 +67,20 @@ public class SaveTests
 		((Button)f.GetType().GetField(button, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).PerformClick();
 
 	[Theory]
-	[InlineData("Web Page, complete", "album_files/")]
-	[InlineData("Web Page + folders", "")]
-	public void SaveWritesEveryFileAndSaveAgainReplacesThem(string format, string files)
+	[InlineData("Web Page, complete", "album_files/", "JPEG")]
+	[InlineData("Web Page + folders", "", "GIF")]
+	public void SaveWritesEveryFileAndSaveAgainReplacesThem(string format, string files, string variantFormat)
 	{
-		string root = NewAlbum(format);
+		string root = NewAlbum(format, variantFormat);
 		Save(root);
 
 		Assert.False(App.Window.Album.Changed);
 		string page = File.ReadAllText(Path.Combine(root, "album.htm"));
 		Assert.Contains("<script src=\"" + files + "album.js\">", page);
 		Assert.Contains("albumTitle       = \"Holiday\"", File.ReadAllText(Path.Combine(root, files + "album.js")));
-		foreach (string file in new[] { "content/image/standard/photo1.jpg", "content/image/standard/photo2.jpg", "content/image/standard/photo3.jpg",
+		// Publish and Open look the images up by getAdjustedFilename.
+		foreach (string file in new[] { "content/image/standard/" + Album.getAdjustedFilename("photo1.jpg", variantFormat),
+			"content/image/standard/" + Album.getAdjustedFilename("photo3.jpg", variantFormat),
 			"content/media/music.mp3", "telvovik/themes/default.css", "telvovik/themes/default.js", "telvovik/engine/main.js",
 			"telvovik/engine/lite.js", "telvovik/engine/base.css", "telvovik/engine/company.gif", "telvovik/engine/product.gif", "telvovik/engine/media.gif" })
 			Assert.True(File.Exists(Path.Combine(root, files + file)), file);
@@ -87,6 +90,66 @@ public class SaveTests
 		Save(root);
 		Assert.Contains("Holiday 2", File.ReadAllText(Path.Combine(root, files + "album.js")));
 		Assert.NotEqual("old", File.ReadAllText(Path.Combine(root, files + "telvovik/engine/main.js")));
+		App.NewAlbum();
+	}
+
+	[Fact]
+	public void DeleteOnSaveNeverDeletesTheOutputFolder()
+	{
+		string root = NewAlbum("Web Page + folders");
+		string other = Path.Combine(root, "other.txt");
+		Directory.CreateDirectory(root);
+		File.WriteAllText(other, "not the album's");
+		// Image and media folders side by side in the output folder, then an empty image path.
+		foreach (string imagePath in new[] { "image/", "" })
+		{
+			App.Do(() => { App.Window.Album.AlbumImagePath = imagePath; App.Window.Album.AlbumMediaPath = "media/"; App.Window.Album.Changed = true; });
+			Save(root);
+			Assert.True(File.Exists(other));
+			Assert.True(File.Exists(Path.Combine(root, imagePath + "standard/photo1.jpg")));
+		}
+		App.NewAlbum();
+	}
+
+	[Fact]
+	public void KeepAllKeepsExistingFilesButWritesTheAlbumPage()
+	{
+		string root = NewAlbum("Web Page + folders");
+		Save(root);
+		string main = Path.Combine(root, "telvovik/engine/main.js"), page = Path.Combine(root, "album.htm");
+		File.WriteAllText(main, "kept");
+		File.WriteAllText(page, "old");
+		App.Do(() => { App.Window.Settings.DeleteOnSave = 0; App.Window.Album.Changed = true; });
+		try { SaveAfterDialogs("Keep All"); }
+		finally { App.Do(() => { App.Window.Settings.DeleteOnSave = 1; }); }
+		Assert.Equal("kept", File.ReadAllText(main));
+		Assert.Contains("<script src=\"album.js\">", File.ReadAllText(page));
+		App.NewAlbum();
+	}
+
+	[Fact]
+	public void StopEndsTheSaveBeforeTheAlbumPage()
+	{
+		string root = NewAlbum("Web Page + folders");
+		Save(root);
+		string page = Path.Combine(root, "album.htm");
+		File.WriteAllText(page, "old");
+		App.Do(() => { App.Window.Settings.DeleteOnSave = 0; App.Window.Album.Changed = true; });
+		// While the save asks about the first photo, the user clicks Stop (the prompt has disabled
+		// the progress dialog, so its click is raised directly), keeps the photo and closes the
+		// "Cancelled by user" message.
+		App.Answer(f => f.Text == "Confirm Page Image Replace", ask =>
+		{
+			frmProgress progress = App.Window.ProgressDialog;
+			progress.Invoke(new MethodInvoker(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(progress.GetType().GetField("btnStop", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(progress), new object[] { EventArgs.Empty })));
+			foreach (Control c in ask.Controls) if (c.Text == "Keep") ((Button)c).PerformClick();
+		});
+		App.Answer(f => f.GetType().Name == "MessageBoxForm", f => f.Close(), repeat: true);
+		try { SaveAfterDialogs("Ask"); }
+		finally { App.Do(() => { App.Window.Settings.DeleteOnSave = 1; }); }
+		Assert.Equal("old", File.ReadAllText(page));
+		Assert.True(App.Window.Album.Changed);
 		App.NewAlbum();
 	}
 }
