@@ -128,11 +128,16 @@ public static class App
 		for (int i = 0; i < count; i++)
 		{
 			paths[i] = Path.Combine(folder, "photo" + (i + 1) + ".jpg");
-			using (Bitmap b = new Bitmap(120 + 10 * i, 90))
+			int n = i;
+			// Drawn on the window's thread: drawing on two threads at once can corrupt Mono's GDI+.
+			Do(() =>
 			{
-				using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.FromArgb(40 * i % 255, 100, 200));
-				b.Save(paths[i], ImageFormat.Jpeg);
-			}
+				using (Bitmap b = new Bitmap(120 + 10 * n, 90))
+				{
+					using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.FromArgb(40 * n % 255, 100, 200));
+					b.Save(paths[n], ImageFormat.Jpeg);
+				}
+			});
 		}
 		return paths;
 	}
