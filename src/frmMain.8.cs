@@ -215,66 +215,34 @@ namespace Telvovik
 
 		private void mnuListSmallVariant_Click(object sender, System.EventArgs e)
 		{
-			ListViewItem Item = getFocusedItem(this.lvwVariants);
-			if (Item != null)
-			{
-				Cursor.Current = Cursors.WaitCursor;
-				ListViewItem OldItem = this.Album.albSmallVariant;
-				new AlbumVariant(Item).SmallVariant = true;
-				if (OldItem != null)
-				{
-					new AlbumVariant(OldItem).UpdateStatus(false);
-				}
-				UpdatePreview();
-				UpdateStatus(true);
-				Cursor.Current = Cursors.Default;
-			}
+			setVariantRole(this.Album.albSmallVariant, delegate(AlbumVariant Variant) { Variant.SmallVariant = true; });
 		}
 
 		private void mnuListLargeVariant_Click(object sender, System.EventArgs e)
 		{
-			ListViewItem Item = getFocusedItem(this.lvwVariants);
-			if (Item != null)
-			{
-				Cursor.Current = Cursors.WaitCursor;
-				ListViewItem OldItem = this.Album.albLargeVariant;
-				new AlbumVariant(Item).LargeVariant = true;
-				if (OldItem != null)
-				{
-					new AlbumVariant(OldItem).UpdateStatus(false);
-				}
-				UpdatePreview();
-				UpdateStatus(true);
-				Cursor.Current = Cursors.Default;
-			}
+			setVariantRole(this.Album.albLargeVariant, delegate(AlbumVariant Variant) { Variant.LargeVariant = true; });
 		}
 
 		private void mnuListPageVariant_Click(object sender, System.EventArgs e)
 		{
-			ListViewItem Item = getFocusedItem(this.lvwVariants);
-			if (Item != null)
-			{
-				Cursor.Current = Cursors.WaitCursor;
-				ListViewItem OldItem = this.Album.albPageVariant;
-				new AlbumVariant(Item).PageVariant = true;
-				if (OldItem != null)
-				{
-					new AlbumVariant(OldItem).UpdateStatus(false);
-				}
-				UpdatePreview();
-				UpdateStatus(true);
-				Cursor.Current = Cursors.Default;
-			}
+			setVariantRole(this.Album.albPageVariant, delegate(AlbumVariant Variant) { Variant.PageVariant = true; });
 		}
 
 		private void mnuListBestVariant_Click(object sender, System.EventArgs e)
+		{
+			setVariantRole(this.Album.albBestVariant, delegate(AlbumVariant Variant) { Variant.BestVariant = true; });
+		}
+
+		/// <summary>
+		/// Gives the focused variant a role and redraws the row of the variant that held it.
+		/// </summary>
+		private void setVariantRole(ListViewItem OldItem, Action<AlbumVariant> SetRole)
 		{
 			ListViewItem Item = getFocusedItem(this.lvwVariants);
 			if (Item != null)
 			{
 				Cursor.Current = Cursors.WaitCursor;
-				ListViewItem OldItem = this.Album.albBestVariant;
-				new AlbumVariant(Item).BestVariant = true;
+				SetRole(new AlbumVariant(Item));
 				if (OldItem != null)
 				{
 					new AlbumVariant(OldItem).UpdateStatus(false);
