@@ -1314,7 +1314,11 @@ namespace Telvovik
                 {
                     throw new InterruptedByUserException();
                 }
-                Application.DoEvents();
+                // The loader thread must not pump the window's messages.
+                if (!this.BaseItem.ListView.InvokeRequired)
+                {
+                    Application.DoEvents();
+                }
             }
         }
                 

@@ -730,8 +730,8 @@ namespace Telvovik
 				EncryptedBytes		= CipherStream.ToArray();
 				CipherStream.Close();
 
-				// Note that the outgoing encrypted data is native unicode bytes
-				Result				= ByteConverter.GetString(EncryptedBytes);
+				// The outgoing encrypted data is Base64, so every cipher byte survives as text
+				Result				= Convert.ToBase64String(EncryptedBytes);
 
 				return Result;
 			}
@@ -751,7 +751,7 @@ namespace Telvovik
 			try
 			{
 				UnicodeEncoding	ByteConverter		= new UnicodeEncoding();
-				byte[]			EncryptedBytes		= ByteConverter.GetBytes(Data);
+				byte[]			EncryptedBytes		= Convert.FromBase64String(Data);
 				MemoryStream	CipherStream		= new MemoryStream();
 				TripleDESCryptoServiceProvider
 								CryptoService		= new TripleDESCryptoServiceProvider();

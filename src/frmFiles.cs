@@ -78,7 +78,6 @@ namespace Telvovik
 			// btnOK
 			// 
 			this.btnOK.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(228, 212);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(72, 24);
@@ -354,13 +353,13 @@ namespace Telvovik
 				{
 					MessageBox.Show("Please specify every support file.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					txtFile.Focus();
-					this.DialogResult = DialogResult.None;
 					return;
 				}
 			}
 			SetData();
 			MainForm.UpdateStatus(true);
 			MainForm.UpdatePreview();
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void btnBrowseEngineLite_Click(object sender, System.EventArgs e)

@@ -508,24 +508,51 @@ namespace Telvovik
 			Cursor.Current = Cursors.Default;
 		}
 
+		// Lists the photos' output names as "|a.jpg|b.jpg|".
+
+		internal string getImageOutputNames()
+		{
+			string t = "|";
+			for (int n = 0; n < lvwPages.Items.Count; n++)
+			{
+				AlbumPage Page = new AlbumPage(lvwPages.Items[n]);
+				if (Page.ImageOutputName != "")
+				{
+					t += Page.ImageOutputName + "|";
+				}
+			}
+			return t;
+		}
+
+		// Makes a photo's output name from its file name, numbered while it is among the names t.
+
+		internal string getImageOutputName(FileInfo PhotoE, string t)
+		{
+			string sA = Album.getInternetFilename(PhotoE.Name, Settings.ContentFilenameSafe,
+				Settings.ContentFilenameCase, Settings.ContentExtensionCase);
+
+			// Numbering starts at 2, so clashes give photo.jpg, photo(2).jpg, photo(3).jpg.
+			int n = 1;
+			while (t.IndexOf("|" + sA + "|") > -1)
+			{
+				n++;
+				sA = Album.getInternetFilename(System.IO.Path.GetFileNameWithoutExtension(PhotoE.Name) +
+					"(" + n.ToString() + ")" + System.IO.Path.GetExtension(PhotoE.Name), Settings.ContentFilenameSafe,
+					Settings.ContentFilenameCase, Settings.ContentExtensionCase);
+			}
+			return sA;
+		}
+
 		private void AddImages()
 		{
-			int i, n;
+			int i;
 			string s, sA, t;
 			AlbumPage Page;
 			FileInfo PhotoE;
 
 			// Check existing filenames
 
-			t = "|";
-			for (n = 0; n < lvwPages.Items.Count; n++)
-			{
-				Page = new AlbumPage(lvwPages.Items[n]);
-				if (Page.ImageOutputName != "")
-				{
-					t += Page.ImageOutputName + "|";
-				}
-			}
+			t = getImageOutputNames();
 
 			// Check sort order
 
@@ -541,20 +568,9 @@ namespace Telvovik
 			for (i = 0; i < WorkFiles.Length; i++)
 			{
 				PhotoE = new FileInfo(WorkFiles[i]);
-				sA = Album.getInternetFilename(PhotoE.Name, Settings.ContentFilenameSafe,
-					Settings.ContentFilenameCase, Settings.ContentExtensionCase);
-
-				// Numbering starts at 2, so clashes give photo.jpg, photo(2).jpg, photo(3).jpg.
 				// Each name chosen is added to t, so duplicates within the same batch are numbered
 				// too.
-				n = 1;
-				while (t.IndexOf("|" + sA + "|") > -1)
-				{
-					n++;
-					sA = Album.getInternetFilename(System.IO.Path.GetFileNameWithoutExtension(PhotoE.Name) +
-						"(" + n.ToString() + ")" + System.IO.Path.GetExtension(PhotoE.Name), Settings.ContentFilenameSafe,
-						Settings.ContentFilenameCase, Settings.ContentExtensionCase);
-				}
+				sA = getImageOutputName(PhotoE, t);
 				t += sA + "|";
 
 				switch (Settings.CaptionMode)

@@ -432,19 +432,21 @@ namespace Telvovik
 			Label1.AutoSize = true;
 			Label1.Text = Message;
 			// Pad keeps the text from touching the label edge. Short text is widened by the same 4
-			// px below.
-			if (Label1.Width + Pad > MaxWidth)
+			// px below. The preferred size is known before the label is shown; its Width is not.
+			if (Label1.PreferredWidth + Pad > MaxWidth)
 			{
-				int newHeight = Label1.Height * (Label1.Width / MaxWidth + 1);
+				int newHeight = Label1.PreferredHeight * (Label1.PreferredWidth / MaxWidth + 1);
 				Label1.AutoSize = false;
 				Label1.Width = MaxWidth;
 				Label1.Height = newHeight;
 			}
 			else
 			{
-				int newWidth = Label1.Width + Pad;
+				int newWidth = Label1.PreferredWidth + Pad;
+				int newHeight = Label1.PreferredHeight;
 				Label1.AutoSize = false;
 				Label1.Width = newWidth;
+				Label1.Height = newHeight;
 			}
 			f.Controls.Add(Label1);
 			System.Windows.Forms.Button[] DialogButtons;
@@ -580,6 +582,7 @@ namespace Telvovik
 			publishDialogForm.MainForm = this;
 			publishDialogForm.GetData();
 			publishDialogForm.ShowDialog(this);
+			publishDialogForm.Dispose();
 			#endregion
         }
 		private void mnuUnpublish_Click(object sender, System.EventArgs e)
@@ -589,6 +592,7 @@ namespace Telvovik
 			unpublishDialogForm.MainForm = this;
 			unpublishDialogForm.GetData();
 			unpublishDialogForm.ShowDialog(this);
+			unpublishDialogForm.Dispose();
 			#endregion
         }
 		#endregion

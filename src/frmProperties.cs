@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 namespace Telvovik
@@ -777,6 +778,11 @@ namespace Telvovik
 						Page.Flip = chbMirror.Checked ? 1 : 0;
 					}
 					Page.ImageSourcePath = txtImage.Text;
+					// A photo inserted by hand is named from its image as Add Photos names it.
+					if (txtImageOutput.Text == "" && txtImage.Text != "")
+					{
+						txtImageOutput.Text = MainForm.getImageOutputName(new FileInfo(txtImage.Text), MainForm.getImageOutputNames());
+					}
 					Page.ImageOutputName = txtImageOutput.Text;
 					Page.MediaSourcePath = txtMedia.Text;
 					Page.MediaOutputName = txtMediaOutput.Text;
@@ -861,11 +867,16 @@ namespace Telvovik
 		private void cbxVariant_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// Only the fields the chosen mode and format use can be edited, and only those are
-			// written back. Copy keeps the source file, so it has no format.
+			// written back. Copy keeps the source file, so it has no format; any other mode takes
+			// JPEG until a format is chosen.
 			nudWidth.Enabled = Array.IndexOf(SizedModes, cbxMode.Text) > -1;
 			nudHeight.Enabled = nudWidth.Enabled;
 			nudPercent.Enabled = cbxMode.Text == "Scale";
 			cbxFormat.Enabled = cbxMode.Text != "Copy";
+			if (cbxFormat.Enabled && cbxFormat.SelectedIndex < 0)
+			{
+				cbxFormat.SelectedItem = "JPEG";
+			}
 			nudQuality.Enabled = cbxFormat.Enabled && cbxFormat.Text == "JPEG";
 			cbxCompression.Enabled = cbxFormat.Enabled && cbxFormat.Text == "TIFF";
 		}

@@ -211,7 +211,6 @@ namespace Telvovik
 			// btnOK
 			// 
 			this.btnOK.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(204, 268);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(72, 24);
@@ -302,7 +301,6 @@ namespace Telvovik
 			if (txtHost.Text.Trim() == "" || txtFilename.Text.Trim() == "")
 			{
 				MessageBox.Show("Please enter the FTP host and the page name.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-				this.DialogResult = DialogResult.None;
 				return;
 			}
 			SetData();
@@ -326,6 +324,7 @@ namespace Telvovik
 			{
 				MessageBox.Show(MainForm.Album.PublishResult, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 	}
 }

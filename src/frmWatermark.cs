@@ -502,7 +502,6 @@ namespace Telvovik
 			// 
 			// btnFont
 			// 
-			this.btnFont.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnFont.Location = new System.Drawing.Point(8, 44);
 			this.btnFont.Name = "btnFont";
 			this.btnFont.Size = new System.Drawing.Size(48, 20);
@@ -1217,9 +1216,6 @@ namespace Telvovik
 				tbrSize.Value = (int)WatermarkFont.SizeInPoints;
 				Control_Updated(sender, e);
 			}
-			// btnFont has DialogResult OK in the designer, so clicking it would close this dialog.
-			// Resetting DialogResult to None keeps the form open after the font dialog returns.
-			this.DialogResult = DialogResult.None;
 		}
 
 		private void Control_Updated(object sender, System.EventArgs e) {

@@ -163,6 +163,37 @@ public static class App
 	}
 
 	/// <summary>
+	/// Opens a dialog through its menu handler, makes the edit given and clicks the button named,
+	/// closing what that shows (a warning, the font dialog). Tells whether the dialog is still open
+	/// once its modal loop has run on, and then cancels it.
+	/// </summary>
+	public static bool StaysOpen<T>(string handler, Action<T> edit, string button) where T : Form
+	{
+		T dialog = null;
+		bool clicked = false, open = false;
+		Func<string, Button> get = name => (Button)typeof(T).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+		Answer<T>(f =>
+		{
+			dialog = f;
+			edit(f);
+			Answer(x => !(x is T), x => x.Close(), repeat: true);
+			get(button).PerformClick();
+			clicked = true;
+		});
+		Thread check = new Thread(() =>
+		{
+			Wait(() => clicked);
+			Thread.Sleep(500);
+			open = Do(() => dialog.Visible);
+			if (open) Do(() => get("btnCancel").PerformClick());
+		});
+		check.Start();
+		Handler(handler);
+		check.Join();
+		return open;
+	}
+
+	/// <summary>
 	/// Answers the next modal form of type T that opens, on its own thread, with the action given
 	/// (a button click, say). Returns the thread that waits for it.
 	/// </summary>

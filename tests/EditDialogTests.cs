@@ -24,14 +24,14 @@ public class EditDialogTests
 	/// File > Save into a new folder as "album.htm": the page is made first, so Save takes its
 	/// plain path and shows no file dialog. Returns the folder.
 	/// </summary>
-	static string Save()
+	static string Save(string title = "Edits")
 	{
 		string root = Path.Combine(App.Temp, "edit-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(root);
 		File.WriteAllText(Path.Combine(root, "album.htm"), "");
 		App.Do(() =>
 		{
-			App.Window.Album.Title = "Edits";
+			App.Window.Album.Title = title;
 			App.Window.Album.OutputRootFolder = new DirectoryInfo(root);
 			App.Window.Album.AlbumPageOutputName = "album.htm";
 		});
@@ -44,6 +44,27 @@ public class EditDialogTests
 		Thread answer = App.Answer<frmAfterSave>(f => f.Close());
 		App.Handler("mnuSave_Click");
 		answer.Join();
+	}
+
+	[Fact]
+	public void TitlesOfANewAlbumReachTheWindowAndTheSavedScript()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		bool captions = false;
+		Edit<frmTitles>("mnuEditTitles_Click", f =>
+		{
+			captions = f.chbCaptionIndex.Checked && f.chbCaptionPage.Checked && !f.rdbCaptionOverride.Checked;
+			f.txtTitle.Text = "Trip";
+			f.txtDescription.Text = "Summer";
+			f.ExitLink = "Home";
+		});
+		Assert.True(captions);
+		Assert.Equal("Trip|Summer|Home", App.Do(() => App.Field<TextBox>("txtTitle").Text + "|" + App.Field<TextBox>("txtDescription").Text + "|" + App.Field<TextBox>("txtExitLink").Text));
+		string script = File.ReadAllText(Path.Combine(Save("Trip"), "album_files/album.js"));
+		Assert.Contains("albumDescription = \"Summer\"", script);
+		Assert.Contains("albumExitLink    = \"Home\"", script);
+		Assert.Contains("albumIndexCaption       = \"On\"", script);
 	}
 
 	[Fact]
@@ -102,19 +123,7 @@ public class EditDialogTests
 	public void SupportFilesStayOpenWhileASlotIsEmpty()
 	{
 		App.NewAlbum();
-		bool open = false;
-		Thread answer = App.Answer<frmFiles>(f =>
-		{
-			Control<TextBox>(f, "txtIconMedia").Text = "";
-			// The warning is a modal message box over the dialog; close it once it shows.
-			App.Answer(x => x.GetType().Name == "MessageBoxForm", x => x.Close(), repeat: true);
-			Control<Button>(f, "btnOK").PerformClick();
-			open = f.Visible && f.DialogResult == DialogResult.None;
-			Control<Button>(f, "btnCancel").PerformClick();
-		});
-		App.Handler("mnuSupportFiles_Click");
-		answer.Join();
-		Assert.True(open);
+		Assert.True(App.StaysOpen<frmFiles>("mnuSupportFiles_Click", f => Control<TextBox>(f, "txtIconMedia").Text = "", "btnOK"));
 		Assert.Equal("media.gif", App.Window.Album.IconMedia.OutputName);
 	}
 
@@ -125,6 +134,15 @@ public class EditDialogTests
 		Edit<frmOptions>("mnuToolsOptions_Click", f => Control<ComboBox>(f, "cboTitleBar").SelectedIndex = 0);
 		Assert.Equal("TelvovikMaker", App.Do(() => App.Window.Text));
 		App.Do(() => { App.Window.Settings.TitleBar = 1; });
+	}
+
+	[Fact]
+	public void WatermarkStaysOpenAfterTheFontDialog()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		Save();
+		Assert.True(App.StaysOpen<frmWatermark>("mnuWatermark_Click", f => { }, "btnFont"));
 	}
 
 	[Fact]

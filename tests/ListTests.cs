@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Telvovik;
 using Xunit;
@@ -356,5 +358,40 @@ public class ListTests
 		App.Handler("mnuListInsert_Click");
 		Assert.Equal("Photo1,Inserted,Photo2", Captions(W.lvwPages));
 		App.Do(() => Assert.True(W.lvwPages.Items[1].Selected && W.Album.Changed));
+	}
+
+	[Fact]
+	public void TheLoaderLeavesTheWindowsMessagesToTheWindowsThread()
+	{
+		App.NewAlbum();
+		string[] photos = App.MakePhotos(5);
+		App.Do(() => { W.WorkFiles = photos; });
+		App.Call("AddImages");
+		App.Call("UpdateImages");
+		Thread loader = App.Field<Thread>("LoadThread");
+		App.WaitLoaded();
+		// Mono's X11 driver keeps a message queue for each thread that has pumped messages.
+		Hashtable queues = (Hashtable)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("MessageQueues", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		Assert.NotNull(loader);
+		Assert.False(queues.ContainsKey(loader));
+	}
+
+	[Fact]
+	public void BackgroundLoadTipShowsItsWholeText()
+	{
+		App.NewAlbum();
+		App.Do(() => { W.Settings.BackgroundLoadTip = true; W.Settings.SessionBackgroundLoadTip = true; });
+		bool whole = false;
+		App.Answer(f => f.Text.EndsWith(" Tip"), f =>
+		{
+			Label text = f.Controls.OfType<Label>().Single();
+			CheckBox check = f.Controls.OfType<CheckBox>().Single();
+			whole = text.Width >= text.PreferredWidth && text.Height >= text.PreferredHeight && check.Width >= check.PreferredSize.Width;
+			check.Checked = true;
+			f.AcceptButton.PerformClick();
+		});
+		App.AddPhotos(App.MakePhotos(2));
+		Assert.True(whole);
+		Assert.False(W.Settings.BackgroundLoadTip);
 	}
 }

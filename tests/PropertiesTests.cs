@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Telvovik;
 using Xunit;
@@ -85,6 +87,38 @@ public class PropertiesTests
 			Assert.Equal("var blue = 1;", File.ReadAllText(Path.Combine(w.Album.PreviewThemeFolder.FullName, t.ScriptPreviewName)));
 			Assert.Equal("body { color: blue; }", File.ReadAllText(Path.Combine(w.Album.PreviewThemeFolder.FullName, t.StylesheetPreviewName)));
 		});
+	}
+
+	[Fact]
+	public void NewVariantThatResizesTakesJpegAndItsImagesAreWritten()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		frmMain w = App.Window;
+		App.Handler("mnuAdvancedTabs_Click");
+		App.Do(() => { App.Field<TabControl>("tclEdit").SelectedTab = (TabPage)w.lvwVariants.Parent; });
+		App.Answer<frmProperties>(f => { ((ComboBox)typeof(frmProperties).GetField("cbxMode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).SelectedItem = "Fit"; f.btnOK.PerformClick(); });
+		App.Handler("mnuListInsert_Click");
+		App.Handler("mnuAdvancedTabs_Click");
+		App.WaitLoaded();
+		App.Do(() =>
+		{
+			AlbumVariant v = new AlbumVariant(w.lvwVariants.Items.Cast<ListViewItem>().Single(i => i.Text == "New"));
+			Assert.Equal("JPEG(85)", v.CompoundFormat);
+			Assert.True(File.Exists(Path.Combine(w.Album.PreviewImageFolder.FullName, v.PreviewPath, new AlbumPage(w.lvwPages.Items[0]).ImagePreviewName)));
+		});
+	}
+
+	[Fact]
+	public void InsertedPhotoIsNamedFromItsImageAsAddPhotosNamesIt()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		string again = App.MakePhotos(1)[0];
+		App.Answer<frmProperties>(f => { f.txtCaption.Text = "Again"; f.txtImage.Text = again; f.btnOK.PerformClick(); });
+		App.Handler("mnuListInsert_Click");
+		App.WaitLoaded();
+		Assert.Equal("photo1(2).jpg", App.Do(() => new AlbumPage(App.Window.lvwPages.Items.Cast<ListViewItem>().Single(i => i.Text == "Again")).ImageOutputName));
 	}
 
 	[Fact]

@@ -49,19 +49,32 @@ public class PublishTests
 		// Unpublish deletes what the log lists, whatever "delete orphans" says.
 		Publish("three", Password, false);
 		Assert.True(Directory.Exists(Path.Combine(Root, "three")));
+		string prefilled = null;
 		App.Answer<frmUnpublish>(f =>
 		{
 			foreach (ListViewItem item in Get<ListView>(f, "lvwAlbums").Items) item.Selected = item.SubItems[1].Text.Contains("/three/");
-			// The logged password does not always decrypt (its cipher text goes through UTF-16), so it is typed in.
-			Get<TextBox>(f, "txtPassword").Text = Password;
+			prefilled = Get<TextBox>(f, "txtPassword").Text;
 			Get<Button>(f, "btnOK").PerformClick();
 			Get<Button>(f, "btnCancel").PerformClick();
 		});
 		CloseResult();
 		App.Handler("mnuUnpublish_Click");
+		Assert.Equal(Password, prefilled);
 		Assert.Equal("Good", App.Window.Album.PublishResult);
 		Assert.False(Directory.Exists(Path.Combine(Root, "three")));
 		Assert.Empty(Log().SelectNodes("/publishlog/publish[contains(@targetpath, '/three/')]"));
+	}
+
+	[Fact]
+	public void StoredPasswordsDecryptToThemselves()
+	{
+		ApplicationSettings settings = App.Window.Settings;
+		Random random = new Random(7);
+		for (int i = 0; i < 300; i++)
+		{
+			string value = "secret" + new string((char)random.Next(32, 0xD000), i % 12);
+			Assert.Equal(value, settings.Decrypt(settings.Encrypt(value)));
+		}
 	}
 
 	[Fact]
@@ -72,6 +85,20 @@ public class PublishTests
 		Assert.StartsWith("Album was not published due to the following problem:", App.Window.Album.PublishResult);
 		Assert.Contains("Login to 127.0.0.1 failed", App.Window.Album.PublishResult);
 		Assert.False(Directory.Exists(Path.Combine(Root, "four")));
+	}
+
+	[Fact]
+	public void PublishWithoutAHostStaysOpenAndLeavesNothingToTheFinalizer()
+	{
+		SaveAlbum();
+		frmPublish shown = null;
+		Assert.True(App.StaysOpen<frmPublish>("mnuPublish_Click", f => { shown = f; Get<TextBox>(f, "txtHost").Text = ""; }, "btnOK"));
+		// Mono may throw on the finalizer thread when it finalizes an undisposed dialog.
+		Assert.True(shown.IsDisposed);
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
 	}
 
 	/// <summary>Saves a new one-photo album with File > Save over an earlier page (no file dialog) and returns its folder.</summary>
