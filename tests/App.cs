@@ -142,15 +142,20 @@ public static class App
 		return paths;
 	}
 
-	/// <summary>Adds photos as Add Photos does once its file dialog has answered, and waits for them to load.</summary>
-	public static void AddPhotos(params string[] paths)
+	/// <summary>
+	/// Adds photos as Add Photos does once its file dialog has answered, waits for them to load,
+	/// and returns the loader thread that loaded them.
+	/// </summary>
+	public static Thread AddPhotos(params string[] paths)
 	{
 		Do(() => { Window.WorkFiles = paths; });
 		Call("AddImages");
 		Call("UpdateImages");
+		Thread loader = Field<Thread>("LoadThread");
 		Call("UpdateStatus", true);
 		Do(() => { Window.WorkFiles = null; });
 		WaitLoaded();
+		return loader;
 	}
 
 	/// <summary>Waits until the background image loader has finished.</summary>

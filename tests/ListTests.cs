@@ -364,12 +364,7 @@ public class ListTests
 	public void TheLoaderLeavesTheWindowsMessagesToTheWindowsThread()
 	{
 		App.NewAlbum();
-		string[] photos = App.MakePhotos(5);
-		App.Do(() => { W.WorkFiles = photos; });
-		App.Call("AddImages");
-		App.Call("UpdateImages");
-		Thread loader = App.Field<Thread>("LoadThread");
-		App.WaitLoaded();
+		Thread loader = App.AddPhotos(App.MakePhotos(5));
 		// Mono's X11 driver keeps a message queue for each thread that has pumped messages.
 		Hashtable queues = (Hashtable)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("MessageQueues", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 		Assert.NotNull(loader);
