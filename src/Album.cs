@@ -345,7 +345,8 @@ namespace Telvovik
 			}
 			else
 			{
-				MessageBox.Show(MainForm, "Unable to save album: " + Status, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				// Save runs on the worker thread; the message is shown by the window's thread.
+				MainForm.Invoke(new MethodInvoker(delegate { MessageBox.Show(MainForm, "Unable to save album: " + Status, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }));
 			}
 
 			// Clean up

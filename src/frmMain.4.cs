@@ -305,6 +305,11 @@ namespace Telvovik
 		}
 		public string ShowOverwriteDialog(System.Windows.Forms.Form OwnerForm, string Text, string Caption, bool ShowKeepButtons)
 		{
+			// The save worker asks from its own thread; the question is shown by the window's thread.
+			if (InvokeRequired)
+			{
+				return (string)Invoke(new Func<System.Windows.Forms.Form, string, string, bool, string>(ShowOverwriteDialog), OwnerForm, Text, Caption, ShowKeepButtons);
+			}
 			System.Windows.Forms.Form f = new System.Windows.Forms.Form();
 			f.ShowInTaskbar = false;
 			f.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;

@@ -137,19 +137,22 @@ public class SaveTests
 		App.Do(() => { App.Window.Settings.DeleteOnSave = 0; App.Window.Album.Changed = true; });
 		// While the save asks about the first photo, the user clicks Stop (the prompt has disabled
 		// the progress dialog, so its click is raised directly), keeps the photo and closes the
-		// "Cancelled by user" message.
+		// "Cancelled by user" message. Both are shown by the window's thread, not the save worker's.
+		bool askedByWindow = false, toldByWindow = false;
 		App.Answer(f => f.Text == "Confirm Page Image Replace", ask =>
 		{
+			askedByWindow = !App.Window.InvokeRequired;
 			frmProgress progress = App.Window.ProgressDialog;
 			progress.Invoke(new MethodInvoker(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
 				.Invoke(progress.GetType().GetField("btnStop", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(progress), new object[] { EventArgs.Empty })));
 			foreach (Control c in ask.Controls) if (c.Text == "Keep") ((Button)c).PerformClick();
 		});
-		App.Answer(f => f.GetType().Name == "MessageBoxForm", f => f.Close(), repeat: true);
+		App.Answer(f => f.GetType().Name == "MessageBoxForm", f => { toldByWindow = !App.Window.InvokeRequired; f.Close(); }, repeat: true);
 		try { SaveAfterDialogs("Ask"); }
 		finally { App.Do(() => { App.Window.Settings.DeleteOnSave = 1; }); }
 		Assert.Equal("old", File.ReadAllText(page));
 		Assert.True(App.Window.Album.Changed);
+		Assert.True(askedByWindow && toldByWindow);
 		App.NewAlbum();
 	}
 }
