@@ -1111,7 +1111,7 @@ namespace Telvovik
             if (master == null)
             {
                 // -1 is the image index that Validate reports as a missing or invalid image.
-                this.BaseItem.ImageIndex = -1;
+                this.setImageIndex(-1);
             }
             else
             {
@@ -1149,7 +1149,7 @@ namespace Telvovik
                 thumbOriginal = null;
 
                 // Set the page's image to the last item in the list
-                this.BaseItem.ImageIndex = frmMain.iml256.Images.Count - 1;
+                this.setImageIndex(frmMain.iml256.Images.Count - 1);
             }
 
             frmMain.UpdateLoadStatus(2); // 1s
@@ -1299,6 +1299,22 @@ namespace Telvovik
             else
             {
                 master.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The loader hands the item's image to the window's thread: Mono then measures the item's
+        /// text with the one Graphics that all threads share. loadImages waits for it.
+        /// </summary>
+        private void setImageIndex(int ImageIndex)
+        {
+            if (this.BaseItem.ListView.InvokeRequired)
+            {
+                this.BaseItem.ListView.BeginInvoke(new MethodInvoker(delegate { this.BaseItem.ImageIndex = ImageIndex; }));
+            }
+            else
+            {
+                this.BaseItem.ImageIndex = ImageIndex;
             }
         }
 

@@ -744,6 +744,10 @@ namespace Telvovik
 							break;
 						}
 					}
+					// The page's image is set by the window's thread; the next pass waits for it
+					// outside the page's lock, which the window's thread may be waiting for.
+					IAsyncResult done = lvwPages.BeginInvoke(new MethodInvoker(delegate {}));
+					while (!done.AsyncWaitHandle.WaitOne(50) && !StopLoading) {}
 				}
 				// The finished bar stays on screen for half a second, unless the load was stopped.
 				if (!StopLoading)

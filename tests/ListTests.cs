@@ -372,6 +372,28 @@ public class ListTests
 	}
 
 	[Fact]
+	public void TheLoaderLeavesEachPhotosImageToTheWindowsThread()
+	{
+		App.NewAlbum();
+		string[] photo = App.MakePhotos(1);
+		int thumbnails = App.Do(() => W.iml016.Images.Count), shown = -2;
+		App.Do(() =>
+		{
+			W.WorkFiles = photo;
+			App.Call("AddImages");
+			App.Call("UpdateImages");
+			W.WorkFiles = null;
+			// The window's thread is held while the loader makes the photo's thumbnails.
+			App.Wait(() => W.iml016.Images.Count > thumbnails);
+			Thread.Sleep(300);
+			shown = W.lvwPages.Items[0].ImageIndex;
+		});
+		App.WaitLoaded();
+		Assert.Equal(0, shown);
+		Assert.Equal(thumbnails, W.lvwPages.Items[0].ImageIndex);
+	}
+
+	[Fact]
 	public void BackgroundLoadTipShowsItsWholeText()
 	{
 		App.NewAlbum();
