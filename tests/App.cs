@@ -148,13 +148,20 @@ public static class App
 	/// </summary>
 	public static Thread AddPhotos(params string[] paths)
 	{
+		Thread loader = StartAddingPhotos(paths);
+		WaitLoaded();
+		return loader;
+	}
+
+	/// <summary>Adds photos as Add Photos does, and returns the loader thread it starts without waiting for it.</summary>
+	public static Thread StartAddingPhotos(params string[] paths)
+	{
 		Do(() => { Window.WorkFiles = paths; });
 		Call("AddImages");
 		Call("UpdateImages");
 		Thread loader = Field<Thread>("LoadThread");
 		Call("UpdateStatus", true);
 		Do(() => { Window.WorkFiles = null; });
-		WaitLoaded();
 		return loader;
 	}
 

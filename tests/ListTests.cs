@@ -379,10 +379,7 @@ public class ListTests
 		int thumbnails = App.Do(() => W.iml016.Images.Count), shown = -2;
 		App.Do(() =>
 		{
-			W.WorkFiles = photo;
-			App.Call("AddImages");
-			App.Call("UpdateImages");
-			W.WorkFiles = null;
+			App.StartAddingPhotos(photo);
 			// The window's thread is held while the loader makes the photo's thumbnails.
 			App.Wait(() => W.iml016.Images.Count > thumbnails);
 			Thread.Sleep(300);
