@@ -511,7 +511,7 @@ namespace Telvovik
                     // report the image as not loaded.
                     if (this.BaseItem.ListView != null)
                     {
-                        this.BaseItem.ImageIndex = 0;
+                        this.setImageIndex(0);
                         frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
                         // One array is shared by all three setters. This is harmless because each
                         // setter converts it to text straight away.
@@ -554,7 +554,7 @@ namespace Telvovik
 
                     if (this.BaseItem.ListView != null)
                     {
-                        this.BaseItem.ImageIndex = 0;
+                        this.setImageIndex(0);
                         frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
                         temp = new int[(int) frmMain.lvwVariants.Items.Count];
                         this.ImageWidth = temp;

@@ -391,6 +391,38 @@ public class ListTests
 	}
 
 	[Fact]
+	public void TheLoaderLeavesTheImageOfAnEXIFTurnToTheWindowsThread()
+	{
+		App.NewAlbum();
+		string[] photo = App.MakePhotos(1);
+		// A little-endian EXIF block with orientation 6 (turn 90), after the JPEG's first two bytes.
+		byte[] jpeg = File.ReadAllBytes(photo[0]), exif = { 0xFF, 0xE1, 0, 34, 69, 120, 105, 102, 0, 0, 73, 73, 42, 0, 8, 0, 0, 0, 1, 0, 0x12, 1, 3, 0, 1, 0, 0, 0, 6, 0, 0, 0, 0, 0, 0, 0 };
+		File.WriteAllBytes(photo[0], jpeg.Take(2).Concat(exif).Concat(jpeg.Skip(2)).ToArray());
+		int thumbnails = App.Do(() => W.iml016.Images.Count), shown = -2;
+		App.Do(() =>
+		{
+			// The loader waits for the list while the window's thread marks the item's image.
+			lock (W.lvwPages)
+			{
+				App.StartAddingPhotos(photo);
+				W.lvwPages.Items[0].ImageIndex = 1;
+			}
+			App.Wait(() => W.iml016.Images.Count > thumbnails);
+			Thread.Sleep(300);
+			shown = W.lvwPages.Items[0].ImageIndex;
+		});
+		App.WaitLoaded();
+		Assert.Equal(1, shown);
+		App.Do(() =>
+		{
+			AlbumPage page = new AlbumPage(W.lvwPages.Items[0]);
+			Assert.Equal(90, page.Rotate);
+			Assert.True(page.ImageHeight[0] > page.ImageWidth[0]);
+			Assert.Equal(thumbnails, page.BaseItem.ImageIndex);
+		});
+	}
+
+	[Fact]
 	public void BackgroundLoadTipShowsItsWholeText()
 	{
 		App.NewAlbum();
