@@ -371,22 +371,36 @@ public class ListTests
 		Assert.False(queues.ContainsKey(loader));
 	}
 
-	[Fact]
-	public void TheLoaderLeavesEachPhotosImageToTheWindowsThread()
+	/// <summary>
+	/// Adds a photo and gives its item the image given before the loader may start; then holds the
+	/// window's thread while the loader makes the photo's thumbnails. Returns the image the item
+	/// showed then, once the load has ended.
+	/// </summary>
+	static int ShownWhileTheLoaderRuns(string[] photo, int image, out int thumbnails)
 	{
-		App.NewAlbum();
-		string[] photo = App.MakePhotos(1);
-		int thumbnails = App.Do(() => W.iml016.Images.Count), shown = -2;
+		int before = App.Do(() => W.iml016.Images.Count), shown = -2;
 		App.Do(() =>
 		{
-			App.StartAddingPhotos(photo);
-			// The window's thread is held while the loader makes the photo's thumbnails.
-			App.Wait(() => W.iml016.Images.Count > thumbnails);
+			// The loader waits for the list's lock before it takes a page.
+			lock (W.lvwPages)
+			{
+				App.StartAddingPhotos(photo);
+				W.lvwPages.Items[0].ImageIndex = image;
+			}
+			App.Wait(() => W.iml016.Images.Count > before);
 			Thread.Sleep(300);
 			shown = W.lvwPages.Items[0].ImageIndex;
 		});
 		App.WaitLoaded();
-		Assert.Equal(0, shown);
+		thumbnails = before;
+		return shown;
+	}
+
+	[Fact]
+	public void TheLoaderLeavesEachPhotosImageToTheWindowsThread()
+	{
+		App.NewAlbum();
+		Assert.Equal(0, ShownWhileTheLoaderRuns(App.MakePhotos(1), 0, out int thumbnails));
 		Assert.Equal(thumbnails, W.lvwPages.Items[0].ImageIndex);
 	}
 
@@ -398,21 +412,8 @@ public class ListTests
 		// A little-endian EXIF block with orientation 6 (turn 90), after the JPEG's first two bytes.
 		byte[] jpeg = File.ReadAllBytes(photo[0]), exif = { 0xFF, 0xE1, 0, 34, 69, 120, 105, 102, 0, 0, 73, 73, 42, 0, 8, 0, 0, 0, 1, 0, 0x12, 1, 3, 0, 1, 0, 0, 0, 6, 0, 0, 0, 0, 0, 0, 0 };
 		File.WriteAllBytes(photo[0], jpeg.Take(2).Concat(exif).Concat(jpeg.Skip(2)).ToArray());
-		int thumbnails = App.Do(() => W.iml016.Images.Count), shown = -2;
-		App.Do(() =>
-		{
-			// The loader waits for the list while the window's thread marks the item's image.
-			lock (W.lvwPages)
-			{
-				App.StartAddingPhotos(photo);
-				W.lvwPages.Items[0].ImageIndex = 1;
-			}
-			App.Wait(() => W.iml016.Images.Count > thumbnails);
-			Thread.Sleep(300);
-			shown = W.lvwPages.Items[0].ImageIndex;
-		});
-		App.WaitLoaded();
-		Assert.Equal(1, shown);
+		// Index 1 marks the item: the loader's own images (0, then the thumbnail) wait for the window's thread.
+		Assert.Equal(1, ShownWhileTheLoaderRuns(photo, 1, out int thumbnails));
 		App.Do(() =>
 		{
 			AlbumPage page = new AlbumPage(W.lvwPages.Items[0]);
