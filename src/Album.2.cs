@@ -146,6 +146,7 @@ namespace Telvovik
             string sTargetURI;
             string sTargetFull;
             FileInfo oSourceFile;
+            FtpUploadConnection oConnection = null;
 
             try
             {
@@ -169,7 +170,7 @@ namespace Telvovik
                 sDisplayText = new UriBuilder("ftp", Settings.PublishHost, 80, Path.Combine(Settings.PublishPath, PublishFilename).Replace(@"\", "/")).Uri.AbsoluteUri;
 
                 // add publish node
-                oLogPUB = (XmlElement)oLogDOC.SelectSingleNode("publish[@targetpath='" + sDisplayText + "']");
+                oLogPUB = (XmlElement)oLogDOC.SelectSingleNode("publish[@targetpath=" + xpathLiteral(sDisplayText) + "]");
                 if (oLogPUB == null)
                 {
                     oLogPUB = oXML.CreateElement("publish");
@@ -457,7 +458,7 @@ namespace Telvovik
 
                 // log into the remote server
                 MainForm.ProgressDualDialog.MessageSub = "Logging in...";
-                FtpUploadConnection oConnection = new FtpUploadConnection(Settings.PublishHost, Settings.PublishUsername, Settings.PublishPassword);
+                oConnection = new FtpUploadConnection(Settings.PublishHost, Settings.PublishUsername, Settings.PublishPassword);
                 oConnection.Login();
                 // Cancellation is checked after each stage and each item. It throws
                 // InterruptedByUserException, which skips saving the log, so a cancelled run
@@ -532,7 +533,7 @@ namespace Telvovik
 
                     // add node if necessary
                     // select existing transfer if possible
-                    oLogFOL = (XmlElement)oLogPUB.SelectSingleNode("folder[@targetpath='" + (string)TargetFolderPath[i] + "']");
+                    oLogFOL = (XmlElement)oLogPUB.SelectSingleNode("folder[@targetpath=" + xpathLiteral((string)TargetFolderPath[i]) + "]");
                     if (oLogFOL == null)
                     {
                         oLogFOL = oXML.CreateElement("folder");
@@ -571,7 +572,7 @@ namespace Telvovik
                     oFTPSourceFile.Action = "Transfer";
 
                     // select existing transfer if possible
-                    oLogFIL = (XmlElement)oLogPUB.SelectSingleNode("file[@targetpath='" + oFTPSourceFile.TargetPath + "' and @sourcepath='" + oFTPSourceFile.SourcePath + "']");
+                    oLogFIL = (XmlElement)oLogPUB.SelectSingleNode("file[@targetpath=" + xpathLiteral(oFTPSourceFile.TargetPath) + " and @sourcepath=" + xpathLiteral(oFTPSourceFile.SourcePath) + "]");
                     if (oLogFIL == null)
                     {
                         oLogFIL = (XmlElement)oXML.CreateElement("file");
@@ -689,6 +690,16 @@ namespace Telvovik
                 // and the dialog is hidden in every case.
                 PublishResult = "Album was not published due to the following problem:\n\n" + Problem.Message;
             }
+            finally
+            {
+                // A cancelled or failed run closes its connection too; a failure to close changes nothing more.
+                try
+                {
+                    if (oConnection != null) oConnection.Dispose();
+                }
+                catch
+                { }
+            }
 
             MainForm.ProgressDualDialog.Hide();
         }
@@ -722,6 +733,19 @@ namespace Telvovik
         }
 
         /// <summary>
+        /// Quotes a path as an XPath string literal, also when it holds apostrophes
+        /// </summary>
+        private static string xpathLiteral(string Value)
+        {
+            if (Value.IndexOf("'") == -1)
+            {
+                return "'" + Value + "'";
+            }
+            // XPath has no escape in a literal, so each apostrophe is joined in from a double-quoted one.
+            return "concat('" + Value.Replace("'", "', \"'\", '") + "')";
+        }
+
+        /// <summary>
         /// Remove a published album from FTP site and from the publish log
         /// </summary>
         public void Unpublish()
@@ -733,6 +757,7 @@ namespace Telvovik
             int i;
             ArrayList TargetFolderPath = new ArrayList();
             ArrayList TargetFilePath = new ArrayList();
+            FtpUploadConnection oConnection = null;
 
             try
             {
@@ -749,7 +774,7 @@ namespace Telvovik
                 }
 
                 // select publication element
-                oLogPUB = (XmlElement)oLogDOC.SelectSingleNode("publish[@datetime='" + PublishFilename + "' and @sourcepath='" + PublishFormat + "' and @targetpath='" + PublishResult + "']");
+                oLogPUB = (XmlElement)oLogDOC.SelectSingleNode("publish[@datetime=" + xpathLiteral(PublishFilename) + " and @sourcepath=" + xpathLiteral(PublishFormat) + " and @targetpath=" + xpathLiteral(PublishResult) + "]");
                 if (oLogPUB == null)
                 {
                     throw new Exception("Unable to locate selected album in publish log");
@@ -767,7 +792,7 @@ namespace Telvovik
 
                 // log into the remote server
                 MainForm.ProgressDualDialog.MessageSub = "Logging in...";
-                FtpUploadConnection oConnection = new FtpUploadConnection(Settings.PublishHost, Settings.PublishUsername, Settings.PublishPassword);
+                oConnection = new FtpUploadConnection(Settings.PublishHost, Settings.PublishUsername, Settings.PublishPassword);
                 oConnection.Login();
                 if (MainForm.ProgressDualDialog.Stop)
                 {
@@ -854,6 +879,16 @@ namespace Telvovik
             catch (Exception Problem)
             {
                 PublishResult = "Album was not unpublished due to the following problem:\n\n" + Problem.Message;
+            }
+            finally
+            {
+                // A cancelled or failed run closes its connection too; a failure to close changes nothing more.
+                try
+                {
+                    if (oConnection != null) oConnection.Dispose();
+                }
+                catch
+                { }
             }
 
             MainForm.ProgressDualDialog.Hide();

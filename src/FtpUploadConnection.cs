@@ -140,6 +140,8 @@ namespace Telvovik {
 			int FtpReplyCode = 0;
 
 			try {
+				// A failed login closed the connection, so a later login needs a new socket.
+				if(clientSocket == null) clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 				// Connect primary socket to login port
 				IPEndPoint serverAddress = new IPEndPoint(Dns.Resolve(remoteHost).AddressList[0], remotePort);
 				// Only the first resolved address is tried.
@@ -199,8 +201,9 @@ namespace Telvovik {
 					// From 257 "/pub" is current directory, this takes /pub, the text between the
 					// first and last quote.
 					remotePath = hostResponse.Substring(firstQuote + 1, lastQuote - firstQuote - 1);
-					// Every path argument in the methods below is resolved against this URI.
-					remoteURI = new UriBuilder(Uri.UriSchemeFtp, remoteHost, remotePort, remotePath);
+					// Every path argument in the methods below is resolved against this URI. It ends in
+					// "/", so that a relative path goes inside the login folder, not beside it.
+					remoteURI = new UriBuilder(Uri.UriSchemeFtp, remoteHost, remotePort, remotePath.TrimEnd('/') + "/");
 				}
 				else throw new Exception("Unable to determine remote path");
 			}
@@ -211,6 +214,8 @@ namespace Telvovik {
 		/// Gets size of remote file
 		/// </summary>
 		public int GetFileSize(string RemotePath) {
+			// The login sets the folder every path is resolved against.
+			if(!loggedIn) Login();
 			Uri ftpURI;
 			try {
 				ftpURI = new Uri(remoteURI.Uri, RemotePath, true);
@@ -219,8 +224,6 @@ namespace Telvovik {
 				throw new ArgumentException("Invalid path: " + RemotePath);
 			}
 			int FtpReplyCode = 0;
-
-			if(!loggedIn) Login();
 
 			// Get the size of the file
 			FtpReplyCode = SendCommand("SIZE " + ftpURI.AbsolutePath);
@@ -243,6 +246,7 @@ namespace Telvovik {
 		/// Gets timestamp of remote file
 		/// </summary>
 		public DateTime GetFileTime(string RemotePath) {
+			if(!loggedIn) Login();
 			Uri ftpURI;
 			try {
 				ftpURI = new Uri(remoteURI.Uri, RemotePath, true);
@@ -251,8 +255,6 @@ namespace Telvovik {
 				throw new ArgumentException("Invalid path: " + RemotePath);
 			}
 			int FtpReplyCode = 0;
-
-			if(!loggedIn) Login();
 
 			// Get the timestamp of the file
 			FtpReplyCode = SendCommand("MDTM " + ftpURI.AbsolutePath);
@@ -280,6 +282,7 @@ namespace Telvovik {
 		/// Uploads local file to remote server
 		/// </summary>
 		public void Upload(String SourcePath, String OutputPath, String FileType, frmProgressDual ProgressDialog) {
+			if(!loggedIn) Login();
 			Uri ftpURI;
 			try {
 				ftpURI = new Uri(remoteURI.Uri, OutputPath, true);
@@ -289,7 +292,6 @@ namespace Telvovik {
 			}
 			int FtpReplyCode = 0;
 
-			if(!loggedIn) Login();
 			// PASV and the data connection come before STOR, so the server has a connection to
 			// receive the file on.
 			Socket cSocket = GetSocket();
@@ -302,6 +304,7 @@ namespace Telvovik {
 				if(FileType != lastFileType) {
 					FtpReplyCode = SendCommand("TYPE " + FileType);
 					if(FtpReplyCode != 200) {
+						cSocket.Close();
 						throw new IOException(hostResponse);
 					}
 					lastFileType = FileType;
@@ -311,6 +314,7 @@ namespace Telvovik {
 			FtpReplyCode = SendCommand("STOR " + ftpURI.AbsolutePath);
 
 			if(FtpReplyCode != 125 && FtpReplyCode != 150) {
+				cSocket.Close();
 				throw new IOException(hostResponse);
 			}
 
@@ -321,24 +325,28 @@ namespace Telvovik {
 			ProgressDialog.ValueSub = 0;
 			ProgressDialog.MaximumSub = (int)input.Length;
 
-			while((bytes = input.Read(buffer, 0, buffer.Length)) > 0) {
-				// SND file to host
-				cSocket.Send(buffer, bytes, 0);
-				ProgressDialog.ValueSub += bytes;
-				ProgressDialog.ValueMain += bytes;
-				// Shown in KB: 2,560,000 bytes sent prints "2,500 / ..." KB.
-				ProgressDialog.MessageMain = (ProgressDialog.ValueMain / 1024).ToString("#,##0") + " / " + (ProgressDialog.MaximumMain / 1024).ToString("#,##0") + " KB";
-				// Cancellation is checked after every chunk of up to 512 bytes.
-				if(ProgressDialog.Stop) {
-					throw new InterruptedByUserException();
+			try {
+				while((bytes = input.Read(buffer, 0, buffer.Length)) > 0) {
+					// SND file to host
+					cSocket.Send(buffer, bytes, 0);
+					ProgressDialog.ValueSub += bytes;
+					ProgressDialog.ValueMain += bytes;
+					// Shown in KB: 2,560,000 bytes sent prints "2,500 / ..." KB.
+					ProgressDialog.MessageMain = (ProgressDialog.ValueMain / 1024).ToString("#,##0") + " / " + (ProgressDialog.MaximumMain / 1024).ToString("#,##0") + " KB";
+					// Cancellation is checked after every chunk of up to 512 bytes.
+					if(ProgressDialog.Stop) {
+						throw new InterruptedByUserException();
+					}
 				}
 			}
+			finally {
+				// A cancel or a failed send closes the file and the data connection too.
+				input.Close();
 
-			input.Close();
-
-			// Closing the data connection marks the end of the file. The 226/250 reply is read
-			// only afterwards.
-			if(cSocket.Connected) cSocket.Close();
+				// Closing the data connection marks the end of the file. The 226/250 reply is read
+				// only afterwards.
+				cSocket.Close();
+			}
 
 			FtpReplyCode = GetFtpCode();
 			if(FtpReplyCode != 226 && FtpReplyCode != 250) {
@@ -350,6 +358,7 @@ namespace Telvovik {
 		/// Deletes file on remote host
 		/// </summary>
 		public void DeleteFile(String RemotePath) {
+			if(!loggedIn) Login();
 			Uri ftpURI;
 			try {
 				ftpURI = new Uri(remoteURI.Uri, RemotePath, true);
@@ -358,8 +367,6 @@ namespace Telvovik {
 				throw new ArgumentException("Invalid path: " + RemotePath);
 			}
 			int FtpReplyCode = 0;
-
-			if(!loggedIn) Login();
 
 			FtpReplyCode = SendCommand("DELE " + ftpURI.AbsolutePath);
 			if(FtpReplyCode != 250) {
@@ -371,6 +378,7 @@ namespace Telvovik {
 		/// Creates a directory on the server
 		/// </summary>
 		public void CreateDirectory(string Path) {
+			if(!loggedIn) Login();
 			Uri ftpURI;
 			try {
 				ftpURI = new Uri(remoteURI.Uri, Path, true);
@@ -379,7 +387,6 @@ namespace Telvovik {
 				throw new ArgumentException("Invalid path: " + Path + "\n\n" + exc.Message);
 			}
 			int FtpReplyCode = 0;
-			if(!loggedIn) Login();
 			
 			FtpReplyCode = SendCommand("MKD " + ftpURI.AbsolutePath);
 			// 250 and 257 both mean the directory was created.
@@ -393,7 +400,8 @@ namespace Telvovik {
 				else if(FtpReplyCode == 550) {
 					char[] delims = {'\\', '/'};
 					string[] pathParts = Path.Split(delims);
-					string currentPath = "";
+					// An absolute path keeps its leading separator, so its levels are made from the root.
+					string currentPath = Path.StartsWith("/") || Path.StartsWith("\\") ? "/" : "";
 					for(int i = 0; i < pathParts.Length; i++) {
 						// Empty segments from leading or doubled separators are skipped.
 						if(pathParts[i].Length > 0) {
@@ -420,6 +428,7 @@ namespace Telvovik {
 		/// Deletes a directory on the server
 		/// </summary>
 		public void DeleteDirectory(string Path) {
+			if(!loggedIn) Login();
 			Uri ftpURI;
 			try {
 				ftpURI = new Uri(remoteURI.Uri, Path, true);
@@ -428,7 +437,6 @@ namespace Telvovik {
 				throw new ArgumentException("Invalid path: " + Path + "\n\n" + exc.Message);
 			}
 			int FtpReplyCode = 0;
-			if(!loggedIn) Login();
 			
 			FtpReplyCode = SendCommand("RMD " + ftpURI.AbsolutePath);
 			// A 550 ending in "no such file or directory" counts as already removed.
@@ -449,9 +457,14 @@ namespace Telvovik {
 		public void Close() {
 			// A null socket marks the connection as closed, so a second call sends nothing.
 			if(clientSocket != null) {
-				SendCommand("QUIT");
-				clientSocket.Close();
-				clientSocket = null;
+				// QUIT goes only to a connected server, and the socket is closed even if QUIT fails.
+				try {
+					if(clientSocket.Connected) SendCommand("QUIT");
+				}
+				finally {
+					clientSocket.Close();
+					clientSocket = null;
+				}
 			}
 		}
 #endregion
@@ -536,11 +549,11 @@ namespace Telvovik {
 		private string[] GetHostReply(Socket socketToUse) {
 			string dataString = "";
 			do {
-				// A read that fills all 512 bytes is taken to mean more is waiting. A shorter read
-				// ends the reply.
+				// A reply may come in several reads: reading goes on until it ends with a whole line,
+				// or the server closes the connection.
 				bytes = socketToUse.Receive(buffer, buffer.Length, 0);
 				dataString += ASCII.GetString(buffer, 0, bytes);
-			} while(bytes >= buffer.Length);
+			} while(bytes > 0 && !dataString.EndsWith("\n"));
 			string[] allData = dataString.Split("\n".ToCharArray());
 			return allData;
 		}
@@ -585,11 +598,11 @@ namespace Telvovik {
 
 			string ipAddress = byteField[0] + "." + byteField[1] + "." + byteField[2] + "." + byteField[3];
 			// The port is p1*256+p2, so (...,19,137) gives 4864+137 = 5001.
-			remotePort = (byteField[4] << 8) + byteField[5];
+			int dataPort = (byteField[4] << 8) + byteField[5];
         
 			try {
 				Socket cSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-				IPEndPoint server = new IPEndPoint(Dns.Resolve(ipAddress).AddressList[0], remotePort);
+				IPEndPoint server = new IPEndPoint(Dns.Resolve(ipAddress).AddressList[0], dataPort);
 				cSocket.Connect(server); 
 				return cSocket;
 			}

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -66,6 +70,63 @@ public class PublishTests
 	}
 
 	[Fact]
+	public void PublishFromAFolderWithAnApostrophe()
+	{
+		SaveAlbum("trip's-");
+		Publish("five", Password);
+		Assert.Equal("Good", App.Window.Album.PublishResult);
+		Assert.True(File.Exists(Path.Combine(Root, "five", "album.htm")));
+	}
+
+	[Fact]
+	public void ConnectionLogsInOnItsFirstCall()
+	{
+		File.WriteAllText(Path.Combine(Root, "seven.txt"), "hello");
+		FtpUploadConnection connection = new FtpUploadConnection("127.0.0.1", User, Password);
+		Assert.Equal(5, connection.GetFileSize("seven.txt"));
+		connection.Close();
+		// One that never connected closes without a word to the server.
+		new FtpUploadConnection("127.0.0.1", User, Password).Dispose();
+	}
+
+	[Fact]
+	public void StoppedUploadLetsGoOfItsFile()
+	{
+		frmProgressDual progress = App.Do(() => new frmProgressDual { Stop = true });
+		string file = Path.Combine(App.Temp, "upload-" + Guid.NewGuid().ToString("N"));
+		File.WriteAllBytes(file, new byte[4096]);
+		FtpUploadConnection connection = new FtpUploadConnection("127.0.0.1", User, Password);
+		Assert.Throws<InterruptedByUserException>(() => connection.Upload(file, "eight.bin", "I", progress));
+		File.WriteAllBytes(file, new byte[1]);
+		connection.Close();
+		App.Do(() => progress.Dispose());
+	}
+
+	[Fact]
+	public void ReplyInPiecesIsReadWhole()
+	{
+		List<string> commands = new List<string>();
+		FtpUploadConnection connection = new FtpUploadConnection("127.0.0.1", "u", "p");
+		connection.Port = FakeServer(commands, "22|0 Ready", "331 Password", "230 In", "257 \"/\" is current", "221 Bye");
+		connection.Login();
+		connection.Close();
+		Assert.Equal(new[] { "USER u", "PASS p", "PWD", "QUIT" }, commands);
+	}
+
+	[Fact]
+	public void FoldersResolveAgainstTheLoginFolder()
+	{
+		List<string> commands = new List<string>();
+		FtpUploadConnection connection = new FtpUploadConnection("127.0.0.1", "u", "p");
+		connection.Port = FakeServer(commands, "220 Ready", "331 Password", "230 In", "257 \"/home\" is current",
+			"257 Made", "550 No such file or directory", "257 Made", "257 Made", "221 Bye");
+		connection.CreateDirectory("c");
+		connection.CreateDirectory("/a/b");
+		connection.Close();
+		Assert.Equal(new[] { "USER u", "PASS p", "PWD", "MKD /home/c", "MKD /a/b", "MKD /a", "MKD /a/b", "QUIT" }, commands);
+	}
+
+	[Fact]
 	public void StoredPasswordsDecryptToThemselves()
 	{
 		ApplicationSettings settings = App.Window.Settings;
@@ -102,11 +163,11 @@ public class PublishTests
 	}
 
 	/// <summary>Saves a new one-photo album with File > Save over an earlier page (no file dialog) and returns its folder.</summary>
-	static string SaveAlbum()
+	static string SaveAlbum(string prefix = "publish-")
 	{
 		App.NewAlbum();
 		App.AddPhotos(App.MakePhotos(1));
-		string folder = Path.Combine(App.Temp, "publish-" + Guid.NewGuid().ToString("N"));
+		string folder = Path.Combine(App.Temp, prefix + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(folder);
 		File.WriteAllText(Path.Combine(folder, "album.htm"), "");
 		App.Do(() =>
@@ -142,6 +203,37 @@ public class PublishTests
 
 	/// <summary>Closes the result MessageBox: the visible form other than the main window and the dialogs.</summary>
 	static void CloseResult() => App.Answer(f => !(f is frmPublish || f is frmUnpublish || f is frmProgressDual), f => f.Close(), 120, true);
+
+	/// <summary>
+	/// A stand-in FTP server for one connection on a free port: it sends the first reply on connect
+	/// and each next one on a command, each in pieces split at "|", and keeps the commands it gets.
+	/// </summary>
+	static int FakeServer(List<string> commands, params string[] replies)
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		new Thread(() =>
+		{
+			using (TcpClient client = listener.AcceptTcpClient())
+			{
+				client.NoDelay = true;
+				StreamReader reader = new StreamReader(client.GetStream(), Encoding.ASCII);
+				foreach (string reply in replies)
+				{
+					foreach (string piece in (reply + "\r\n").Split('|'))
+					{
+						client.GetStream().Write(Encoding.ASCII.GetBytes(piece), 0, piece.Length);
+						Thread.Sleep(100);
+					}
+					string command = reader.ReadLine();
+					if (command == null) break;
+					lock (commands) commands.Add(command);
+				}
+			}
+			listener.Stop();
+		}) { IsBackground = true }.Start();
+		return ((IPEndPoint)listener.LocalEndpoint).Port;
+	}
 
 	static T Get<T>(Form f, string name) => (T)f.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
 
