@@ -488,17 +488,17 @@ namespace Telvovik
 				WatermarkTextFont	= (string)WatermarkKey.GetValue("TextFont", WatermarkTextFont);
 				WatermarkTextColor	= Color.FromArgb((int)WatermarkKey.GetValue("TextColor", WatermarkTextColor.ToArgb()));
 				WatermarkTextStyle	= (FontStyle)WatermarkKey.GetValue("TextStyle", WatermarkTextStyle);
-				WatermarkTextSize	= (int)WatermarkKey.GetValue("TextSize", WatermarkTextSize * 100) / 100f;
+				WatermarkTextSize	= (int)WatermarkKey.GetValue("TextSize", (int)Math.Round(WatermarkTextSize * 100)) / 100f;
 				WatermarkTextRelative=(int)WatermarkKey.GetValue("TextRelative", WatermarkTextRelative ? 1: 0) == 1;
 				WatermarkTextEmboss	= (int)WatermarkKey.GetValue("TextEmboss", WatermarkTextEmboss ? 1: 0) == 1;
 				WatermarkTextVertical=(int)WatermarkKey.GetValue("TextVertical", WatermarkTextVertical ? 1: 0) == 1;
-				WatermarkTextOpacity= (int)WatermarkKey.GetValue("TextOpacity", WatermarkTextOpacity * 255) / 255f;
+				WatermarkTextOpacity= (int)WatermarkKey.GetValue("TextOpacity", (int)Math.Round(WatermarkTextOpacity * 255)) / 255f;
 				WatermarkTextMargin	= (int)WatermarkKey.GetValue("TextMargin", WatermarkTextMargin);
 				WatermarkTextPosition=(ContentAlignment)WatermarkKey.GetValue("TextPosition", WatermarkTextPosition);
 				WatermarkImage		= (int)WatermarkKey.GetValue("Image", WatermarkImage ? 1: 0) == 1;
 				WatermarkImagePath	= (string)WatermarkKey.GetValue("ImagePath", WatermarkImagePath);
-				WatermarkImageSize	= (int)WatermarkKey.GetValue("ImageSize", WatermarkImageSize * 100) / 100f;
-				WatermarkImageOpacity=(int)WatermarkKey.GetValue("ImageOpacity", WatermarkImageOpacity * 255) / 255f;
+				WatermarkImageSize	= (int)WatermarkKey.GetValue("ImageSize", (int)Math.Round(WatermarkImageSize * 100)) / 100f;
+				WatermarkImageOpacity=(int)WatermarkKey.GetValue("ImageOpacity", (int)Math.Round(WatermarkImageOpacity * 255)) / 255f;
 				WatermarkImageMargin= (int)WatermarkKey.GetValue("ImageMargin", WatermarkImageMargin);
 				WatermarkImagePosition=(ContentAlignment)WatermarkKey.GetValue("ImagePosition", WatermarkImagePosition);
 

@@ -70,7 +70,7 @@ public static class App
 		options.SetValue("AutoCheckUpdates", 0);
 		options.SetValue("BackgroundLoadTip", 0);
 		options.Close();
-		// The watermark sizes and opacities are read as whole numbers and must be present.
+		// The watermark sizes and opacities are kept as whole numbers (hundredths and 255ths).
 		Microsoft.Win32.RegistryKey watermark = key.CreateSubKey("Watermark");
 		watermark.SetValue("ImagePath", dir + "/Watermark.png");
 		watermark.SetValue("TextSize", 700);
