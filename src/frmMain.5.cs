@@ -83,7 +83,8 @@ namespace Telvovik {
 					strMessage += "\n";
 					strMessage += "Would you like to open the download page for this new version?";
 					// --- show the update
-					if (MessageBox.Show(this, strMessage, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes) {
+					// The check at start runs on its own thread; the question is shown by the window's thread.
+					if ((DialogResult)Invoke(new Func<DialogResult>(delegate { return MessageBox.Show(this, strMessage, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Information); })) == DialogResult.Yes) {
 						try {
 							Uri recDownloadPage;
 							// Only absolute http or https addresses are passed on, because
@@ -96,7 +97,7 @@ namespace Telvovik {
 						} catch (Exception ex) {
 							// This failure gets its own message even in background mode, because
 							// the user has just asked to open the page.
-							MessageBox.Show(this, "Unable to open the " + Application.ProductName + " download page:\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+							Invoke(new MethodInvoker(delegate { MessageBox.Show(this, "Unable to open the " + Application.ProductName + " download page:\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning); }));
 						}
 					}
 				} else {

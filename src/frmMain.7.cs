@@ -449,7 +449,15 @@ namespace Telvovik
 			// Cleared before navigating so a request arriving during NavigatePreviewSync starts a
 			// fresh thread instead of being dropped by the null check in NavigatePreview.
 			previewThread = null;
-			NavigatePreviewSync(PreviewParameters);
+			// The browser and the menus belong to the window's thread, which navigates with the
+			// latest parameters; a window closed meanwhile has nothing left to preview.
+			try
+			{
+				BeginInvoke(new MethodInvoker(delegate { NavigatePreviewSync(PreviewParameters); }));
+			}
+			catch (InvalidOperationException)
+			{
+			}
 		}
 		public void NavigatePreviewSync(NavigatePreviewParameters Parameters)
 		{

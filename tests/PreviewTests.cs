@@ -78,6 +78,49 @@ public class PreviewTests
 	}
 
 	[Fact]
+	public void UpdateCheckAtStartAsksOnTheWindowsThread()
+	{
+		App.NewAlbum();
+		bool byWindow = false;
+		Func<string> box = AnswerMessageBox(DialogResult.No, () => byWindow = !App.Window.InvokeRequired);
+		// The check at start runs on the start's own thread, as frmMain_LoadAsync calls it.
+		MethodInfo check = typeof(frmMain).GetMethod("checkUpdates", BindingFlags.Instance | BindingFlags.NonPublic);
+		Thread start = new Thread(() => check.Invoke(App.Window, new object[] { true }));
+		WithUpdateService("3.1", () => { start.Start(); start.Join(); });
+		Assert.StartsWith("A newer version of TelvovikMaker is available:", box());
+		Assert.True(byWindow);
+	}
+
+	[Fact]
+	public void DelayedPreviewNavigatesOnTheWindowsThread()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(2));
+		AxSHDocVw.AxWebBrowser wbrPreview = App.Field<AxSHDocVw.AxWebBrowser>("wbrPreview");
+		ApplicationSettings settings = App.Window.Settings;
+		int before = settings.PageSelect;
+		string shown = null;
+		try
+		{
+			App.Do(() => { settings.PageSelect = 4; App.Window.NavigatePreview(App.Window.lvwPages.Items[0], "PageSelect"); });
+			App.Wait(() => wbrPreview.LocationURL.EndsWith("&Page=1"));
+			// The window's thread is held past the delay; the preview thread leaves the browser to it.
+			App.Do(() =>
+			{
+				App.Window.NavigatePreview(App.Window.lvwPages.Items[1], "PageSelect");
+				Thread.Sleep(settings.NavigateDelay + 500);
+				shown = wbrPreview.LocationURL;
+			});
+			Assert.EndsWith("&Page=1", shown);
+			App.Wait(() => wbrPreview.LocationURL.EndsWith("&Page=2"));
+		}
+		finally
+		{
+			App.Do(() => { settings.PageSelect = before; });
+		}
+	}
+
+	[Fact]
 	public void UpdateCheckWithNothingNewerSaysUpToDate()
 	{
 		App.NewAlbum();
@@ -132,12 +175,13 @@ public class PreviewTests
 		catch (Exception e) when (e.GetBaseException() is NotImplementedException) { }
 	}
 
-	/// <summary>Answers the next message box with the given button; the function returned waits for it and gives its text.</summary>
-	static Func<string> AnswerMessageBox(DialogResult button)
+	/// <summary>Answers the next message box with the given button, calling seen first on the box's thread; the function returned waits for it and gives its text.</summary>
+	static Func<string> AnswerMessageBox(DialogResult button, Action seen = null)
 	{
 		string text = null;
 		Thread answer = App.Answer(f => f.GetType().Name == "MessageBoxForm", box =>
 		{
+			seen?.Invoke();
 			text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
 			box.DialogResult = button;
 		}, repeat: true);
