@@ -21,13 +21,21 @@ public class PreviewTests
 		AxSHDocVw.AxWebBrowser wbrPreview = App.Field<AxSHDocVw.AxWebBrowser>("wbrPreview");
 		ApplicationSettings settings = App.Window.Settings;
 		int[] before = { settings.PageSelect, settings.ThemeSelect, settings.VariantSelect };
+		string shown = null;
 		try
 		{
 			// A photo opens its album page; a theme or variant then keeps that page, read back from the address.
 			App.Do(() => { settings.PageSelect = 4; settings.ThemeSelect = 5; settings.VariantSelect = 5; });
 			App.Do(() => App.Window.NavigatePreview(App.Window.lvwPages.Items[1], "PageSelect"));
 			App.Wait(() => wbrPreview.LocationURL.EndsWith("&Theme=&Page=2"));
-			App.Do(() => App.Window.NavigatePreview(App.Window.lvwThemes.Items[0], "ThemeSelect"));
+			// The window's thread is held past the delay; the preview thread leaves the browser to it.
+			App.Do(() =>
+			{
+				App.Window.NavigatePreview(App.Window.lvwThemes.Items[0], "ThemeSelect");
+				Thread.Sleep(settings.NavigateDelay + 500);
+				shown = wbrPreview.LocationURL;
+			});
+			Assert.EndsWith("&Theme=&Page=2", shown);
 			App.Wait(() => wbrPreview.LocationURL.EndsWith("&Theme=1&Page=2"));
 			App.Do(() => App.Window.NavigatePreview(App.Window.lvwVariants.Items[0], "VariantSelect"));
 			App.Wait(() => wbrPreview.LocationURL.Contains("Vrnt=1"));
@@ -89,35 +97,6 @@ public class PreviewTests
 		WithUpdateService("3.1", () => { start.Start(); start.Join(); });
 		Assert.StartsWith("A newer version of TelvovikMaker is available:", box());
 		Assert.True(byWindow);
-	}
-
-	[Fact]
-	public void DelayedPreviewNavigatesOnTheWindowsThread()
-	{
-		App.NewAlbum();
-		App.AddPhotos(App.MakePhotos(2));
-		AxSHDocVw.AxWebBrowser wbrPreview = App.Field<AxSHDocVw.AxWebBrowser>("wbrPreview");
-		ApplicationSettings settings = App.Window.Settings;
-		int before = settings.PageSelect;
-		string shown = null;
-		try
-		{
-			App.Do(() => { settings.PageSelect = 4; App.Window.NavigatePreview(App.Window.lvwPages.Items[0], "PageSelect"); });
-			App.Wait(() => wbrPreview.LocationURL.EndsWith("&Page=1"));
-			// The window's thread is held past the delay; the preview thread leaves the browser to it.
-			App.Do(() =>
-			{
-				App.Window.NavigatePreview(App.Window.lvwPages.Items[1], "PageSelect");
-				Thread.Sleep(settings.NavigateDelay + 500);
-				shown = wbrPreview.LocationURL;
-			});
-			Assert.EndsWith("&Page=1", shown);
-			App.Wait(() => wbrPreview.LocationURL.EndsWith("&Page=2"));
-		}
-		finally
-		{
-			App.Do(() => { settings.PageSelect = before; });
-		}
 	}
 
 	[Fact]
