@@ -134,12 +134,12 @@ namespace Telvovik
             Settings.SessionPublishTip = false;
             if (OkayToClear())
             {
-                // The preview worker is aborted before the album deletes its preview files. It is
-                // joined only after the settings are saved, so saving overlaps the abort.
+                // The preview worker is aborted, and has ended, before the album deletes the preview
+                // files it writes.
                 Cursor.Current = Cursors.WaitCursor;
 
                 // Kill the background worker thread that is updating the previews
-                if (LoadThread != null) LoadThread.Abort();
+                if (LoadThread != null) { LoadThread.Abort(); LoadThread.Join(); }
 
                 // Delete the album and all the preview files to clean up the disk
                 this.Album.Delete();
@@ -150,9 +150,6 @@ namespace Telvovik
                 // step. Reversing this order would save stale values.
                 Settings.ReadForm(this);
                 Settings.WriteRegistry();
-
-                // Ensure the thread has shut down
-                if (LoadThread != null) LoadThread.Join();
             }
             else
             {
