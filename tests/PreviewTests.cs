@@ -21,13 +21,21 @@ public class PreviewTests
 		AxSHDocVw.AxWebBrowser wbrPreview = App.Field<AxSHDocVw.AxWebBrowser>("wbrPreview");
 		ApplicationSettings settings = App.Window.Settings;
 		int[] before = { settings.PageSelect, settings.ThemeSelect, settings.VariantSelect };
+		string shown = null;
 		try
 		{
 			// A photo opens its album page; a theme or variant then keeps that page, read back from the address.
 			App.Do(() => { settings.PageSelect = 4; settings.ThemeSelect = 5; settings.VariantSelect = 5; });
 			App.Do(() => App.Window.NavigatePreview(App.Window.lvwPages.Items[1], "PageSelect"));
 			App.Wait(() => wbrPreview.LocationURL.EndsWith("&Theme=&Page=2"));
-			App.Do(() => App.Window.NavigatePreview(App.Window.lvwThemes.Items[0], "ThemeSelect"));
+			// The window's thread is held past the delay; the preview thread leaves the browser to it.
+			App.Do(() =>
+			{
+				App.Window.NavigatePreview(App.Window.lvwThemes.Items[0], "ThemeSelect");
+				Thread.Sleep(settings.NavigateDelay + 500);
+				shown = wbrPreview.LocationURL;
+			});
+			Assert.EndsWith("&Theme=&Page=2", shown);
 			App.Wait(() => wbrPreview.LocationURL.EndsWith("&Theme=1&Page=2"));
 			App.Do(() => App.Window.NavigatePreview(App.Window.lvwVariants.Items[0], "VariantSelect"));
 			App.Wait(() => wbrPreview.LocationURL.Contains("Vrnt=1"));
@@ -75,6 +83,20 @@ public class PreviewTests
 		WithUpdateService("3.1", () => App.Handler("mnuCheckUpdates_Click"));
 		Assert.StartsWith("A newer version of TelvovikMaker is available:\n\n    New Version:\t3.1\n", box());
 		Assert.Equal(new[] { "http://www.photoalbum.example/download" }, Opened(log, 1));
+	}
+
+	[Fact]
+	public void UpdateCheckAtStartAsksOnTheWindowsThread()
+	{
+		App.NewAlbum();
+		bool byWindow = false;
+		Func<string> box = AnswerMessageBox(DialogResult.No, () => byWindow = !App.Window.InvokeRequired);
+		// The check at start runs on the start's own thread, as frmMain_LoadAsync calls it.
+		MethodInfo check = typeof(frmMain).GetMethod("checkUpdates", BindingFlags.Instance | BindingFlags.NonPublic);
+		Thread start = new Thread(() => check.Invoke(App.Window, new object[] { true }));
+		WithUpdateService("3.1", () => { start.Start(); start.Join(); });
+		Assert.StartsWith("A newer version of TelvovikMaker is available:", box());
+		Assert.True(byWindow);
 	}
 
 	[Fact]
@@ -132,12 +154,13 @@ public class PreviewTests
 		catch (Exception e) when (e.GetBaseException() is NotImplementedException) { }
 	}
 
-	/// <summary>Answers the next message box with the given button; the function returned waits for it and gives its text.</summary>
-	static Func<string> AnswerMessageBox(DialogResult button)
+	/// <summary>Answers the next message box with the given button, calling seen first on the box's thread; the function returned waits for it and gives its text.</summary>
+	static Func<string> AnswerMessageBox(DialogResult button, Action seen = null)
 	{
 		string text = null;
 		Thread answer = App.Answer(f => f.GetType().Name == "MessageBoxForm", box =>
 		{
+			seen?.Invoke();
 			text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
 			box.DialogResult = button;
 		}, repeat: true);
