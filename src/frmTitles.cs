@@ -516,10 +516,10 @@ public class frmTitles : Form
 		this.txtExitLinkURL.Visible = !this.chbExitLinkAdvanced.Checked;
 		this.lblExitLink.Visible = this.chbExitLinkAdvanced.Checked;
 		this.txtExitLink.Visible = this.chbExitLinkAdvanced.Checked;
-		if (this.chbExitLinkAdvanced.Checked)
+		if (! this.chbExitLinkAdvanced.Checked)
 		{
-			// Syncs the raw box from the simple fields when switching modes; the handler does
-			// nothing while the box is checked, so this call has no effect here.
+			// Syncs the raw box from the simple fields when switching back to them, so OK saves
+			// the link they show rather than the raw HTML last typed.
 			txtExitLink_TextChanged(new Object(), new EventArgs());
 		}
 	}

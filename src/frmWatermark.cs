@@ -1410,7 +1410,7 @@ namespace Telvovik
 
 		private void pbxImage_Paint(object sender, PaintEventArgs e) {
 			// draw text watermark margin
-			if (ShowTextMargin) {
+			if (ShowTextMargin && pbxImage.Image != null) {
 				// Each margin outline is inset by the margin on all sides. The -1 keeps the right
 				// and bottom edges inside the bitmap. For example, a 200px-wide image with a
 				// margin of 10 gives a rectangle 179px wide starting at x=10. These outlines
@@ -1419,7 +1419,7 @@ namespace Telvovik
 			}
 
 			// draw image watermark margin
-			if (ShowImageMargin) {
+			if (ShowImageMargin && pbxImage.Image != null) {
 				e.Graphics.DrawRectangle(TexturePen, tbrMargin2.Value, tbrMargin2.Value, pbxImage.Image.Width - 2 * tbrMargin2.Value - 1, pbxImage.Image.Height - 2 * tbrMargin2.Value - 1);
 			}
 

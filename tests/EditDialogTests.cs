@@ -68,6 +68,20 @@ public class EditDialogTests
 	}
 
 	[Fact]
+	public void ExitLinkFieldsAreSavedAfterLeavingCustomMode()
+	{
+		App.NewAlbum();
+		Edit<frmTitles>("mnuEditTitles_Click", f =>
+		{
+			f.ExitLink = "<a href=\"index.htm\">Home</a>";
+			Control<CheckBox>(f, "chbExitLinkAdvanced").Checked = true;
+			Control<TextBox>(f, "txtExitLink").Text = "<a href=\"other.htm\">Away</a>";
+			Control<CheckBox>(f, "chbExitLinkAdvanced").Checked = false;
+		});
+		Assert.Equal("<a href=\"index.htm\">Home</a>", App.Do(() => App.Field<TextBox>("txtExitLink").Text));
+	}
+
+	[Fact]
 	public void BackgroundAudioIsSavedWithTheAlbumAndClearedWhole()
 	{
 		App.NewAlbum();
@@ -143,6 +157,35 @@ public class EditDialogTests
 		App.AddPhotos(App.MakePhotos(1));
 		Save();
 		Assert.True(App.StaysOpen<frmWatermark>("mnuWatermark_Click", f => { }, "btnFont"));
+	}
+
+	[Fact]
+	public void WatermarkMarginIsShownWithoutAPreviewImage()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		// The page exists but no image was saved beside it, so the preview has no image.
+		string root = Path.Combine(App.Temp, "edit-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(root);
+		File.WriteAllText(Path.Combine(root, "album.htm"), "");
+		App.Do(() => { App.Window.Album.OutputRootFolder = new DirectoryInfo(root); App.Window.Album.AlbumPageOutputName = "album.htm"; });
+		Exception error = null;
+		Thread answer = App.Answer<frmWatermark>(f =>
+		{
+			// Holding a margin slider down paints its outline.
+			foreach (string held in new[] { "ShowTextMargin", "ShowImageMargin" }) typeof(frmWatermark).GetField(held, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(f, true);
+			try
+			{
+				using (Bitmap b = new Bitmap(100, 100))
+				using (Graphics g = Graphics.FromImage(b))
+					typeof(frmWatermark).GetMethod("pbxImage_Paint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { Control<PictureBox>(f, "pbxImage"), new PaintEventArgs(g, new Rectangle(0, 0, 100, 100)) });
+			}
+			catch (Exception e) { error = e.InnerException; }
+			Control<Button>(f, "btnCancel").PerformClick();
+		});
+		App.Handler("mnuWatermark_Click");
+		answer.Join();
+		Assert.Null(error);
 	}
 
 	[Fact]
