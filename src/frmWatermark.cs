@@ -1424,7 +1424,7 @@ namespace Telvovik
 			}
 
 			// draw image watermark preview
-			if (chbImage.Checked && clbPages.GetItemChecked(clbPages.SelectedIndex) && clbVariants.GetItemChecked(clbVariants.SelectedIndex)) {
+			if (chbImage.Checked && clbPages.CheckedIndices.Contains(clbPages.SelectedIndex) && clbVariants.CheckedIndices.Contains(clbVariants.SelectedIndex)) {
 				try {
 					// The image watermark is drawn before the text, so the text always lies on top
 					// of it.
@@ -1433,7 +1433,7 @@ namespace Telvovik
 			}
 
 			// draw text watermark preview
-			if (chbText.Checked && clbPages.GetItemChecked(clbPages.SelectedIndex) && clbVariants.GetItemChecked(clbVariants.SelectedIndex)) {
+			if (chbText.Checked && clbPages.CheckedIndices.Contains(clbPages.SelectedIndex) && clbVariants.CheckedIndices.Contains(clbVariants.SelectedIndex)) {
 				try {
 					Bitmap bmap = (Bitmap)pbxImage.Image;
 					Graphics gr = e.Graphics;
