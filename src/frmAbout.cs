@@ -185,7 +185,7 @@ namespace Telvovik {
 			// The company name is dropped from the end of the notice because lblCompany already
 			// shows it.
 			if(copyrightNotice.EndsWith(" " + Application.CompanyName)) {
-				copyrightNotice = copyrightNotice.Substring(0, copyrightNotice.IndexOf(" " + Application.CompanyName));
+				copyrightNotice = copyrightNotice.Substring(0, copyrightNotice.LastIndexOf(" " + Application.CompanyName));
 			}
 
 			this.Text					= "About " + productName;

@@ -1186,6 +1186,9 @@ namespace Telvovik
 		}
 
 		private void txtImage_Validated(object sender, EventArgs e) {
+			if (WatermarkImage != null) {
+				WatermarkImage.Dispose();
+			}
 			// attempt to load image if specified
 			try {
 				// Any failure here, such as an empty path, a missing file or a file that is not an
@@ -1333,7 +1336,9 @@ namespace Telvovik
 		private void updateFont() {
 			// The font is rebuilt from the slider on every control update, so tbrSize, not the
 			// font dialog, holds the current point size.
+			Font old = WatermarkFont;
 			WatermarkFont = new Font(WatermarkFont.FontFamily, tbrSize.Value, WatermarkFont.Style);
+			old.Dispose();
 			txtFont.Text = WatermarkFont.FontFamily.Name + " " + WatermarkFont.Style.ToString();
 			redraw();
 		}
@@ -1391,10 +1396,14 @@ namespace Telvovik
 				}
 				Bitmap bi = (Bitmap)Bitmap.FromFile(ip);
 				
-				// The previous image assigned here is not disposed. Only the final image is
-				// disposed, in frmWatermark_Closing.
+				// The previous image is disposed once replaced; the final one is disposed in
+				// frmWatermark_Closing.
+				Image old = pbxImage.Image;
 				pbxImage.Image = bi;
 				bi = null;
+				if (old != null) {
+					old.Dispose();
+				}
 			} catch {
 				
 			}
