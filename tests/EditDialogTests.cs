@@ -22,9 +22,10 @@ public class EditDialogTests
 
 	/// <summary>
 	/// File > Save into a new folder as "album.htm": the page is made first, so Save takes its
-	/// plain path and shows no file dialog. Returns the folder.
+	/// plain path and shows no file dialog. Returns the folder; with save false, the album only
+	/// points at the folder, which holds the page alone.
 	/// </summary>
-	static string Save(string title = "Edits")
+	static string Save(string title = "Edits", bool save = true)
 	{
 		string root = Path.Combine(App.Temp, "edit-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(root);
@@ -35,7 +36,7 @@ public class EditDialogTests
 			App.Window.Album.OutputRootFolder = new DirectoryInfo(root);
 			App.Window.Album.AlbumPageOutputName = "album.htm";
 		});
-		SaveAgain();
+		if (save) SaveAgain();
 		return root;
 	}
 
@@ -165,10 +166,7 @@ public class EditDialogTests
 		App.NewAlbum();
 		App.AddPhotos(App.MakePhotos(1));
 		// The page exists but no image was saved beside it, so the preview has no image.
-		string root = Path.Combine(App.Temp, "edit-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(root);
-		File.WriteAllText(Path.Combine(root, "album.htm"), "");
-		App.Do(() => { App.Window.Album.OutputRootFolder = new DirectoryInfo(root); App.Window.Album.AlbumPageOutputName = "album.htm"; });
+		Save(save: false);
 		Exception error = null;
 		Thread answer = App.Answer<frmWatermark>(f =>
 		{
