@@ -1186,6 +1186,9 @@ namespace Telvovik
 		}
 
 		private void txtImage_Validated(object sender, EventArgs e) {
+			if (WatermarkImage != null) {
+				WatermarkImage.Dispose();
+			}
 			// attempt to load image if specified
 			try {
 				// Any failure here, such as an empty path, a missing file or a file that is not an
@@ -1333,7 +1336,9 @@ namespace Telvovik
 		private void updateFont() {
 			// The font is rebuilt from the slider on every control update, so tbrSize, not the
 			// font dialog, holds the current point size.
+			Font old = WatermarkFont;
 			WatermarkFont = new Font(WatermarkFont.FontFamily, tbrSize.Value, WatermarkFont.Style);
+			old.Dispose();
 			txtFont.Text = WatermarkFont.FontFamily.Name + " " + WatermarkFont.Style.ToString();
 			redraw();
 		}
@@ -1391,10 +1396,14 @@ namespace Telvovik
 				}
 				Bitmap bi = (Bitmap)Bitmap.FromFile(ip);
 				
-				// The previous image assigned here is not disposed. Only the final image is
-				// disposed, in frmWatermark_Closing.
+				// The previous image is disposed once replaced; the final one is disposed in
+				// frmWatermark_Closing.
+				Image old = pbxImage.Image;
 				pbxImage.Image = bi;
 				bi = null;
+				if (old != null) {
+					old.Dispose();
+				}
 			} catch {
 				
 			}
@@ -1410,7 +1419,7 @@ namespace Telvovik
 
 		private void pbxImage_Paint(object sender, PaintEventArgs e) {
 			// draw text watermark margin
-			if (ShowTextMargin) {
+			if (ShowTextMargin && pbxImage.Image != null) {
 				// Each margin outline is inset by the margin on all sides. The -1 keeps the right
 				// and bottom edges inside the bitmap. For example, a 200px-wide image with a
 				// margin of 10 gives a rectangle 179px wide starting at x=10. These outlines
@@ -1419,12 +1428,12 @@ namespace Telvovik
 			}
 
 			// draw image watermark margin
-			if (ShowImageMargin) {
+			if (ShowImageMargin && pbxImage.Image != null) {
 				e.Graphics.DrawRectangle(TexturePen, tbrMargin2.Value, tbrMargin2.Value, pbxImage.Image.Width - 2 * tbrMargin2.Value - 1, pbxImage.Image.Height - 2 * tbrMargin2.Value - 1);
 			}
 
 			// draw image watermark preview
-			if (chbImage.Checked && clbPages.GetItemChecked(clbPages.SelectedIndex) && clbVariants.GetItemChecked(clbVariants.SelectedIndex)) {
+			if (chbImage.Checked && clbPages.CheckedIndices.Contains(clbPages.SelectedIndex) && clbVariants.CheckedIndices.Contains(clbVariants.SelectedIndex)) {
 				try {
 					// The image watermark is drawn before the text, so the text always lies on top
 					// of it.
@@ -1433,7 +1442,7 @@ namespace Telvovik
 			}
 
 			// draw text watermark preview
-			if (chbText.Checked && clbPages.GetItemChecked(clbPages.SelectedIndex) && clbVariants.GetItemChecked(clbVariants.SelectedIndex)) {
+			if (chbText.Checked && clbPages.CheckedIndices.Contains(clbPages.SelectedIndex) && clbVariants.CheckedIndices.Contains(clbVariants.SelectedIndex)) {
 				try {
 					Bitmap bmap = (Bitmap)pbxImage.Image;
 					Graphics gr = e.Graphics;
