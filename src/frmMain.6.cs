@@ -620,6 +620,13 @@ namespace Telvovik
 			e.Effect = DragDropEffects.Move;
 
 			int dragSource = 0;
+			// Other data, such as text dragged from another program, is not an item and can't be
+			// dropped.
+			if (!e.Data.GetDataPresent(dragSource.GetType()))
+			{
+				e.Effect = DragDropEffects.None;
+				return;
+			}
 			dragSource = (int)e.Data.GetData(dragSource.GetType());
 			ListViewItem dragItem = thisList.Items[dragSource];
 
@@ -703,13 +710,13 @@ namespace Telvovik
 				else if (thisList.View == View.List)
 				{
 					//Simulate view by treating as one long List that wraps.
-					int cx = Math.Max(thisList.Items[0].Bounds.Left + thisList.Items[0].Bounds.Width / 2, Math.Min(thisList.Items[rows*(columns - 1) + 1].Bounds.Left + thisList.Items[rows*(columns - 1) + 1].Bounds.Width / 2, cPos.X));
+					int cx = Math.Max(thisList.Items[0].Bounds.Left + thisList.Items[0].Bounds.Width / 2, Math.Min(thisList.Items[rows*(columns - 1)].Bounds.Left + thisList.Items[rows*(columns - 1)].Bounds.Width / 2, cPos.X));
 					int cy = Math.Max(thisList.Items[0].Bounds.Top + thisList.Items[0].Bounds.Height / 2, Math.Min(thisList.Items[rows - 1].Bounds.Top + thisList.Items[rows - 1].Bounds.Height / 2, cPos.Y));
 					int cColumn = 0;
 					if (columns > 1)
 					{
 						int left = thisList.Items[0].Bounds.Left + thisList.Items[0].Bounds.Width / 2;
-						int width = (thisList.Items[rows*(columns - 1) + 1].Bounds.Left - thisList.Items[0].Bounds.Left) / (columns - 1);
+						int width = (thisList.Items[rows*(columns - 1)].Bounds.Left - thisList.Items[0].Bounds.Left) / (columns - 1);
 						cColumn = Math.Min((int)Math.Round(((double)(cx - left)) / ((float)width)), columns - 1);
 					}
 					int cRow = 0;

@@ -304,6 +304,40 @@ public class ListTests
 		finally { Raise("List_DragLeave", W.lvwPages, EventArgs.Empty); }
 	}
 
+	/// <summary>Over empty space in List view the target is clamped to the items, also when there is only one.</summary>
+	[Fact]
+	public void DragOverEmptySpaceInListViewWithOnePhoto()
+	{
+		App.NewAlbum();
+		App.Handler("mnuViewList_Click");
+		try
+		{
+			App.Do(() => { new AlbumPage(W.Album).Insert(W.lvwPages, 0); });
+			DataObject data = new DataObject(0);
+			Point c = App.Do(() => new Point(W.lvwPages.ClientSize.Width - 4, W.lvwPages.ClientSize.Height - 4));
+			Assert.Null(App.Do(() => W.lvwPages.GetItemAt(c.X, c.Y)));
+			Point p = App.Do(() => W.lvwPages.PointToScreen(c));
+			Raise("List_DragEnter", W.lvwPages, new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move));
+			try { Raise("List_DragOver", W.lvwPages, new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move)); }
+			finally { Raise("List_DragLeave", W.lvwPages, EventArgs.Empty); }
+		}
+		finally { App.Handler("mnuViewLargeIcon_Click"); }
+	}
+
+	/// <summary>Text dragged in from another program is neither files nor an item, and is refused.</summary>
+	[Fact]
+	public void DragOverWithTextIsRefused()
+	{
+		App.NewAlbum();
+		App.Do(() => { new AlbumPage(W.Album).Insert(W.lvwPages, 0); });
+		DataObject data = new DataObject(DataFormats.Text, "some text");
+		DragEventArgs e = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.Copy);
+		Raise("List_DragEnter", W.lvwPages, e);
+		try { Raise("List_DragOver", W.lvwPages, e); }
+		finally { Raise("List_DragLeave", W.lvwPages, EventArgs.Empty); }
+		Assert.Equal(DragDropEffects.None, e.Effect);
+	}
+
 	[Fact]
 	public void SelectAllThenInvert()
 	{
