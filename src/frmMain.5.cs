@@ -550,7 +550,9 @@ namespace Telvovik {
 				DirectoryInfo[] lstFolders = SourceFolder.GetDirectories();
 				foreach (DirectoryInfo recSourceFolder in lstFolders) {
 					DirectoryInfo recTargetFolder = new DirectoryInfo(Path.Combine(TargetFolder.FullName, recSourceFolder.Name));
-					CopyFolderTree(recSourceFolder, recTargetFolder);
+					if (!CopyFolderTree(recSourceFolder, recTargetFolder)) {
+						return false;
+					}
 				}
 				return true;
 			} catch {

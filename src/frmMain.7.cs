@@ -553,8 +553,7 @@ namespace Telvovik
 			statusBar.Panels[2].Text = Message;
 
 			// Status messages always use the Info icon from image list index 1.
-			Bitmap bm = (Bitmap)imlStatesSmall.Images[1];
-			statusBar.Panels[2].Icon = System.Drawing.Icon.FromHandle(bm.GetHicon());
+			statusBar.Panels[2].Icon = getStatusIcon(1);
 
 			ResizeProgressBar();
 		}
@@ -653,31 +652,41 @@ namespace Telvovik
 			switch (r.Result)
 			{
 				case "Good":
-					Bitmap bm = (Bitmap)imlStatesSmall.Images[0];
-					statusBar.Panels[2].Icon = System.Drawing.Icon.FromHandle(bm.GetHicon());
+					statusBar.Panels[2].Icon = getStatusIcon(0);
 					statusBar.Panels[2].Text = "Ready";
 					mnuLocateProblem.Enabled = false;
 					break;
 				case "Info":
-					bm = (Bitmap)imlStatesSmall.Images[1];
-					statusBar.Panels[2].Icon = System.Drawing.Icon.FromHandle(bm.GetHicon());
+					statusBar.Panels[2].Icon = getStatusIcon(1);
 					statusBar.Panels[2].Text = r.ProblemDescription;
 					mnuLocateProblem.Enabled = true;
 					break;
 				case "Warn":
-					bm = (Bitmap)imlStatesSmall.Images[3];
-					statusBar.Panels[2].Icon = System.Drawing.Icon.FromHandle(bm.GetHicon());
+					statusBar.Panels[2].Icon = getStatusIcon(3);
 					statusBar.Panels[2].Text = r.ProblemDescription;
 					mnuLocateProblem.Enabled = true;
 					break;
 				case "Fail":
-					bm = (Bitmap)imlStatesSmall.Images[4];
-					statusBar.Panels[2].Icon = System.Drawing.Icon.FromHandle(bm.GetHicon());
+					statusBar.Panels[2].Icon = getStatusIcon(4);
 					statusBar.Panels[2].Text = r.ProblemDescription;
 					mnuLocateProblem.Enabled = true;
 					break;
 			}
 		}
+		/// <summary>
+		/// The status panel's icon for image Index of imlStatesSmall. Each is made once and kept,
+		/// because an icon made from a bitmap's handle never frees that handle.
+		/// </summary>
+		private System.Drawing.Icon getStatusIcon(int Index)
+		{
+			if (statusIcons[Index] == null)
+			{
+				Bitmap bm = (Bitmap)imlStatesSmall.Images[Index];
+				statusIcons[Index] = System.Drawing.Icon.FromHandle(bm.GetHicon());
+			}
+			return statusIcons[Index];
+		}
+		private System.Drawing.Icon[] statusIcons = new System.Drawing.Icon[5];
 	}
 
 	/// <summary>

@@ -155,4 +155,17 @@ public class SaveTests
 		Assert.True(askedByWindow && toldByWindow);
 		App.NewAlbum();
 	}
+
+	/// <summary>A sub-folder that can't be copied makes the whole tree copy fail.</summary>
+	[Fact]
+	public void CopyFolderTreeFailsWhenASubFolderFails()
+	{
+		string source = Path.Combine(App.Temp, "tree-" + Guid.NewGuid().ToString("N")), target = source + "-copy";
+		Directory.CreateDirectory(Path.Combine(source, "sub"));
+		File.WriteAllText(Path.Combine(source, "sub", "a.txt"), "a");
+		// A file of the sub-folder's name in the target is in the copy's way.
+		Directory.CreateDirectory(target);
+		File.WriteAllText(Path.Combine(target, "sub"), "");
+		Assert.False(App.Window.CopyFolderTree(new DirectoryInfo(source), new DirectoryInfo(target)));
+	}
 }

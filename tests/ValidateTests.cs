@@ -56,4 +56,19 @@ public class ValidateTests
 		Assert.Equal(a.TotalImageBytes + a.TotalMediaBytes + a.TotalThemeBytes + a.TotalEngineBytes + a.AlbumPageBytes + a.AlbumScriptBytes, a.TotalBytes);
 		App.NewAlbum();
 	}
+
+	/// <summary>Status updates show the state's icon without making a new icon handle each time.</summary>
+	[Fact]
+	public void StatusUpdatesReuseTheStateIcon()
+	{
+		App.NewAlbum();
+		StatusBarPanel panel = App.Do(() => App.Field<StatusBar>("statusBar").Panels[2]);
+		System.IntPtr first = App.Do(() => panel.Icon.Handle);
+		App.Call("UpdateStatus", false);
+		Assert.Equal(first, App.Do(() => panel.Icon.Handle));
+		App.Call("UpdateStatus", "Working");
+		System.IntPtr message = App.Do(() => panel.Icon.Handle);
+		App.Call("UpdateStatus", "Working");
+		Assert.Equal(message, App.Do(() => panel.Icon.Handle));
+	}
 }
