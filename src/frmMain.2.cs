@@ -64,6 +64,7 @@ namespace Telvovik
             {
                 MessageBox.Show("Your display is currently set to a non-standard DPI setting. This won't affect any Telvovik albums you create, but it may cause some " + Application.ProductName + " forms to display incorrectly. You can restore a standard DPI setting as follows:\n\nControl Panel -> Display -> Settings -> Advanced -> DPI setting -> Normal size (96 dpi)", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
+            g.Dispose();
 
             // Do long operations on a background thread for faster app launching
             System.Threading.Thread thrdLoadApp = new System.Threading.Thread(new System.Threading.ThreadStart(this.frmMain_LoadAsync));
@@ -280,11 +281,13 @@ namespace Telvovik
             // Show the dialog
 			if (dlgOpen.ShowDialog() != DialogResult.OK)
 			{
+				dlgOpen.Dispose();
 				return null;
 			}
 
             // Return the file
             FileInfo File = new FileInfo(dlgOpen.FileName);
+            dlgOpen.Dispose();
             // Returns null on cancel, and also when the chosen file no longer exists.
             if (!File.Exists)
             {
@@ -344,10 +347,13 @@ namespace Telvovik
             if (frm.DialogResult == DialogResult.OK) 
             {
                 // Any result other than OK, including closing the window, yields null.
-                return frm.Template;
+                FileInfo Template = frm.Template;
+                frm.Dispose();
+                return Template;
             }
             else 
             {
+                frm.Dispose();
                 return null;
             }
         }

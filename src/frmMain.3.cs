@@ -222,6 +222,7 @@ namespace Telvovik
 							".x album scripts are not compatible with this version of " +
 							Application.ProductName + ".", Application.ProductName,
 							MessageBoxButtons.OK, MessageBoxIcon.Warning);
+						ImportDialog.Dispose();
 						return;
 					}
 					else
@@ -341,7 +342,7 @@ namespace Telvovik
 				ImportDialog.ShowDialog(this);
 				// Cancelling returns before stopLoading, so a running background load is left
 				// alone.
-				if (ImportDialog.DialogResult != DialogResult.OK) {return;}
+				if (ImportDialog.DialogResult != DialogResult.OK) {ImportDialog.Dispose(); return;}
 			}
 
 			// Initialize
@@ -376,6 +377,7 @@ namespace Telvovik
 
 			lvwPages.Visible = true;
 			lvwPages.Parent.Controls.Remove(TelAlbumList);
+			TelAlbumList.Dispose();
 			this.Refresh();
 
 			if (Items == "Open" )
@@ -431,6 +433,7 @@ namespace Telvovik
 				this.UpdateImages();
 			}
 
+			ImportDialog.Dispose();
 			ProgressDialog = null;
 			this.UpdatePreview();
 			SuspendStatus = false;

@@ -172,6 +172,7 @@ namespace Telvovik
 				}
 				if (dialog.ShowDialog() != DialogResult.OK)
 				{
+					dialog.Dispose();
 					return false;
 				}
 				try
@@ -184,6 +185,7 @@ namespace Telvovik
 				catch (Exception ex)
 				{
 					MessageBox.Show("Unable to save album to: " + dialog.FileName + ": " + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					dialog.Dispose();
 					return false;
 				}
 				FileInfo OutputFileInfo = new FileInfo(dialog.FileName); //File object for checking existence
@@ -199,9 +201,12 @@ namespace Telvovik
 					if (frmOverwriteInstance.DialogResult == DialogResult.OK)
 					{
 						Settings.OverwriteMode = frmOverwriteInstance.OverwriteMode;
+						frmOverwriteInstance.Dispose();
 					}
 					else
 					{
+						frmOverwriteInstance.Dispose();
+						dialog.Dispose();
 						return false;
 					}
 				}
@@ -215,6 +220,7 @@ namespace Telvovik
 				this.Album.OutputRootFolder = OutputFileInfo.Directory;
 				this.Album.AlbumPageOutputName = OutputFileInfo.Name;
 				this.Album.Format = dialog.FilterIndex == 2 ? "Web Page + folders" : "Web Page, complete";
+				dialog.Dispose();
 			}
 			//Execute save with progress window
 			Cursor.Current = Cursors.WaitCursor;
@@ -394,7 +400,12 @@ namespace Telvovik
 				f.Controls.Add(Buttons[i]);
 			}
 			f.ShowDialog(OwnerForm);
-			switch (f.DialogResult)
+			System.Windows.Forms.DialogResult Result = f.DialogResult;
+			// Disposing the form disposes its controls, but not the font it was given.
+			System.Drawing.Font FormFont = f.Font;
+			f.Dispose();
+			FormFont.Dispose();
+			switch (Result)
 			{
 				case System.Windows.Forms.DialogResult.OK: return "Replace";
 				case System.Windows.Forms.DialogResult.Yes: return "Replace All";
@@ -550,7 +561,11 @@ namespace Telvovik
 				// caller's value is left unchanged.
 				CheckBoxChecked = CheckBox.Checked;
 			}
-			return f.DialogResult;
+			System.Windows.Forms.DialogResult Result = f.DialogResult;
+			System.Drawing.Font FormFont = f.Font;
+			f.Dispose();
+			FormFont.Dispose();
+			return Result;
 		}
 		#endregion
 		#region " Menu Handlers - File Menu "

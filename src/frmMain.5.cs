@@ -73,9 +73,9 @@ namespace Telvovik {
 						}
 						strMessage = strMessage + "• " + lstChanges[i].FirstChild.Value + "\n";
 						// The test comes after the line is added, so up to eleven changes (indexes
-						// 0 to 10) are listed before "(and more)", and "(and more)" also appears
-						// when there are exactly eleven.
-						if (i > 9) {
+						// 0 to 10) are listed before "(and more)", which appears only when more
+						// changes follow.
+						if (i > 9 && i < lstChanges.Count - 1) {
 							strMessage += "\t\t(and more)" + "\n";
 							break;
 						}
@@ -672,6 +672,7 @@ namespace Telvovik {
 			frmForm.GetData();
 			frmForm.ShowDialog(this);
 			if (frmForm.Cancel) {
+				frmForm.Dispose();
 				UpdateStatus(false);
 				return;
 			}
@@ -687,6 +688,7 @@ namespace Telvovik {
 			// "*On" means override and show.
 			Album.albUserSettings.IndexCaption = (frmForm.rdbCaptionOverride.Checked ? "*" : "") + (frmForm.chbCaptionIndex.Checked ? "On" : "Off");
 			Album.albUserSettings.PageCaption = (frmForm.rdbCaptionOverride.Checked ? "*" : "") + (frmForm.chbCaptionPage.Checked ? "On" : "Off");
+			frmForm.Dispose();
 			SuspendStatus = false;
 			UpdatePreview();
 			UpdateStatus(true);
