@@ -184,13 +184,13 @@ namespace Telvovik
 			Settings.ThumbHeightMin = getScriptInteger(Script, prefix + "ThumbHeightMin", 1, Settings.ThumbHeightMin);
 			Settings.ThumbHeightMax = getScriptInteger(Script, prefix + "ThumbHeightMax", 1, Settings.ThumbHeightMax);
 			s = getScriptString(Script, prefix + "ThumbZoomRatio", 1, "");
-			try { Settings.ThumbZoomRatio = System.Convert.ToDouble(s); }
+			try { Settings.ThumbZoomRatio = System.Convert.ToDouble(s, System.Globalization.CultureInfo.InvariantCulture); }
 			catch { }
 
 			Settings.MediaZoomMin = getScriptInteger(Script, prefix + "MediaZoomMin", 1, Settings.MediaZoomMin);
 			Settings.MediaZoomMax = getScriptInteger(Script, prefix + "MediaZoomMax", 1, Settings.MediaZoomMax);
 			s = getScriptString(Script, prefix + "MediaZoomRatio", 1, "");
-			try { Settings.MediaZoomRatio = System.Convert.ToDouble(s); }
+			try { Settings.MediaZoomRatio = System.Convert.ToDouble(s, System.Globalization.CultureInfo.InvariantCulture); }
 			catch { }
 			Settings.MediaPanFine = getScriptInteger(Script, prefix + "MediaPanFine", 1, Settings.MediaPanFine);
 			Settings.MediaPanSlow = getScriptInteger(Script, prefix + "MediaPanSlow", 1, Settings.MediaPanSlow);
@@ -216,7 +216,8 @@ namespace Telvovik
 		}
 		/// <summary>
 		/// Key names must match those read by ScriptParseHardSettings once prefixed. String options
-		/// are quoted; numbers are written bare, using their ToString form.
+		/// are quoted; numbers are written bare, using their ToString form, the ratios with a
+		/// decimal point whatever the machine's culture, as the script reads them.
 		/// </summary>
 		private string ScriptBuildHardSettings(ref AlbumHardSettings Settings, string VariablePrefix)
 		{
@@ -237,11 +238,11 @@ namespace Telvovik
 			buffer.Append(VariablePrefix + "ThumbWidthMax   = " + Settings.ThumbWidthMax.ToString() + crlf);
 			buffer.Append(VariablePrefix + "ThumbHeightMin  = " + Settings.ThumbHeightMin.ToString() + crlf);
 			buffer.Append(VariablePrefix + "ThumbHeightMax  = " + Settings.ThumbHeightMax.ToString() + crlf);
-			buffer.Append(VariablePrefix + "ThumbZoomRatio  = " + Settings.ThumbZoomRatio.ToString() + crlf);
+			buffer.Append(VariablePrefix + "ThumbZoomRatio  = " + Settings.ThumbZoomRatio.ToString(System.Globalization.CultureInfo.InvariantCulture) + crlf);
 
 			buffer.Append(VariablePrefix + "MediaZoomMin    = " + Settings.MediaZoomMin.ToString() + crlf);
 			buffer.Append(VariablePrefix + "MediaZoomMax    = " + Settings.MediaZoomMax.ToString() + crlf);
-			buffer.Append(VariablePrefix + "MediaZoomRatio  = " + Settings.MediaZoomRatio.ToString() + crlf);
+			buffer.Append(VariablePrefix + "MediaZoomRatio  = " + Settings.MediaZoomRatio.ToString(System.Globalization.CultureInfo.InvariantCulture) + crlf);
 			buffer.Append(VariablePrefix + "MediaPanFine    = " + Settings.MediaPanFine.ToString() + crlf);
 			buffer.Append(VariablePrefix + "MediaPanSlow    = " + Settings.MediaPanSlow.ToString() + crlf);
 			buffer.Append(VariablePrefix + "MediaPanFast    = " + Settings.MediaPanFast.ToString() + crlf);

@@ -391,11 +391,15 @@ namespace Telvovik
             {
               MessageBox.Show(xx.Message);
               // A failure on one variant is reported, and the remaining variants are still tried.
+              // Its size is kept as 0, the mark for "regenerate", so later sizes keep their index.
+              if (this.WorkPages[i].ImageBytesList == " ")
+                BytesList = BytesList + ",0";
               continue;
             }
           }
+          // With no variants no size was gathered, and the list stays empty.
           if (this.WorkPages[i].ImageBytesList == " ")
-            this.WorkPages[i].ImageBytesList = BytesList.Substring(1);
+            this.WorkPages[i].ImageBytesList = BytesList.Length > 0 ? BytesList.Substring(1) : "";
 
           this.WorkPages[i].UpdateMedia();
 

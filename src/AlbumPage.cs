@@ -113,7 +113,11 @@ namespace Telvovik
         {
             TargetListView.Items.Insert(TargetIndex, this.BaseItem);
             // Index 0 shows the not-loaded placeholder until UpdateImage assigns a real thumbnail.
-            this.BaseItem.ImageIndex = 0;
+            // A copy made by Duplicate keeps the thumbnail it was given.
+            if (this.BaseItem.ImageIndex < 0)
+            {
+                this.BaseItem.ImageIndex = 0;
+            }
             frmMain frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
 
             // The first page inserted into an album with no title page becomes the title page.

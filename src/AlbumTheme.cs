@@ -322,6 +322,10 @@ public class AlbumTheme
 		//copy the source to the theme preview folder
 		if (BaseItem.ListView != null) {
 			frmMain fMain = (frmMain)BaseItem.ListView.TopLevelControl;
+			if (PreviewShared(2)) {
+				// The other theme keeps the shared file, and this one copies to a new name.
+				ScriptPreviewName = "";
+			}
 			try {
 				// The old preview file is removed first. When the name is kept, the file is copied
 				// again from the current source.
@@ -361,6 +365,9 @@ public class AlbumTheme
 		//copy the source to the theme preview folder
 		if (BaseItem.ListView != null) {
 			frmMain fMain = (frmMain)BaseItem.ListView.TopLevelControl;
+			if (PreviewShared(6)) {
+				StylesheetPreviewName = "";
+			}
 			try {
 				// Same order as the script copy: delete the old preview, then name it and copy it.
 				File.Delete(Path.Combine(fMain.Album.PreviewThemeFolder.FullName, StylesheetPreviewName));
@@ -390,6 +397,18 @@ public class AlbumTheme
 				}
 			}
 		}
+	}
+	
+	// Tells whether another row uses this row's preview file in the given column: a duplicate,
+	// or a theme loaded from the same file, shares it.
+	private bool PreviewShared(int Column)
+	{
+		foreach (ListViewItem Item in BaseItem.ListView.Items) {
+			if (Item != BaseItem && Item.SubItems[Column].Text == BaseItem.SubItems[Column].Text) {
+				return true;
+			}
+		}
+		return false;
 	}
 	
 	public bool DefaultTheme {

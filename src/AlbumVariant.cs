@@ -397,7 +397,9 @@ namespace Telvovik {
 		public int Percent {
 			get {
 				string[] t = this.CompoundMode.Split(new Char[] {'(',',',')'},4);
-				return t.Length>1 && this.Mode=="Scale"?Math.Max(1,Math.Min(1600,int.Parse(t[1].Trim()))):0;
+				int n;
+				// A percent that is empty or not a number reads as the least, 1.
+				return t.Length>1 && this.Mode=="Scale"?Math.Max(1,Math.Min(1600,int.TryParse(t[1].Trim(), out n)?n:0)):0;
 			}
 			set {
 				if (value != this.Percent) {
@@ -413,8 +415,10 @@ namespace Telvovik {
 				string[] t = this.CompoundMode.Split(new Char[] {'(',',',')'},4);
 				if(t.Length>1 && (this.Mode=="Reduce" || this.Mode=="Enlarge" || this.Mode=="Fit" || this.Mode=="Fill" || this.Mode=="Crop" || this.Mode=="Stretch")) {
 					// Width and Height are clamped to 1..10000, and are 0 for modes without a
-					// size.
-					return Math.Max(1,Math.Min(10000,int.Parse(t[1].Trim())));
+					// size. A missing or non-numeric size part gives 1, so "Fit(640)" reads as
+					// "Fit(640, 1)".
+					int n;
+					return Math.Max(1,Math.Min(10000,int.TryParse(t[1].Trim(), out n)?n:0));
 				} else {
 					return 0;
 				}
@@ -436,7 +440,8 @@ namespace Telvovik {
 			get {
 				string[] t = this.CompoundMode.Split(new Char[] {'(',',',')'},4);
 				if(t.Length>2 && (this.Mode=="Reduce" || this.Mode=="Enlarge" || this.Mode=="Fit" || this.Mode=="Fill" || this.Mode=="Crop" || this.Mode=="Stretch")) {
-					return Math.Max(1,Math.Min(10000,int.Parse(t[2].Trim())));
+					int n;
+					return Math.Max(1,Math.Min(10000,int.TryParse(t[2].Trim(), out n)?n:0));
 				} else {
 					return 0;
 				}
@@ -466,7 +471,9 @@ namespace Telvovik {
 			set {
 				if (value != this.Format) {
 					switch(value.Trim().ToLower()) {
-						case "jpeg": this.CompoundFormat = "JPEG(" + this.Quality.ToString() + ")"; break;
+						// Quality reads -1 until the format is JPEG, so the new format takes the
+						// properties dialog's default quality, 85.
+						case "jpeg": this.CompoundFormat = "JPEG(85)"; break;
 						case "tiff": this.CompoundFormat = "TIFF(" + this.Compression + ")"; break;
 						case "png": this.CompoundFormat = "PNG"; break;
 						case "gif": this.CompoundFormat = "GIF"; break;

@@ -173,6 +173,42 @@ public class ListTests
 	}
 
 	[Fact]
+	public void DuplicatedPhotoKeepsItsThumbnail()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		App.Do(() =>
+		{
+			AlbumPage copy = new AlbumPage(W.lvwPages.Items[0]).Duplicate();
+			Assert.True(copy.BaseItem.ImageIndex > 0);
+			Assert.Equal(W.lvwPages.Items[0].ImageIndex, copy.BaseItem.ImageIndex);
+		});
+		App.NewAlbum();
+	}
+
+	[Fact]
+	public void ThemeCopyWithOtherFilesLeavesTheOriginalsPreviews()
+	{
+		App.NewAlbum();
+		string js = Path.Combine(App.Temp, "copy.js");
+		File.WriteAllText(js, "var copy = 1;");
+		App.Do(() =>
+		{
+			AlbumTheme original = new AlbumTheme(W.lvwThemes.Items[0]);
+			string script = Path.Combine(W.Album.PreviewThemeFolder.FullName, original.ScriptPreviewName);
+			string style = Path.Combine(W.Album.PreviewThemeFolder.FullName, original.StylesheetPreviewName);
+			string text = File.ReadAllText(script);
+			AlbumTheme copy = original.Duplicate();
+			copy.ScriptSourcePath = js;
+			copy.StylesheetSourcePath = "";
+			Assert.Equal(text, File.ReadAllText(script));
+			Assert.True(File.Exists(style));
+			Assert.Equal("var copy = 1;", File.ReadAllText(Path.Combine(W.Album.PreviewThemeFolder.FullName, copy.ScriptPreviewName)));
+		});
+		App.NewAlbum();
+	}
+
+	[Fact]
 	public void VariantsDuplicateTakeEachRoleAndDelete()
 	{
 		App.NewAlbum();

@@ -110,6 +110,27 @@ public class PropertiesTests
 	}
 
 	[Fact]
+	public void VariantModeAndFormatTextsNormalize()
+	{
+		App.NewAlbum();
+		App.Do(() =>
+		{
+			AlbumVariant v = new AlbumVariant(App.Window.lvwVariants.Items[0]);
+			// Sized modes as a script may write them, with one number or none.
+			v.CompoundMode = "Fit(640)";
+			Assert.Equal("Fit(640, 1)", v.CompoundMode);
+			v.CompoundMode = "Fill()";
+			Assert.Equal("Fill(1, 1)", v.CompoundMode);
+			v.CompoundMode = "Scale(x)";
+			Assert.Equal("Scale(1)", v.CompoundMode);
+			v.Format = "GIF";
+			v.Format = "JPEG";
+			Assert.Equal("JPEG(85)", v.CompoundFormat);
+		});
+		App.NewAlbum();
+	}
+
+	[Fact]
 	public void InsertedPhotoIsNamedFromItsImageAsAddPhotosNamesIt()
 	{
 		App.NewAlbum();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -107,6 +108,62 @@ public class TemplateTests
 			Assert.Equal(Path.GetDirectoryName(page), w.Album.OutputRootFolder.FullName);
 			Assert.False(w.Album.Changed);
 		});
+	}
+
+	[Fact]
+	public void ZoomRatiosKeepTheirDecimalPointInACommaCulture()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		App.Do(() => { App.Window.Album.Title = "Zoom"; App.Window.Album.albHardSettings.ThumbZoomRatio = 1.5; App.Window.Album.albHardSettings.MediaZoomRatio = 0.25; });
+		// The save's worker takes the default culture of new threads, the rest the window's.
+		System.Globalization.CultureInfo german = new System.Globalization.CultureInfo("de-DE"), old = App.Do(() => Thread.CurrentThread.CurrentCulture);
+		App.Do(() => { Thread.CurrentThread.CurrentCulture = german; });
+		System.Globalization.CultureInfo.DefaultThreadCurrentCulture = german;
+		try
+		{
+			string page = Save();
+			string script = File.ReadAllText(Directory.GetFiles(Path.GetDirectoryName(page), "album.js", SearchOption.AllDirectories)[0]);
+			Assert.Contains("albumThumbZoomRatio  = 1.5\r\n", script);
+			Assert.Contains("albumMediaZoomRatio  = 0.25\r\n", script);
+			App.NewAlbum();
+			AnswerFile(page);
+			App.Handler("mnuOpen_Click");
+			App.WaitLoaded();
+			Assert.Equal(1.5, App.Do(() => App.Window.Album.albHardSettings.ThumbZoomRatio));
+			Assert.Equal(0.25, App.Do(() => App.Window.Album.albHardSettings.MediaZoomRatio));
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+			App.Do(() => { Thread.CurrentThread.CurrentCulture = old; });
+		}
+		App.NewAlbum();
+	}
+
+	[Fact]
+	public void OpenWithoutStoredSizesWhenTheVariantCopyFails()
+	{
+		App.NewAlbum();
+		App.AddPhotos(App.MakePhotos(1));
+		App.Do(() => { App.Window.Album.Title = "Trip"; });
+		string page = Save();
+		// A script edited by hand: no stored sizes, and a variant path without its closing "/",
+		// so the page is found but copying the variant's image into the preview folder fails.
+		string script = Directory.GetFiles(Path.GetDirectoryName(page), "album.js", SearchOption.AllDirectories)[0];
+		File.WriteAllText(script, string.Join("\r\n", File.ReadAllLines(script).Where(l => !l.StartsWith("albumImageSize[i]"))
+			.Select(l => l.Replace("\"standard/\"", "\"standard\""))) + "\r\n");
+		App.NewAlbum();
+
+		string message = null;
+		AnswerFile(page);
+		AnswerMessage(m => message = m);
+		App.Handler("mnuOpen_Click");
+		App.WaitLoaded();
+		Assert.Contains("photo1.jpg", message);
+		// The opening went through the page: its byte size was gathered, the failed copy's as 0.
+		Assert.Equal("0", App.Do(() => new AlbumPage(App.Window.lvwPages.Items[0]).ImageBytesList));
+		App.NewAlbum();
 	}
 
 	[Fact]
