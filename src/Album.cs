@@ -301,8 +301,8 @@ namespace Telvovik
 			// Execute pre-branch save actions
 
 			string Status = "";
-			// Runs before any folder is created so the save starts from an empty target. Its
-			// status is always "", and folder delete errors are dropped.
+			// Runs before any folder is created so the save starts from an empty target. A folder
+			// that cannot be deleted stops the save.
 			if (Settings.DeleteOnSave == 1)
 			{
 				Status = DeleteSavedAlbum();
@@ -354,6 +354,8 @@ namespace Telvovik
 		}
 		private string DeleteSavedAlbum()							// delete saved album
 		{
+			string Status = "";
+
 			// Delete album wrapper page
 			try
 			{
@@ -368,7 +370,7 @@ namespace Telvovik
 				// In "Web Page, complete" format every support file lives under "<page
 				// name>_files", so removing that one folder clears the whole saved album apart
 				// from the wrapper page.
-				DeleteSavedAlbumFolder(Path.Combine(OutputRootFolder.FullName, Path.GetFileNameWithoutExtension(AlbumPageOutputName) + "_files"));
+				Status += DeleteSavedAlbumFolder(Path.Combine(OutputRootFolder.FullName, Path.GetFileNameWithoutExtension(AlbumPageOutputName) + "_files"));
 			}
 			else
 			{
@@ -385,12 +387,12 @@ namespace Telvovik
 				// is deleted on its own.
 				if ((CommonPath1.Replace("/", "\\").IndexOf(RootPath) == 0) && (CommonPath1.Length > RootPath.Length))
 				{
-					DeleteSavedAlbumFolder(CommonPath1);
+					Status += DeleteSavedAlbumFolder(CommonPath1);
 				}
 				else
 				{
-					DeleteSavedAlbumFolder(FolderPath1);
-					DeleteSavedAlbumFolder(FolderPath2);
+					Status += DeleteSavedAlbumFolder(FolderPath1);
+					Status += DeleteSavedAlbumFolder(FolderPath2);
 				}
 
 				string FolderPath3 = Path.Combine(OutputRootFolder.FullName, AlbumEnginePath);
@@ -400,16 +402,17 @@ namespace Telvovik
 				// Same rule for the engine and theme folders.
 				if ((CommonPath2.Replace("/", "\\").IndexOf(RootPath) == 0) && (CommonPath2.Length > RootPath.Length))
 				{
-					DeleteSavedAlbumFolder(CommonPath2);
+					Status += DeleteSavedAlbumFolder(CommonPath2);
 				}
 				else
 				{
-					DeleteSavedAlbumFolder(FolderPath3);
-					DeleteSavedAlbumFolder(FolderPath4);
+					Status += DeleteSavedAlbumFolder(FolderPath3);
+					Status += DeleteSavedAlbumFolder(FolderPath4);
 				}
 			}
 
-			return "";
+			// A folder that could not be deleted stops the save, so no stale files are mixed in.
+			return Status;
 		}
 		private string DeleteSavedAlbumFolder(string FolderPath)	// delete a folder from a saved album recursively
 		{

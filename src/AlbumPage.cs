@@ -803,8 +803,8 @@ namespace Telvovik
                     {
                         frmMain frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
                         // A zero in the width list means that variant was never generated. The
-                        // ",0," search matches only zeros between two other entries.
-                        if ((this.BaseItem.ImageIndex == 0) | (this.ImageWidthList.IndexOf(",0,") > -1))
+                        // added commas let ",0," match the first and last entries as well.
+                        if ((this.BaseItem.ImageIndex == 0) | (("," + this.ImageWidthList + ",").IndexOf(",0,") > -1))
                         {
                             // The warning is held back while a load thread or progress dialog
                             // exists, since the image may still be loading.
@@ -1150,6 +1150,10 @@ namespace Telvovik
                 this.updateImagePause(BackgroundMode, frmMain.StopLoading);  
 
                 // Cleanup thumbnails (images have been added)
+                if (thumbOriginal != master)
+                {
+                    thumbOriginal.Dispose();
+                }
                 thumbOriginal = null;
 
                 // Set the page's image to the last item in the list

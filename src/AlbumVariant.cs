@@ -1045,6 +1045,7 @@ namespace Telvovik {
 				FileHistory += SourceFile.FullName + ">" + OutputFile.FullName + "|";
 				return "";
 			} catch (Exception oEx) {
+				Output.Dispose();
 				return "Unable to save output file " + OutputFile.FullName + ": " + oEx.Message;
 			}
 		}
@@ -1094,7 +1095,7 @@ namespace Telvovik {
 			if(Relative) {
 				f=1;
 				do {
-					s = g.MeasureString(Text,new Font(Font.FontFamily,f,Font.Style),1000000,stringFormat);
+					using (Font trial = new Font(Font.FontFamily,f,Font.Style)) s = g.MeasureString(Text,trial,1000000,stringFormat);
 					if ((Vertical || s.Width>=c.Width*(Font.SizeInPoints/48f)) && (!Vertical || s.Height>=c.Height*(Font.SizeInPoints/48f))) break;
 					f+=0.25f;
 				} while(true);
@@ -1121,6 +1122,9 @@ namespace Telvovik {
 			}
 			b.Dispose();
 			v.Dispose();
+			// The relative size made a font of its own; the caller's font is left to the caller.
+			if (Relative) Font.Dispose();
+			stringFormat.Dispose();
 		}
 		/// <summary>
 		/// Size scales the watermark's own pixel size, so 200x100 at 0.5 draws 100x50; it is not
@@ -1157,6 +1161,7 @@ namespace Telvovik {
 			ImageAttributes imgAttributes = new ImageAttributes();
 			imgAttributes.SetColorMatrix(clrMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 			g.DrawImage(Watermark, target, 0, 0, Watermark.Width, Watermark.Height, GraphicsUnit.Pixel, imgAttributes);
+			imgAttributes.Dispose();
 		}
 		/// <summary>
 		/// Matches the MIME type case-insensitively against the installed GDI+ encoders, and
