@@ -772,12 +772,12 @@ namespace Telvovik
 			{
 				// The refresh rewrites the window's text boxes, so it runs on the window's thread.
 				BeginInvoke(new MethodInvoker(delegate { UpdatePreview(); UpdateStatus(true); }));
-			}
-			// Photos added after the last scan found this thread still running, so unless the
-			// load was stopped, the window's thread looks again and starts a loader for them.
-			if (s1 > 0 && !StopLoading)
-			{
-				BeginInvoke(new MethodInvoker(UpdateImages));
+				// Photos added after the last scan found this thread still running, so unless the
+				// load was stopped, the window's thread looks again and starts a loader for them.
+				if (!StopLoading)
+				{
+					BeginInvoke(new MethodInvoker(UpdateImages));
+				}
 			}
 		}
 
