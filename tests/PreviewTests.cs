@@ -149,9 +149,7 @@ public class PreviewTests
 	/// <summary>Focuses and selects a list item as a click does.</summary>
 	static void Choose(ListViewItem item)
 	{
-		// The list menu's own selection handler still stands as issue B's placeholder.
-		try { App.Do(() => { item.Focused = true; item.Selected = true; }); }
-		catch (Exception e) when (e.GetBaseException() is NotImplementedException) { }
+		App.Do(() => { item.Focused = true; item.Selected = true; });
 	}
 
 	/// <summary>Answers the next message box with the given button, calling seen first on the box's thread; the function returned waits for it and gives its text.</summary>

@@ -22,8 +22,7 @@ public class PropertiesTests
 		{
 			((TabControl)lvw.Parent.Parent).SelectedTab = (TabPage)lvw.Parent;
 			lvw.Items[0].Focused = true;
-			// Issue B's UpdateMenuList runs on the selection; its stub throws once the row is selected.
-			try { lvw.Items[0].Selected = true; } catch (NotImplementedException) { }
+			lvw.Items[0].Selected = true;
 		});
 		System.Threading.Thread answer = App.Answer(act);
 		App.Handler("mnuListOpen_Click");
