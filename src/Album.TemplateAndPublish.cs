@@ -18,7 +18,7 @@ namespace Telvovik
         public bool ApplyTemplate(string TemplatePath)
         {
             FileInfo TemplateFile;
-            FileInfo EngineFile;
+            FileInfo ScriptFile;
 
             StreamReader oScr;
             string TemplateText;
@@ -48,7 +48,7 @@ namespace Telvovik
                 // throws and the catch reports an invalid template.
                 i = TemplateText.IndexOf("<script src=\"") + 13;
                 j = TemplateText.IndexOf("\">", i);
-                EngineFile = new FileInfo(
+                ScriptFile = new FileInfo(
                     Path.Combine(
                         TemplateFile.DirectoryName,
                         TemplateText.Substring(i, j - i)
@@ -64,7 +64,7 @@ namespace Telvovik
             // open up source script
             try
             {
-                oScr = EngineFile.OpenText();
+                oScr = ScriptFile.OpenText();
                 AlbumText = oScr.ReadToEnd();
                 oScr.Close();
             }
