@@ -416,7 +416,7 @@ namespace Telvovik
                     // inside "a/b".
                     for (i = 0; i <= TargetFolderPath.Count - 1; i++)
                     {
-                        sRelAlbumPagePath = sRelAlbumPagePath + (string)TargetFolderPath[i] + "|";
+                        sRelAlbumPagePath = sRelAlbumPagePath + TargetFolderPath[i] + "|";
                     }
 
                     foreach (XmlNode oNode in oLogPUB.SelectNodes("folder"))
@@ -575,7 +575,7 @@ namespace Telvovik
                     oLogFIL = (XmlElement)oLogPUB.SelectSingleNode("file[@targetpath=" + xpathLiteral(oFTPSourceFile.TargetPath) + " and @sourcepath=" + xpathLiteral(oFTPSourceFile.SourcePath) + "]");
                     if (oLogFIL == null)
                     {
-                        oLogFIL = (XmlElement)oXML.CreateElement("file");
+                        oLogFIL = oXML.CreateElement("file");
                         oLogPUB.AppendChild(oLogFIL);
                     }
                     else
