@@ -554,8 +554,7 @@ namespace Telvovik {
 				bytes = socketToUse.Receive(buffer, buffer.Length, 0);
 				dataString += ASCII.GetString(buffer, 0, bytes);
 			} while(bytes > 0 && !dataString.EndsWith("\n"));
-			string[] allData = dataString.Split("\n".ToCharArray());
-			return allData;
+			return dataString.Split("\n".ToCharArray());
 		}
 
 		/// <summary>
