@@ -167,7 +167,7 @@ namespace Telvovik {
 		private void frmAbout_Load(object sender, EventArgs	e) {
 			AssemblyCopyrightAttribute	copyright; 
 			string						productName;
-			string[]					temp;
+			string[]					versionParts;
 			string						versionProduct;
 			string						versionLong;
 			string						company;
@@ -176,8 +176,8 @@ namespace Telvovik {
 			copyright	= (AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyCopyrightAttribute));
 
 			productName		= Application.ProductName;
-			temp			= Application.ProductVersion.Split(".".ToCharArray());
-			versionProduct	= productName + " " + temp[0] + "." + temp[1];
+			versionParts	= Application.ProductVersion.Split(".".ToCharArray());
+			versionProduct	= productName + " " + versionParts[0] + "." + versionParts[1];
 			versionLong		= "Version " + Application.ProductVersion;
 			company			= Application.CompanyName;
 			copyrightNotice	= copyright.Copyright;
