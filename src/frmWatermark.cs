@@ -1203,17 +1203,17 @@ namespace Telvovik
 		}
 
 		private void btnFont_Click(object sender, System.EventArgs e) {
-			FontDialog Font = new FontDialog();
-			Font.Font = WatermarkFont;
-			Font.Color = WatermarkColor;
-			Font.FontMustExist = true;
-			Font.ShowColor = true;
-			Font.MinSize = 2;
-			Font.MaxSize = 96;
-			DialogResult dr = Font.ShowDialog(this);
+			FontDialog dlgFont = new FontDialog();
+			dlgFont.Font = WatermarkFont;
+			dlgFont.Color = WatermarkColor;
+			dlgFont.FontMustExist = true;
+			dlgFont.ShowColor = true;
+			dlgFont.MinSize = 2;
+			dlgFont.MaxSize = 96;
+			DialogResult dr = dlgFont.ShowDialog(this);
 			if (dr == DialogResult.OK) {
-				WatermarkFont = Font.Font;
-				WatermarkColor = Font.Color;
+				WatermarkFont = dlgFont.Font;
+				WatermarkColor = dlgFont.Color;
 				// The slider range (2 to 96) matches the FontDialog MinSize and MaxSize, so the
 				// truncated point size falls inside it.
 				tbrSize.Value = (int)WatermarkFont.SizeInPoints;
