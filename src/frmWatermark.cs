@@ -1194,7 +1194,7 @@ namespace Telvovik
 				// Any failure here, such as an empty path, a missing file or a file that is not an
 				// image, leaves WatermarkImage null instead of raising an error. The preview then
 				// draws no image watermark.
-				WatermarkImage = (Bitmap)Bitmap.FromFile((txtImage.Text));
+				WatermarkImage = (Bitmap)Bitmap.FromFile(txtImage.Text);
 			} catch {
 				WatermarkImage = null;
 			}
