@@ -153,7 +153,7 @@ namespace Telvovik
 			set { messageSub = value; }
 		}
 
-		/// <summary>Kept as given: the worker's KB text is computed from it, even past MaximumMain.</summary>
+		/// <summary>The worker's KB text is computed from it, even past MaximumMain.</summary>
 		public int ValueMain
 		{
 			get { return valueMain; }
