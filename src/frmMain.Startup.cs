@@ -94,20 +94,20 @@ namespace Telvovik
         private void LoadAlbum()
         {
 			// Add dynamic items to the drop-down rotate menu
-			int IconWidth = 60;
-			int IconHeight = 30;
+			int ItemWidth = 60;
+			int TabWidth = 30;
 			// The image list must hold at least 12 images, because indexes 9 to 11 are read here
 			// and a smaller list throws. Reset has no icon.
-			mnuRotate.MenuItems.Add(new IconMenuItem("Left", Shortcut.None, imlObjectSmall.Images[9], IconWidth, IconHeight, new System.EventHandler(this.mnuListRotate_Click)));
-			mnuRotate.MenuItems.Add(new IconMenuItem("Right", Shortcut.None, imlObjectSmall.Images[10], IconWidth, IconHeight, new System.EventHandler(this.mnuListRotate_Click)));
-			mnuRotate.MenuItems.Add(new IconMenuItem("Mirror", Shortcut.None, imlObjectSmall.Images[11], IconWidth, IconHeight, new System.EventHandler(this.mnuListRotate_Click)));
-			mnuRotate.MenuItems.Add(new IconMenuItem("Reset", Shortcut.None, null, IconWidth, IconHeight, new System.EventHandler(this.mnuListRotate_Click)));
+			mnuRotate.MenuItems.Add(new IconMenuItem("Left", Shortcut.None, imlObjectSmall.Images[9], ItemWidth, TabWidth, new System.EventHandler(this.mnuListRotate_Click)));
+			mnuRotate.MenuItems.Add(new IconMenuItem("Right", Shortcut.None, imlObjectSmall.Images[10], ItemWidth, TabWidth, new System.EventHandler(this.mnuListRotate_Click)));
+			mnuRotate.MenuItems.Add(new IconMenuItem("Mirror", Shortcut.None, imlObjectSmall.Images[11], ItemWidth, TabWidth, new System.EventHandler(this.mnuListRotate_Click)));
+			mnuRotate.MenuItems.Add(new IconMenuItem("Reset", Shortcut.None, null, ItemWidth, TabWidth, new System.EventHandler(this.mnuListRotate_Click)));
 			// The list menu gets the same four items as mnuRotate, all wired to the same handler,
 			// so keep the two blocks in step.
-			mnuListRotate.MenuItems.Add(new IconMenuItem("Left", Shortcut.None, imlObjectSmall.Images[9], IconWidth, IconHeight, new System.EventHandler(this.mnuListRotate_Click)));
-			mnuListRotate.MenuItems.Add(new IconMenuItem("Right", Shortcut.None, imlObjectSmall.Images[10], IconWidth, IconHeight, new System.EventHandler(this.mnuListRotate_Click)));
-			mnuListRotate.MenuItems.Add(new IconMenuItem("Mirror", Shortcut.None, imlObjectSmall.Images[11], IconWidth, IconHeight, new System.EventHandler(this.mnuListRotate_Click)));
-			mnuListRotate.MenuItems.Add(new IconMenuItem("Reset", Shortcut.None, null, IconWidth, IconHeight, new System.EventHandler(this.mnuListRotate_Click)));
+			mnuListRotate.MenuItems.Add(new IconMenuItem("Left", Shortcut.None, imlObjectSmall.Images[9], ItemWidth, TabWidth, new System.EventHandler(this.mnuListRotate_Click)));
+			mnuListRotate.MenuItems.Add(new IconMenuItem("Right", Shortcut.None, imlObjectSmall.Images[10], ItemWidth, TabWidth, new System.EventHandler(this.mnuListRotate_Click)));
+			mnuListRotate.MenuItems.Add(new IconMenuItem("Mirror", Shortcut.None, imlObjectSmall.Images[11], ItemWidth, TabWidth, new System.EventHandler(this.mnuListRotate_Click)));
+			mnuListRotate.MenuItems.Add(new IconMenuItem("Reset", Shortcut.None, null, ItemWidth, TabWidth, new System.EventHandler(this.mnuListRotate_Click)));
 
             // Allow access to the engine, background, etc.
             Album = new Album(this);
