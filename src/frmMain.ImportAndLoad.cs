@@ -690,13 +690,13 @@ namespace Telvovik
 
 			if (s > 1 && Settings.BackgroundLoadTip && Settings.SessionBackgroundLoadTip)
 			{
-				bool showThisAgain = false;
+				bool dontShowAgain = false;
 				ShowCustomDialog(this, "You can continue working while " +
 					Application.ProductName + " loads images in the background.",
 					Application.ProductName + " Tip", "Don't show this again",
-					ref showThisAgain, MessageBoxButtons.OK, "Bulb");
+					ref dontShowAgain, MessageBoxButtons.OK, "Bulb");
 				Settings.SessionBackgroundLoadTip = false;
-				Settings.BackgroundLoadTip = !showThisAgain;
+				Settings.BackgroundLoadTip = !dontShowAgain;
 			}
 		}
 

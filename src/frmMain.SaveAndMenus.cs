@@ -579,21 +579,21 @@ namespace Telvovik
         {
 			#region " MFC Functionality "
 			//Ensure saved
-			bool NeedsSave = false;
+			bool Saved = false;
 			try
 			{
 				FileInfo OutputFile = new FileInfo(Path.Combine(this.Album.OutputRootFolder.FullName, this.Album.AlbumPageOutputName));
 				if (OutputFile.Exists)
 				{
-					NeedsSave = true;
+					Saved = true;
 				}
 			}
 			catch
 			{
 			}
-			// NeedsSave is true only when the saved page file exists. Publishing needs that file
+			// Saved is true only when the saved page file exists. Publishing needs that file
 			// and no unsaved changes.
-			if (!NeedsSave || this.Album.Changed)
+			if (!Saved || this.Album.Changed)
 			{
 				MessageBox.Show("Please save your album before publishing.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
