@@ -577,7 +577,6 @@ namespace Telvovik
 		#region " Menu Handlers - File Menu - Publish "
         private void mnuPublish_Click(object sender, System.EventArgs e)
         {
-			#region " MFC Functionality "
 			//Ensure saved
 			bool Saved = false;
 			try
@@ -603,17 +602,14 @@ namespace Telvovik
 			publishDialogForm.GetData();
 			publishDialogForm.ShowDialog(this);
 			publishDialogForm.Dispose();
-			#endregion
         }
 		private void mnuUnpublish_Click(object sender, System.EventArgs e)
         {
-			#region " MFC Functionality "
             frmUnpublish unpublishDialogForm = new frmUnpublish();
 			unpublishDialogForm.MainForm = this;
 			unpublishDialogForm.GetData();
 			unpublishDialogForm.ShowDialog(this);
 			unpublishDialogForm.Dispose();
-			#endregion
         }
 		#endregion
 		#region " Menu Handlers - Edit Menu "
@@ -623,7 +619,6 @@ namespace Telvovik
         }
 		private void UpdateMenuEdit()
 		{
-			#region " MFC Functionality "
 			// There may be no current list view. The selection commands are then disabled, while
 			// the sort and rotate states stay as they were.
 			ListView lvw = getCurrentListView();
@@ -681,7 +676,6 @@ namespace Telvovik
 			{
 				this.mnuWatermark.Enabled = false;
 			}
-			#endregion
 		}
 		private void mnuSelectAll_Click(object sender, System.EventArgs e)
 		{
@@ -691,14 +685,12 @@ namespace Telvovik
 				if (lvw.Items.Count > 0)
 				{
 					Cursor.Current = Cursors.WaitCursor;
-					#region " MFC Functionality "
 					// Focus is set first so the new selection shows as active in the list.
 					lvw.Focus();
 					for (int i = 0; i < lvw.Items.Count; i++)
 					{
 						lvw.Items[i].Selected = true;
 					}
-					#endregion
 					Cursor.Current = Cursors.Default;
 				}
 			}
@@ -711,13 +703,11 @@ namespace Telvovik
 				if (lvw.Items.Count > 0)
 				{
 					Cursor.Current = Cursors.WaitCursor;
-					#region " MFC Functionality "
 					lvw.Focus();
 					for (int i = 0; i < lvw.Items.Count; i++)
 					{
 						lvw.Items[i].Selected = !lvw.Items[i].Selected;
 					}
-					#endregion
 					Cursor.Current = Cursors.Default;
 				}
 			}
@@ -742,7 +732,6 @@ namespace Telvovik
 		}
 		private bool sortPages(int ColumnIndex, SortOrder Order)
 		{
-			#region " MFC Functionality "
 			try
 			{
 				// Setting Sorting applies the sorter once. Resetting it to None straight after
@@ -764,7 +753,6 @@ namespace Telvovik
 				// ignore it and still refresh.
 				return false;
 			}
-			#endregion
 		}
 		#endregion
 		#region " Menu Handlers - Tools Menu "
