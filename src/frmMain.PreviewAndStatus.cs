@@ -18,8 +18,8 @@ namespace Telvovik
 		/// </summary>
 		void mnuListImport_Click(object sender, System.EventArgs e)
 		{
-			ListView x = getCurrentListView();
-			switch (x.Name)
+			ListView lvw = getCurrentListView();
+			switch (lvw.Name)
 			{
 				case "lvwPages":
 					AlbumImport("Import Pages");
@@ -60,42 +60,42 @@ namespace Telvovik
 		}
 		void mnuLocateProblem_Click(object sender, System.EventArgs e)
 		{
-			ValidateResult x = ShowProblem();
-			switch (x.Result)
+			ValidateResult VResult = ShowProblem();
+			switch (VResult.Result)
 			{
 				case "Info":
-					MessageBox.Show("Issue:  " + x.ProblemDescription + ".\n\nSolution:  " + x.ProblemResolution + ".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+					MessageBox.Show("Issue:  " + VResult.ProblemDescription + ".\n\nSolution:  " + VResult.ProblemResolution + ".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 					break;
 				case "Warn":
-					MessageBox.Show("Problem:  " + x.ProblemDescription + ".\n\nSolution:  " + x.ProblemResolution + ".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					MessageBox.Show("Problem:  " + VResult.ProblemDescription + ".\n\nSolution:  " + VResult.ProblemResolution + ".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					break;
 				case "Fail":
-					MessageBox.Show("Problem:  " + x.ProblemDescription + ".\n\nSolution:  " + x.ProblemResolution + ".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					MessageBox.Show("Problem:  " + VResult.ProblemDescription + ".\n\nSolution:  " + VResult.ProblemResolution + ".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Stop);
 					break;
 			}
 		}
 		ValidateResult ShowProblem()
 		{
-			ValidateResult x = Album.Validate();
-			if (x.ProblemControl != null)
+			ValidateResult VResult = Album.Validate();
+			if (VResult.ProblemControl != null)
 			{
 				// Switches to the tab that holds the problem control before focusing it, because a
 				// control on a hidden tab page cannot take focus.
-				TabPage p = TabPage.GetTabPageOfComponent(x.ProblemControl);
+				TabPage p = TabPage.GetTabPageOfComponent(VResult.ProblemControl);
 				TabControl c = (TabControl)p.Parent;
 				c.SelectedTab = p;
-				x.ProblemControl.Focus();
+				VResult.ProblemControl.Focus();
 			}
-			if (x.ProblemItem != null)
+			if (VResult.ProblemItem != null)
 			{
 				// The selection is cleared first so that only the problem item stays selected and
 				// focused.
-				x.ProblemItem.ListView.SelectedItems.Clear();
-				x.ProblemItem.EnsureVisible();
-				x.ProblemItem.Selected = true;
-				x.ProblemItem.Focused = true;
+				VResult.ProblemItem.ListView.SelectedItems.Clear();
+				VResult.ProblemItem.EnsureVisible();
+				VResult.ProblemItem.Selected = true;
+				VResult.ProblemItem.Focused = true;
 			}
-			return x;
+			return VResult;
 		}
 		void statusBar_MouseMove(object sender, MouseEventArgs e)
 		{
