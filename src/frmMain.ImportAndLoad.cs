@@ -529,9 +529,9 @@ namespace Telvovik
 
 		// Makes a photo's output name from its file name, numbered while it is among the names t.
 
-		internal string getImageOutputName(FileInfo PhotoE, string t)
+		internal string getImageOutputName(FileInfo PhotoFile, string t)
 		{
-			string sA = Album.getInternetFilename(PhotoE.Name, Settings.ContentFilenameSafe,
+			string sA = Album.getInternetFilename(PhotoFile.Name, Settings.ContentFilenameSafe,
 				Settings.ContentFilenameCase, Settings.ContentExtensionCase);
 
 			// Numbering starts at 2, so clashes give photo.jpg, photo(2).jpg, photo(3).jpg.
@@ -539,8 +539,8 @@ namespace Telvovik
 			while (t.IndexOf("|" + sA + "|") > -1)
 			{
 				n++;
-				sA = Album.getInternetFilename(System.IO.Path.GetFileNameWithoutExtension(PhotoE.Name) +
-					"(" + n.ToString() + ")" + System.IO.Path.GetExtension(PhotoE.Name), Settings.ContentFilenameSafe,
+				sA = Album.getInternetFilename(System.IO.Path.GetFileNameWithoutExtension(PhotoFile.Name) +
+					"(" + n.ToString() + ")" + System.IO.Path.GetExtension(PhotoFile.Name), Settings.ContentFilenameSafe,
 					Settings.ContentFilenameCase, Settings.ContentExtensionCase);
 			}
 			return sA;
@@ -551,7 +551,7 @@ namespace Telvovik
 			int i;
 			string s, sA, t;
 			AlbumPage Page;
-			FileInfo PhotoE;
+			FileInfo PhotoFile;
 
 			// Check existing filenames
 
@@ -570,10 +570,10 @@ namespace Telvovik
 			
 			for (i = 0; i < WorkFiles.Length; i++)
 			{
-				PhotoE = new FileInfo(WorkFiles[i]);
+				PhotoFile = new FileInfo(WorkFiles[i]);
 				// Each name chosen is added to t, so duplicates within the same batch are numbered
 				// too.
-				sA = getImageOutputName(PhotoE, t);
+				sA = getImageOutputName(PhotoFile, t);
 				t += sA + "|";
 
 				switch (Settings.CaptionMode)
@@ -582,10 +582,10 @@ namespace Telvovik
 						s = "(Caption)";
 						break;
 					case 2: // Filename and Extension
-						s = PhotoE.Name;
+						s = PhotoFile.Name;
 						break;
 					case 3: // Filename
-						s = System.IO.Path.GetFileNameWithoutExtension(PhotoE.Name);
+						s = System.IO.Path.GetFileNameWithoutExtension(PhotoFile.Name);
 						break;
 					default :
 						s = "";
@@ -605,13 +605,13 @@ namespace Telvovik
 					// A "{CA=...}" part of the file name replaces the caption verbatim, with no
 					// cleanup or case conversion. "beach{CA=Sunset}.jpg" gives "Sunset". An empty
 					// "{CA=}" is ignored.
-					int CA0 = PhotoE.Name.IndexOf("{CA=");
+					int CA0 = PhotoFile.Name.IndexOf("{CA=");
 					if (CA0 > -1)
 					{
-						int CA1 = PhotoE.Name.IndexOf("}", CA0);
+						int CA1 = PhotoFile.Name.IndexOf("}", CA0);
 						if (CA1 > CA0 + 4)
 						{
-							s = PhotoE.Name.Substring(CA0 + 4, CA1 - CA0 - 4);
+							s = PhotoFile.Name.Substring(CA0 + 4, CA1 - CA0 - 4);
 						}
 					}
 				}
@@ -622,7 +622,7 @@ namespace Telvovik
 				Page = new AlbumPage(Album);
 				Page.SuspendStatus = true;
 				Page.Description = s;
-				Page.ImageSourcePath = PhotoE.FullName;
+				Page.ImageSourcePath = PhotoFile.FullName;
 				Page.ImageOutputName = sA;
 				Page.Insert(lvwPages, lvwPages.Items.Count);
 				Page.SuspendStatus = false;
