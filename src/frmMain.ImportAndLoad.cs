@@ -559,11 +559,9 @@ namespace Telvovik
 
 			// Check sort order
 
-			int s0 = Settings.AddImagesSorting;
-			
 			// Setting 1 sorts the file paths before they are added. Settings 2 and 3 sort the
 			// pages after adding instead.
-			if (s0 == 1)
+			if (Settings.AddImagesSorting == 1)
 			{
 				Array.Sort(WorkFiles);
 			}

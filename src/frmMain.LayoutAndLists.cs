@@ -417,8 +417,7 @@ namespace Telvovik
 		private void List_KeyPress(System.Object sender, KeyPressEventArgs e)
 		{
 			//Handles Keyboard on Page, Theme and Variant Lists
-			char c = e.KeyChar;
-			if (c == 13)
+			if (e.KeyChar == 13)
 			{
 				mnuListOpen_Click(new object(), new System.EventArgs());
 			}

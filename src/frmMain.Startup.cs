@@ -292,10 +292,9 @@ namespace Telvovik
             }
 
             // Save this path for future use
-            string TypeLower2 = Type.Trim().ToLower();
             // Only these types remember their folder. "web page", "xml file" and unknown types
             // never update a saved path.
-            switch (TypeLower2) 
+            switch (TypeLower) 
 			{
 				case "album":
 					Settings.SourcePath = File.DirectoryName;
