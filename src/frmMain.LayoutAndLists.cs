@@ -685,14 +685,14 @@ namespace Telvovik
 						int width = (thisList.Items[columns - 1].Bounds.Left - thisList.Items[0].Bounds.Left) / (columns - 1);
 						// The spacing between items comes from the first and last column centres.
 						// Rounding snaps to the nearest column, and Min keeps it inside the grid.
-						cColumn = Math.Min((int)Math.Round(((double)(cx - left)) / ((float)width)), columns - 1);
+						cColumn = Math.Min((int)Math.Round(((double)(cx - left)) / width), columns - 1);
 					}
 					int cRow = 0;
 					if (rows > 1)
 					{
 						int top = thisList.Items[0].Bounds.Top + thisList.Items[0].Bounds.Height / 2;
 						int height = (thisList.Items[thisList.Items.Count - 1].Bounds.Top - thisList.Items[0].Bounds.Top) / (rows - 1);
-						cRow = Math.Min((int)Math.Round(((double)(cy - top)) / ((float)height)), rows - 1);
+						cRow = Math.Min((int)Math.Round(((double)(cy - top)) / height), rows - 1);
 					}
 					// LargeIcon numbers items row by row. A short last row is capped at the final
 					// item.
@@ -716,14 +716,14 @@ namespace Telvovik
 					{
 						int left = thisList.Items[0].Bounds.Left + thisList.Items[0].Bounds.Width / 2;
 						int width = (thisList.Items[rows*(columns - 1)].Bounds.Left - thisList.Items[0].Bounds.Left) / (columns - 1);
-						cColumn = Math.Min((int)Math.Round(((double)(cx - left)) / ((float)width)), columns - 1);
+						cColumn = Math.Min((int)Math.Round(((double)(cx - left)) / width), columns - 1);
 					}
 					int cRow = 0;
 					if (rows > 1)
 					{
 						int top = thisList.Items[0].Bounds.Top + thisList.Items[0].Bounds.Height / 2;
 						int height = (thisList.Items[rows - 1].Bounds.Top - thisList.Items[0].Bounds.Top) / (rows - 1);
-						cRow = Math.Min((int)Math.Round(((double)(cy - top)) / ((float)height)), rows - 1);
+						cRow = Math.Min((int)Math.Round(((double)(cy - top)) / height), rows - 1);
 					}
 					// List view numbers items column by column, hence cColumn * rows + cRow.
 					dragTarget = thisList.Items[Math.Min(cColumn*rows + cRow, thisList.Items.Count - 1)];
@@ -755,13 +755,13 @@ namespace Telvovik
 					if (cPos.X < dragTarget.GetBounds(ItemBoundsPortion.Icon).Left + dragTarget.GetBounds(ItemBoundsPortion.Icon).Width / 2)
 					{
 						// Dragged to left of dragTarget
-						dragX = Math.Max(2, dragTarget.GetBounds(ItemBoundsPortion.Icon).Left - cMargin + ((int)((cMargin - dragWidth) / 2)));
+						dragX = Math.Max(2, dragTarget.GetBounds(ItemBoundsPortion.Icon).Left - cMargin + ((cMargin - dragWidth) / 2));
 						dragIndex = dragTarget.Index;
 					}
 					else
 					{
 						// Dragged to right of dragTarget
-						dragX = Math.Min(thisList.ClientSize.Width  - dragWidth - 2, dragTarget.GetBounds(ItemBoundsPortion.Icon).Left + dragTarget.GetBounds(ItemBoundsPortion.Icon).Width + ((int)((cMargin - dragWidth) / 2)));
+						dragX = Math.Min(thisList.ClientSize.Width  - dragWidth - 2, dragTarget.GetBounds(ItemBoundsPortion.Icon).Left + dragTarget.GetBounds(ItemBoundsPortion.Icon).Width + ((cMargin - dragWidth) / 2));
 						dragIndex = dragTarget.Index + 1;
 					}
 				}
@@ -776,13 +776,13 @@ namespace Telvovik
 					if (cPos.Y < dragTarget.Bounds.Top + dragTarget.Bounds.Height / 2)
 					{
 						// Dragged over top of dragTarget
-						dragY = Math.Max(1, dragTarget.Bounds.Top - cMargin + ((int)((cMargin - dragHeight) / 2)));
+						dragY = Math.Max(1, dragTarget.Bounds.Top - cMargin + ((cMargin - dragHeight) / 2));
 						dragIndex = dragTarget.Index;
 					}
 					else
 					{
 						// Dragged to bottom dragTarget
-						dragY = Math.Min(thisList.Height - dragHeight - 1, dragTarget.Bounds.Top + dragTarget.Bounds.Height - 1 + ((int) ((cMargin - dragHeight) / 2)));
+						dragY = Math.Min(thisList.Height - dragHeight - 1, dragTarget.Bounds.Top + dragTarget.Bounds.Height - 1 + ((cMargin - dragHeight) / 2));
 						dragIndex = dragTarget.Index + 1;
 					}
 				}
@@ -800,13 +800,13 @@ namespace Telvovik
 					if (cPos.Y < dragTarget.Bounds.Top + dragTarget.Bounds.Height / 2)
 					{
 						// Dragged to top of dragTarget, dragTarget.Bounds is inside space above and below with random ratio, dunno why
-						dragY = Math.Max(0, dragTarget.Bounds.Top - 1 - cMargin + ((int)((cMargin - dragHeight) / 2)));
+						dragY = Math.Max(0, dragTarget.Bounds.Top - 1 - cMargin + ((cMargin - dragHeight) / 2));
 						dragIndex = dragTarget.Index;
 					}
 					else
 					{
 						// Dragged to bottom of dragTarget
-						dragY = Math.Min(thisList.ClientSize.Height - dragHeight - 1, dragTarget.Bounds.Top + dragTarget.Bounds.Height - 1 + ((int)((cMargin - dragHeight) / 2)));
+						dragY = Math.Min(thisList.ClientSize.Height - dragHeight - 1, dragTarget.Bounds.Top + dragTarget.Bounds.Height - 1 + ((cMargin - dragHeight) / 2));
 						dragIndex = dragTarget.Index + 1;
 					}
 				}
