@@ -58,7 +58,7 @@ namespace Telvovik {
 			// Show underlines the letter after '&' instead of printing the ampersand.
 			itemFormat.HotkeyPrefix = HotkeyPrefix.Show;
 			// Text after a tab aligns at tabWidth.
-			itemFormat.SetTabStops((float)tabWidth, new float[] {0});
+			itemFormat.SetTabStops(tabWidth, new float[] {0});
 
 
 			e.Graphics.DrawString(this.Text, e.Font, itemBrush, e.Bounds.Left + 19, e.Bounds.Top + 1, itemFormat);
