@@ -253,7 +253,7 @@ namespace Telvovik
 		private void AlbumField_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			//Handles Keyboard on Album Title, Description, Exit Link, Page Title & Description fields
-			if ((e.KeyChar == 13))
+			if ((e.KeyChar == (char)Keys.Enter))
 			{
 				TextBox thisBox = (TextBox) sender;
 				// Enter commits the field. In a multiline box, Shift+Enter is left alone so it can
@@ -417,7 +417,7 @@ namespace Telvovik
 		private void List_KeyPress(System.Object sender, KeyPressEventArgs e)
 		{
 			//Handles Keyboard on Page, Theme and Variant Lists
-			if (e.KeyChar == 13)
+			if (e.KeyChar == (char)Keys.Enter)
 			{
 				mnuListOpen_Click(new object(), new System.EventArgs());
 			}
