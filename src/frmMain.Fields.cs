@@ -289,7 +289,7 @@ namespace Telvovik {
         
         private System.Windows.Forms.Label label21;
         
-        private System.Windows.Forms.Button button3;
+        private System.Windows.Forms.Button btnSave;
         
         private System.Windows.Forms.Label label23;
         
@@ -311,7 +311,7 @@ namespace Telvovik {
         
         private System.Windows.Forms.Panel pnlQuickStartPages;
         
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnAddPhotos;
         
         private System.Windows.Forms.Button btnTheme;
         

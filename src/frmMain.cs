@@ -106,7 +106,7 @@ namespace Telvovik {
 			this.txtExitLink = new System.Windows.Forms.TextBox();
 			this.lblNoPages = new System.Windows.Forms.Label();
 			this.pnlQuickStartPages = new System.Windows.Forms.Panel();
-			this.button3 = new System.Windows.Forms.Button();
+			this.btnSave = new System.Windows.Forms.Button();
 			this.imlToolBar = new System.Windows.Forms.ImageList(this.components);
 			this.btnTitles = new System.Windows.Forms.Button();
 			this.label7 = new System.Windows.Forms.Label();
@@ -115,7 +115,7 @@ namespace Telvovik {
 			this.btnTheme = new System.Windows.Forms.Button();
 			this.lnkAdvanced = new System.Windows.Forms.LinkLabel();
 			this.lblQuickStartAlbum = new System.Windows.Forms.Label();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btnAddPhotos = new System.Windows.Forms.Button();
 			this.label22 = new System.Windows.Forms.Label();
 			this.label21 = new System.Windows.Forms.Label();
 			this.label23 = new System.Windows.Forms.Label();
@@ -891,7 +891,7 @@ namespace Telvovik {
 			this.pnlQuickStartPages.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
 			this.pnlQuickStartPages.Controls.AddRange(new System.Windows.Forms.Control[] {
-																							 this.button3,
+																							 this.btnSave,
 																							 this.btnTitles,
 																							 this.label7,
 																							 this.label8,
@@ -899,7 +899,7 @@ namespace Telvovik {
 																							 this.btnTheme,
 																							 this.lnkAdvanced,
 																							 this.lblQuickStartAlbum,
-																							 this.button1,
+																							 this.btnAddPhotos,
 																							 this.label22,
 																							 this.label21,
 																							 this.label23,
@@ -908,19 +908,19 @@ namespace Telvovik {
 			this.pnlQuickStartPages.Size = new System.Drawing.Size(344, 136);
 			this.pnlQuickStartPages.TabIndex = 111;
 			// 
-			// button3
+			// btnSave
 			// 
-			this.button3.Image = ((System.Drawing.Bitmap)(resources.GetObject("button3.Image")));
-			this.button3.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.button3.ImageIndex = 2;
-			this.button3.ImageList = this.imlToolBar;
-			this.button3.Location = new System.Drawing.Point(92, 104);
-			this.button3.Name = "button3";
-			this.button3.Size = new System.Drawing.Size(92, 24);
-			this.button3.TabIndex = 3;
-			this.button3.Text = "      Save Album";
-			this.button3.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.button3.Click += new System.EventHandler(this.mnuSave_Click);
+			this.btnSave.Image = ((System.Drawing.Bitmap)(resources.GetObject("button3.Image")));
+			this.btnSave.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
+			this.btnSave.ImageIndex = 2;
+			this.btnSave.ImageList = this.imlToolBar;
+			this.btnSave.Location = new System.Drawing.Point(92, 104);
+			this.btnSave.Name = "button3";
+			this.btnSave.Size = new System.Drawing.Size(92, 24);
+			this.btnSave.TabIndex = 3;
+			this.btnSave.Text = "      Save Album";
+			this.btnSave.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+			this.btnSave.Click += new System.EventHandler(this.mnuSave_Click);
 			// 
 			// imlToolBar
 			// 
@@ -1016,20 +1016,20 @@ namespace Telvovik {
 			this.lblQuickStartAlbum.Text = "Quick Start";
 			this.lblQuickStartAlbum.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
-			// button1
+			// btnAddPhotos
 			// 
-			this.button1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.button1.Image = ((System.Drawing.Bitmap)(resources.GetObject("button1.Image")));
-			this.button1.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.button1.ImageIndex = 3;
-			this.button1.ImageList = this.imlToolBar;
-			this.button1.Location = new System.Drawing.Point(92, 8);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(92, 24);
-			this.button1.TabIndex = 0;
-			this.button1.Text = "      Add Photos";
-			this.button1.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.button1.Click += new System.EventHandler(this.mnuAddPhotos_Click);
+			this.btnAddPhotos.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.btnAddPhotos.Image = ((System.Drawing.Bitmap)(resources.GetObject("button1.Image")));
+			this.btnAddPhotos.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
+			this.btnAddPhotos.ImageIndex = 3;
+			this.btnAddPhotos.ImageList = this.imlToolBar;
+			this.btnAddPhotos.Location = new System.Drawing.Point(92, 8);
+			this.btnAddPhotos.Name = "button1";
+			this.btnAddPhotos.Size = new System.Drawing.Size(92, 24);
+			this.btnAddPhotos.TabIndex = 0;
+			this.btnAddPhotos.Text = "      Add Photos";
+			this.btnAddPhotos.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+			this.btnAddPhotos.Click += new System.EventHandler(this.mnuAddPhotos_Click);
 			// 
 			// label22
 			// 
