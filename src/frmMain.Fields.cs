@@ -231,19 +231,19 @@ namespace Telvovik {
         
         private System.Windows.Forms.ImageList imlToolBar;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton1;
+        private System.Windows.Forms.ToolBarButton tbbNew;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton2;
+        private System.Windows.Forms.ToolBarButton tbbOpen;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton3;
+        private System.Windows.Forms.ToolBarButton tbbSave;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton5;
+        private System.Windows.Forms.ToolBarButton tbbPreview;
         
         private System.Windows.Forms.ToolBar toolBar;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton6;
+        private System.Windows.Forms.ToolBarButton tbbPhotos;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton7;
+        private System.Windows.Forms.ToolBarButton tbbTemplate;
         
         internal System.Windows.Forms.MenuItem mnuToolBarParent;
         
@@ -259,11 +259,11 @@ namespace Telvovik {
         
         private System.Windows.Forms.MenuItem menuItem14;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton4;
+        private System.Windows.Forms.ToolBarButton tbbRefresh;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton8;
+        private System.Windows.Forms.ToolBarButton tbbStop;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton9;
+        private System.Windows.Forms.ToolBarButton tbbTheme;
         
         private System.Windows.Forms.MenuItem mnuStop;
         
@@ -344,7 +344,7 @@ namespace Telvovik {
         
         private System.Windows.Forms.Button btnTitles;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton10;
+        private System.Windows.Forms.ToolBarButton tbbTitles;
         
         private System.Windows.Forms.ToolBarButton toolBarButton11;
         
@@ -370,7 +370,7 @@ namespace Telvovik {
         
         private System.Windows.Forms.MenuItem mnuExit;
         
-        private System.Windows.Forms.ToolBarButton toolBarButton13;
+        private System.Windows.Forms.ToolBarButton tbbPublish;
         
         private System.Windows.Forms.ToolBarButton toolBarButton14;
         

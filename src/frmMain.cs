@@ -182,20 +182,20 @@ namespace Telvovik {
 			this.pnlMain = new System.Windows.Forms.Panel();
 			this.splPreview = new System.Windows.Forms.Splitter();
 			this.toolBar = new System.Windows.Forms.ToolBar();
-			this.toolBarButton1 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton2 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton3 = new System.Windows.Forms.ToolBarButton();
+			this.tbbNew = new System.Windows.Forms.ToolBarButton();
+			this.tbbOpen = new System.Windows.Forms.ToolBarButton();
+			this.tbbSave = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton11 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton6 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton10 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton9 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton7 = new System.Windows.Forms.ToolBarButton();
+			this.tbbPhotos = new System.Windows.Forms.ToolBarButton();
+			this.tbbTitles = new System.Windows.Forms.ToolBarButton();
+			this.tbbTheme = new System.Windows.Forms.ToolBarButton();
+			this.tbbTemplate = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton12 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton5 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton13 = new System.Windows.Forms.ToolBarButton();
+			this.tbbPreview = new System.Windows.Forms.ToolBarButton();
+			this.tbbPublish = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton14 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton8 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton4 = new System.Windows.Forms.ToolBarButton();
+			this.tbbStop = new System.Windows.Forms.ToolBarButton();
+			this.tbbRefresh = new System.Windows.Forms.ToolBarButton();
 			this.statusBarPanel1 = new System.Windows.Forms.StatusBarPanel();
 			this.statusBarPanel2 = new System.Windows.Forms.StatusBarPanel();
 			this.statusBarPanel3 = new System.Windows.Forms.StatusBarPanel();
@@ -1676,20 +1676,20 @@ namespace Telvovik {
 			// 
 			this.toolBar.Appearance = System.Windows.Forms.ToolBarAppearance.Flat;
 			this.toolBar.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
-																					   this.toolBarButton1,
-																					   this.toolBarButton2,
-																					   this.toolBarButton3,
+																					   this.tbbNew,
+																					   this.tbbOpen,
+																					   this.tbbSave,
 																					   this.toolBarButton11,
-																					   this.toolBarButton6,
-																					   this.toolBarButton10,
-																					   this.toolBarButton9,
-																					   this.toolBarButton7,
+																					   this.tbbPhotos,
+																					   this.tbbTitles,
+																					   this.tbbTheme,
+																					   this.tbbTemplate,
 																					   this.toolBarButton12,
-																					   this.toolBarButton5,
-																					   this.toolBarButton13,
+																					   this.tbbPreview,
+																					   this.tbbPublish,
 																					   this.toolBarButton14,
-																					   this.toolBarButton8,
-																					   this.toolBarButton4});
+																					   this.tbbStop,
+																					   this.tbbRefresh});
 			this.toolBar.Divider = false;
 			this.toolBar.DropDownArrows = true;
 			this.toolBar.ImageList = this.imlToolBar;
@@ -1700,84 +1700,84 @@ namespace Telvovik {
 			this.toolBar.ButtonDropDown += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBar_ButtonDropDown);
 			this.toolBar.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBar_ButtonClick);
 			// 
-			// toolBarButton1
+			// tbbNew
 			// 
-			this.toolBarButton1.ImageIndex = 0;
-			this.toolBarButton1.Text = "New";
-			this.toolBarButton1.ToolTipText = "New blank album";
+			this.tbbNew.ImageIndex = 0;
+			this.tbbNew.Text = "New";
+			this.tbbNew.ToolTipText = "New blank album";
 			// 
-			// toolBarButton2
+			// tbbOpen
 			// 
-			this.toolBarButton2.ImageIndex = 1;
-			this.toolBarButton2.Text = "Open";
-			this.toolBarButton2.ToolTipText = "Open saved album";
+			this.tbbOpen.ImageIndex = 1;
+			this.tbbOpen.Text = "Open";
+			this.tbbOpen.ToolTipText = "Open saved album";
 			// 
-			// toolBarButton3
+			// tbbSave
 			// 
-			this.toolBarButton3.ImageIndex = 2;
-			this.toolBarButton3.Text = "Save";
-			this.toolBarButton3.ToolTipText = "Save album";
+			this.tbbSave.ImageIndex = 2;
+			this.tbbSave.Text = "Save";
+			this.tbbSave.ToolTipText = "Save album";
 			// 
 			// toolBarButton11
 			// 
 			this.toolBarButton11.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			// 
-			// toolBarButton6
+			// tbbPhotos
 			// 
-			this.toolBarButton6.ImageIndex = 3;
-			this.toolBarButton6.Text = "Photos";
-			this.toolBarButton6.ToolTipText = "Add photos";
+			this.tbbPhotos.ImageIndex = 3;
+			this.tbbPhotos.Text = "Photos";
+			this.tbbPhotos.ToolTipText = "Add photos";
 			// 
-			// toolBarButton10
+			// tbbTitles
 			// 
-			this.toolBarButton10.ImageIndex = 9;
-			this.toolBarButton10.Text = "Titles";
-			this.toolBarButton10.ToolTipText = "Edit titles";
+			this.tbbTitles.ImageIndex = 9;
+			this.tbbTitles.Text = "Titles";
+			this.tbbTitles.ToolTipText = "Edit titles";
 			// 
-			// toolBarButton9
+			// tbbTheme
 			// 
-			this.toolBarButton9.ImageIndex = 4;
-			this.toolBarButton9.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
-			this.toolBarButton9.Text = "Theme";
-			this.toolBarButton9.ToolTipText = "Apply theme";
+			this.tbbTheme.ImageIndex = 4;
+			this.tbbTheme.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
+			this.tbbTheme.Text = "Theme";
+			this.tbbTheme.ToolTipText = "Apply theme";
 			// 
-			// toolBarButton7
+			// tbbTemplate
 			// 
-			this.toolBarButton7.ImageIndex = 5;
-			this.toolBarButton7.Text = "Template";
-			this.toolBarButton7.ToolTipText = "Apply settings from another album";
+			this.tbbTemplate.ImageIndex = 5;
+			this.tbbTemplate.Text = "Template";
+			this.tbbTemplate.ToolTipText = "Apply settings from another album";
 			// 
 			// toolBarButton12
 			// 
 			this.toolBarButton12.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			// 
-			// toolBarButton5
+			// tbbPreview
 			// 
-			this.toolBarButton5.ImageIndex = 6;
-			this.toolBarButton5.Text = "Preview";
-			this.toolBarButton5.ToolTipText = "Preview in browser";
+			this.tbbPreview.ImageIndex = 6;
+			this.tbbPreview.Text = "Preview";
+			this.tbbPreview.ToolTipText = "Preview in browser";
 			// 
-			// toolBarButton13
+			// tbbPublish
 			// 
-			this.toolBarButton13.ImageIndex = 10;
-			this.toolBarButton13.Text = "Publish";
-			this.toolBarButton13.ToolTipText = "Publish via FTP";
+			this.tbbPublish.ImageIndex = 10;
+			this.tbbPublish.Text = "Publish";
+			this.tbbPublish.ToolTipText = "Publish via FTP";
 			// 
 			// toolBarButton14
 			// 
 			this.toolBarButton14.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			// 
-			// toolBarButton8
+			// tbbStop
 			// 
-			this.toolBarButton8.ImageIndex = 7;
-			this.toolBarButton8.Text = "Stop";
-			this.toolBarButton8.ToolTipText = "Stop preview / stop loading images";
+			this.tbbStop.ImageIndex = 7;
+			this.tbbStop.Text = "Stop";
+			this.tbbStop.ToolTipText = "Stop preview / stop loading images";
 			// 
-			// toolBarButton4
+			// tbbRefresh
 			// 
-			this.toolBarButton4.ImageIndex = 8;
-			this.toolBarButton4.Text = "Refresh";
-			this.toolBarButton4.ToolTipText = "Refresh preview / resume loading images";
+			this.tbbRefresh.ImageIndex = 8;
+			this.tbbRefresh.Text = "Refresh";
+			this.tbbRefresh.ToolTipText = "Refresh preview / resume loading images";
 			// 
 			// statusBarPanel1
 			// 
