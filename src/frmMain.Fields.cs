@@ -386,13 +386,13 @@ namespace Telvovik {
         
         private System.Windows.Forms.MenuItem mnuUnpublish;
         
-        private System.Windows.Forms.StatusBarPanel statusBarPanel1;
+        private System.Windows.Forms.StatusBarPanel sbpPageCount;
         
-        private System.Windows.Forms.StatusBarPanel statusBarPanel2;
+        private System.Windows.Forms.StatusBarPanel sbpAlbumSize;
         
-        private System.Windows.Forms.StatusBarPanel statusBarPanel3;
+        private System.Windows.Forms.StatusBarPanel sbpStatus;
         
-        private System.Windows.Forms.StatusBarPanel statusBarPanel4;
+        private System.Windows.Forms.StatusBarPanel sbpProgress;
 
         /// <summary>
         /// Container the Windows Forms designer uses for non-visual components such as image lists,

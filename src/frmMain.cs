@@ -196,10 +196,10 @@ namespace Telvovik {
 			this.toolBarButton14 = new System.Windows.Forms.ToolBarButton();
 			this.tbbStop = new System.Windows.Forms.ToolBarButton();
 			this.tbbRefresh = new System.Windows.Forms.ToolBarButton();
-			this.statusBarPanel1 = new System.Windows.Forms.StatusBarPanel();
-			this.statusBarPanel2 = new System.Windows.Forms.StatusBarPanel();
-			this.statusBarPanel3 = new System.Windows.Forms.StatusBarPanel();
-			this.statusBarPanel4 = new System.Windows.Forms.StatusBarPanel();
+			this.sbpPageCount = new System.Windows.Forms.StatusBarPanel();
+			this.sbpAlbumSize = new System.Windows.Forms.StatusBarPanel();
+			this.sbpStatus = new System.Windows.Forms.StatusBarPanel();
+			this.sbpProgress = new System.Windows.Forms.StatusBarPanel();
 			this.tclEdit.SuspendLayout();
 			this.tbpEdit0.SuspendLayout();
 			this.pnlQuickStartPages.SuspendLayout();
@@ -212,10 +212,10 @@ namespace Telvovik {
 			((System.ComponentModel.ISupportInitialize)(this.wbrPreview)).BeginInit();
 			this.tbpPreview1.SuspendLayout();
 			this.pnlMain.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel1)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel2)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel3)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel4)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpPageCount)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpAlbumSize)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpStatus)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpProgress)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// mainMenu
@@ -790,10 +790,10 @@ namespace Telvovik {
 			this.statusBar.Location = new System.Drawing.Point(0, 397);
 			this.statusBar.Name = "statusBar";
 			this.statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
-																						 this.statusBarPanel1,
-																						 this.statusBarPanel2,
-																						 this.statusBarPanel3,
-																						 this.statusBarPanel4});
+																						 this.sbpPageCount,
+																						 this.sbpAlbumSize,
+																						 this.sbpStatus,
+																						 this.sbpProgress});
 			this.statusBar.ShowPanels = true;
 			this.statusBar.Size = new System.Drawing.Size(636, 20);
 			this.statusBar.TabIndex = 1;
@@ -1779,26 +1779,26 @@ namespace Telvovik {
 			this.tbbRefresh.Text = "Refresh";
 			this.tbbRefresh.ToolTipText = "Refresh preview / resume loading images";
 			// 
-			// statusBarPanel1
+			// sbpPageCount
 			// 
-			this.statusBarPanel1.MinWidth = 0;
-			this.statusBarPanel1.Width = 0;
+			this.sbpPageCount.MinWidth = 0;
+			this.sbpPageCount.Width = 0;
 			// 
-			// statusBarPanel2
+			// sbpAlbumSize
 			// 
-			this.statusBarPanel2.MinWidth = 0;
-			this.statusBarPanel2.Width = 0;
+			this.sbpAlbumSize.MinWidth = 0;
+			this.sbpAlbumSize.Width = 0;
 			// 
-			// statusBarPanel3
+			// sbpStatus
 			// 
-			this.statusBarPanel3.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
-			this.statusBarPanel3.MinWidth = 0;
-			this.statusBarPanel3.Width = 620;
+			this.sbpStatus.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
+			this.sbpStatus.MinWidth = 0;
+			this.sbpStatus.Width = 620;
 			// 
-			// statusBarPanel4
+			// sbpProgress
 			// 
-			this.statusBarPanel4.MinWidth = 0;
-			this.statusBarPanel4.Width = 0;
+			this.sbpProgress.MinWidth = 0;
+			this.sbpProgress.Width = 0;
 			// 
 			// frmMain
 			// 
@@ -1830,10 +1830,10 @@ namespace Telvovik {
 			((System.ComponentModel.ISupportInitialize)(this.wbrPreview)).EndInit();
 			this.tbpPreview1.ResumeLayout(false);
 			this.pnlMain.ResumeLayout(false);
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel1)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel2)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel3)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel4)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpPageCount)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpAlbumSize)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpStatus)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpProgress)).EndInit();
 			this.ResumeLayout(false);
 
 		}
