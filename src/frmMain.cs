@@ -106,7 +106,7 @@ namespace Telvovik {
 			this.txtExitLink = new System.Windows.Forms.TextBox();
 			this.lblNoPages = new System.Windows.Forms.Label();
 			this.pnlQuickStartPages = new System.Windows.Forms.Panel();
-			this.button3 = new System.Windows.Forms.Button();
+			this.btnSave = new System.Windows.Forms.Button();
 			this.imlToolBar = new System.Windows.Forms.ImageList(this.components);
 			this.btnTitles = new System.Windows.Forms.Button();
 			this.label7 = new System.Windows.Forms.Label();
@@ -115,7 +115,7 @@ namespace Telvovik {
 			this.btnTheme = new System.Windows.Forms.Button();
 			this.lnkAdvanced = new System.Windows.Forms.LinkLabel();
 			this.lblQuickStartAlbum = new System.Windows.Forms.Label();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btnAddPhotos = new System.Windows.Forms.Button();
 			this.label22 = new System.Windows.Forms.Label();
 			this.label21 = new System.Windows.Forms.Label();
 			this.label23 = new System.Windows.Forms.Label();
@@ -182,24 +182,24 @@ namespace Telvovik {
 			this.pnlMain = new System.Windows.Forms.Panel();
 			this.splPreview = new System.Windows.Forms.Splitter();
 			this.toolBar = new System.Windows.Forms.ToolBar();
-			this.toolBarButton1 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton2 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton3 = new System.Windows.Forms.ToolBarButton();
+			this.tbbNew = new System.Windows.Forms.ToolBarButton();
+			this.tbbOpen = new System.Windows.Forms.ToolBarButton();
+			this.tbbSave = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton11 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton6 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton10 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton9 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton7 = new System.Windows.Forms.ToolBarButton();
+			this.tbbPhotos = new System.Windows.Forms.ToolBarButton();
+			this.tbbTitles = new System.Windows.Forms.ToolBarButton();
+			this.tbbTheme = new System.Windows.Forms.ToolBarButton();
+			this.tbbTemplate = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton12 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton5 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton13 = new System.Windows.Forms.ToolBarButton();
+			this.tbbPreview = new System.Windows.Forms.ToolBarButton();
+			this.tbbPublish = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton14 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton8 = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton4 = new System.Windows.Forms.ToolBarButton();
-			this.statusBarPanel1 = new System.Windows.Forms.StatusBarPanel();
-			this.statusBarPanel2 = new System.Windows.Forms.StatusBarPanel();
-			this.statusBarPanel3 = new System.Windows.Forms.StatusBarPanel();
-			this.statusBarPanel4 = new System.Windows.Forms.StatusBarPanel();
+			this.tbbStop = new System.Windows.Forms.ToolBarButton();
+			this.tbbRefresh = new System.Windows.Forms.ToolBarButton();
+			this.sbpPageCount = new System.Windows.Forms.StatusBarPanel();
+			this.sbpAlbumSize = new System.Windows.Forms.StatusBarPanel();
+			this.sbpStatus = new System.Windows.Forms.StatusBarPanel();
+			this.sbpProgress = new System.Windows.Forms.StatusBarPanel();
 			this.tclEdit.SuspendLayout();
 			this.tbpEdit0.SuspendLayout();
 			this.pnlQuickStartPages.SuspendLayout();
@@ -212,10 +212,10 @@ namespace Telvovik {
 			((System.ComponentModel.ISupportInitialize)(this.wbrPreview)).BeginInit();
 			this.tbpPreview1.SuspendLayout();
 			this.pnlMain.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel1)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel2)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel3)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel4)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpPageCount)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpAlbumSize)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpStatus)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpProgress)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// mainMenu
@@ -790,10 +790,10 @@ namespace Telvovik {
 			this.statusBar.Location = new System.Drawing.Point(0, 397);
 			this.statusBar.Name = "statusBar";
 			this.statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
-																						 this.statusBarPanel1,
-																						 this.statusBarPanel2,
-																						 this.statusBarPanel3,
-																						 this.statusBarPanel4});
+																						 this.sbpPageCount,
+																						 this.sbpAlbumSize,
+																						 this.sbpStatus,
+																						 this.sbpProgress});
 			this.statusBar.ShowPanels = true;
 			this.statusBar.Size = new System.Drawing.Size(636, 20);
 			this.statusBar.TabIndex = 1;
@@ -891,7 +891,7 @@ namespace Telvovik {
 			this.pnlQuickStartPages.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
 			this.pnlQuickStartPages.Controls.AddRange(new System.Windows.Forms.Control[] {
-																							 this.button3,
+																							 this.btnSave,
 																							 this.btnTitles,
 																							 this.label7,
 																							 this.label8,
@@ -899,7 +899,7 @@ namespace Telvovik {
 																							 this.btnTheme,
 																							 this.lnkAdvanced,
 																							 this.lblQuickStartAlbum,
-																							 this.button1,
+																							 this.btnAddPhotos,
 																							 this.label22,
 																							 this.label21,
 																							 this.label23,
@@ -908,19 +908,19 @@ namespace Telvovik {
 			this.pnlQuickStartPages.Size = new System.Drawing.Size(344, 136);
 			this.pnlQuickStartPages.TabIndex = 111;
 			// 
-			// button3
+			// btnSave
 			// 
-			this.button3.Image = ((System.Drawing.Bitmap)(resources.GetObject("button3.Image")));
-			this.button3.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.button3.ImageIndex = 2;
-			this.button3.ImageList = this.imlToolBar;
-			this.button3.Location = new System.Drawing.Point(92, 104);
-			this.button3.Name = "button3";
-			this.button3.Size = new System.Drawing.Size(92, 24);
-			this.button3.TabIndex = 3;
-			this.button3.Text = "      Save Album";
-			this.button3.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.button3.Click += new System.EventHandler(this.mnuSave_Click);
+			this.btnSave.Image = ((System.Drawing.Bitmap)(resources.GetObject("button3.Image")));
+			this.btnSave.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
+			this.btnSave.ImageIndex = 2;
+			this.btnSave.ImageList = this.imlToolBar;
+			this.btnSave.Location = new System.Drawing.Point(92, 104);
+			this.btnSave.Name = "button3";
+			this.btnSave.Size = new System.Drawing.Size(92, 24);
+			this.btnSave.TabIndex = 3;
+			this.btnSave.Text = "      Save Album";
+			this.btnSave.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+			this.btnSave.Click += new System.EventHandler(this.mnuSave_Click);
 			// 
 			// imlToolBar
 			// 
@@ -1016,20 +1016,20 @@ namespace Telvovik {
 			this.lblQuickStartAlbum.Text = "Quick Start";
 			this.lblQuickStartAlbum.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
-			// button1
+			// btnAddPhotos
 			// 
-			this.button1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.button1.Image = ((System.Drawing.Bitmap)(resources.GetObject("button1.Image")));
-			this.button1.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.button1.ImageIndex = 3;
-			this.button1.ImageList = this.imlToolBar;
-			this.button1.Location = new System.Drawing.Point(92, 8);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(92, 24);
-			this.button1.TabIndex = 0;
-			this.button1.Text = "      Add Photos";
-			this.button1.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.button1.Click += new System.EventHandler(this.mnuAddPhotos_Click);
+			this.btnAddPhotos.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.btnAddPhotos.Image = ((System.Drawing.Bitmap)(resources.GetObject("button1.Image")));
+			this.btnAddPhotos.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
+			this.btnAddPhotos.ImageIndex = 3;
+			this.btnAddPhotos.ImageList = this.imlToolBar;
+			this.btnAddPhotos.Location = new System.Drawing.Point(92, 8);
+			this.btnAddPhotos.Name = "button1";
+			this.btnAddPhotos.Size = new System.Drawing.Size(92, 24);
+			this.btnAddPhotos.TabIndex = 0;
+			this.btnAddPhotos.Text = "      Add Photos";
+			this.btnAddPhotos.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+			this.btnAddPhotos.Click += new System.EventHandler(this.mnuAddPhotos_Click);
 			// 
 			// label22
 			// 
@@ -1676,20 +1676,20 @@ namespace Telvovik {
 			// 
 			this.toolBar.Appearance = System.Windows.Forms.ToolBarAppearance.Flat;
 			this.toolBar.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
-																					   this.toolBarButton1,
-																					   this.toolBarButton2,
-																					   this.toolBarButton3,
+																					   this.tbbNew,
+																					   this.tbbOpen,
+																					   this.tbbSave,
 																					   this.toolBarButton11,
-																					   this.toolBarButton6,
-																					   this.toolBarButton10,
-																					   this.toolBarButton9,
-																					   this.toolBarButton7,
+																					   this.tbbPhotos,
+																					   this.tbbTitles,
+																					   this.tbbTheme,
+																					   this.tbbTemplate,
 																					   this.toolBarButton12,
-																					   this.toolBarButton5,
-																					   this.toolBarButton13,
+																					   this.tbbPreview,
+																					   this.tbbPublish,
 																					   this.toolBarButton14,
-																					   this.toolBarButton8,
-																					   this.toolBarButton4});
+																					   this.tbbStop,
+																					   this.tbbRefresh});
 			this.toolBar.Divider = false;
 			this.toolBar.DropDownArrows = true;
 			this.toolBar.ImageList = this.imlToolBar;
@@ -1700,105 +1700,105 @@ namespace Telvovik {
 			this.toolBar.ButtonDropDown += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBar_ButtonDropDown);
 			this.toolBar.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBar_ButtonClick);
 			// 
-			// toolBarButton1
+			// tbbNew
 			// 
-			this.toolBarButton1.ImageIndex = 0;
-			this.toolBarButton1.Text = "New";
-			this.toolBarButton1.ToolTipText = "New blank album";
+			this.tbbNew.ImageIndex = 0;
+			this.tbbNew.Text = "New";
+			this.tbbNew.ToolTipText = "New blank album";
 			// 
-			// toolBarButton2
+			// tbbOpen
 			// 
-			this.toolBarButton2.ImageIndex = 1;
-			this.toolBarButton2.Text = "Open";
-			this.toolBarButton2.ToolTipText = "Open saved album";
+			this.tbbOpen.ImageIndex = 1;
+			this.tbbOpen.Text = "Open";
+			this.tbbOpen.ToolTipText = "Open saved album";
 			// 
-			// toolBarButton3
+			// tbbSave
 			// 
-			this.toolBarButton3.ImageIndex = 2;
-			this.toolBarButton3.Text = "Save";
-			this.toolBarButton3.ToolTipText = "Save album";
+			this.tbbSave.ImageIndex = 2;
+			this.tbbSave.Text = "Save";
+			this.tbbSave.ToolTipText = "Save album";
 			// 
 			// toolBarButton11
 			// 
 			this.toolBarButton11.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			// 
-			// toolBarButton6
+			// tbbPhotos
 			// 
-			this.toolBarButton6.ImageIndex = 3;
-			this.toolBarButton6.Text = "Photos";
-			this.toolBarButton6.ToolTipText = "Add photos";
+			this.tbbPhotos.ImageIndex = 3;
+			this.tbbPhotos.Text = "Photos";
+			this.tbbPhotos.ToolTipText = "Add photos";
 			// 
-			// toolBarButton10
+			// tbbTitles
 			// 
-			this.toolBarButton10.ImageIndex = 9;
-			this.toolBarButton10.Text = "Titles";
-			this.toolBarButton10.ToolTipText = "Edit titles";
+			this.tbbTitles.ImageIndex = 9;
+			this.tbbTitles.Text = "Titles";
+			this.tbbTitles.ToolTipText = "Edit titles";
 			// 
-			// toolBarButton9
+			// tbbTheme
 			// 
-			this.toolBarButton9.ImageIndex = 4;
-			this.toolBarButton9.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
-			this.toolBarButton9.Text = "Theme";
-			this.toolBarButton9.ToolTipText = "Apply theme";
+			this.tbbTheme.ImageIndex = 4;
+			this.tbbTheme.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
+			this.tbbTheme.Text = "Theme";
+			this.tbbTheme.ToolTipText = "Apply theme";
 			// 
-			// toolBarButton7
+			// tbbTemplate
 			// 
-			this.toolBarButton7.ImageIndex = 5;
-			this.toolBarButton7.Text = "Template";
-			this.toolBarButton7.ToolTipText = "Apply settings from another album";
+			this.tbbTemplate.ImageIndex = 5;
+			this.tbbTemplate.Text = "Template";
+			this.tbbTemplate.ToolTipText = "Apply settings from another album";
 			// 
 			// toolBarButton12
 			// 
 			this.toolBarButton12.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			// 
-			// toolBarButton5
+			// tbbPreview
 			// 
-			this.toolBarButton5.ImageIndex = 6;
-			this.toolBarButton5.Text = "Preview";
-			this.toolBarButton5.ToolTipText = "Preview in browser";
+			this.tbbPreview.ImageIndex = 6;
+			this.tbbPreview.Text = "Preview";
+			this.tbbPreview.ToolTipText = "Preview in browser";
 			// 
-			// toolBarButton13
+			// tbbPublish
 			// 
-			this.toolBarButton13.ImageIndex = 10;
-			this.toolBarButton13.Text = "Publish";
-			this.toolBarButton13.ToolTipText = "Publish via FTP";
+			this.tbbPublish.ImageIndex = 10;
+			this.tbbPublish.Text = "Publish";
+			this.tbbPublish.ToolTipText = "Publish via FTP";
 			// 
 			// toolBarButton14
 			// 
 			this.toolBarButton14.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			// 
-			// toolBarButton8
+			// tbbStop
 			// 
-			this.toolBarButton8.ImageIndex = 7;
-			this.toolBarButton8.Text = "Stop";
-			this.toolBarButton8.ToolTipText = "Stop preview / stop loading images";
+			this.tbbStop.ImageIndex = 7;
+			this.tbbStop.Text = "Stop";
+			this.tbbStop.ToolTipText = "Stop preview / stop loading images";
 			// 
-			// toolBarButton4
+			// tbbRefresh
 			// 
-			this.toolBarButton4.ImageIndex = 8;
-			this.toolBarButton4.Text = "Refresh";
-			this.toolBarButton4.ToolTipText = "Refresh preview / resume loading images";
+			this.tbbRefresh.ImageIndex = 8;
+			this.tbbRefresh.Text = "Refresh";
+			this.tbbRefresh.ToolTipText = "Refresh preview / resume loading images";
 			// 
-			// statusBarPanel1
+			// sbpPageCount
 			// 
-			this.statusBarPanel1.MinWidth = 0;
-			this.statusBarPanel1.Width = 0;
+			this.sbpPageCount.MinWidth = 0;
+			this.sbpPageCount.Width = 0;
 			// 
-			// statusBarPanel2
+			// sbpAlbumSize
 			// 
-			this.statusBarPanel2.MinWidth = 0;
-			this.statusBarPanel2.Width = 0;
+			this.sbpAlbumSize.MinWidth = 0;
+			this.sbpAlbumSize.Width = 0;
 			// 
-			// statusBarPanel3
+			// sbpStatus
 			// 
-			this.statusBarPanel3.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
-			this.statusBarPanel3.MinWidth = 0;
-			this.statusBarPanel3.Width = 620;
+			this.sbpStatus.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
+			this.sbpStatus.MinWidth = 0;
+			this.sbpStatus.Width = 620;
 			// 
-			// statusBarPanel4
+			// sbpProgress
 			// 
-			this.statusBarPanel4.MinWidth = 0;
-			this.statusBarPanel4.Width = 0;
+			this.sbpProgress.MinWidth = 0;
+			this.sbpProgress.Width = 0;
 			// 
 			// frmMain
 			// 
@@ -1830,10 +1830,10 @@ namespace Telvovik {
 			((System.ComponentModel.ISupportInitialize)(this.wbrPreview)).EndInit();
 			this.tbpPreview1.ResumeLayout(false);
 			this.pnlMain.ResumeLayout(false);
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel1)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel2)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel3)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.statusBarPanel4)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpPageCount)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpAlbumSize)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpStatus)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.sbpProgress)).EndInit();
 			this.ResumeLayout(false);
 
 		}

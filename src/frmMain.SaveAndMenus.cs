@@ -577,23 +577,22 @@ namespace Telvovik
 		#region " Menu Handlers - File Menu - Publish "
         private void mnuPublish_Click(object sender, System.EventArgs e)
         {
-			#region " MFC Functionality "
 			//Ensure saved
-			bool NeedsSave = false;
+			bool Saved = false;
 			try
 			{
 				FileInfo OutputFile = new FileInfo(Path.Combine(this.Album.OutputRootFolder.FullName, this.Album.AlbumPageOutputName));
 				if (OutputFile.Exists)
 				{
-					NeedsSave = true;
+					Saved = true;
 				}
 			}
 			catch
 			{
 			}
-			// NeedsSave is true only when the saved page file exists. Publishing needs that file
+			// Saved is true only when the saved page file exists. Publishing needs that file
 			// and no unsaved changes.
-			if (!NeedsSave || this.Album.Changed)
+			if (!Saved || this.Album.Changed)
 			{
 				MessageBox.Show("Please save your album before publishing.", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
@@ -603,17 +602,14 @@ namespace Telvovik
 			publishDialogForm.GetData();
 			publishDialogForm.ShowDialog(this);
 			publishDialogForm.Dispose();
-			#endregion
         }
 		private void mnuUnpublish_Click(object sender, System.EventArgs e)
         {
-			#region " MFC Functionality "
             frmUnpublish unpublishDialogForm = new frmUnpublish();
 			unpublishDialogForm.MainForm = this;
 			unpublishDialogForm.GetData();
 			unpublishDialogForm.ShowDialog(this);
 			unpublishDialogForm.Dispose();
-			#endregion
         }
 		#endregion
 		#region " Menu Handlers - Edit Menu "
@@ -623,7 +619,6 @@ namespace Telvovik
         }
 		private void UpdateMenuEdit()
 		{
-			#region " MFC Functionality "
 			// There may be no current list view. The selection commands are then disabled, while
 			// the sort and rotate states stay as they were.
 			ListView lvw = getCurrentListView();
@@ -681,7 +676,6 @@ namespace Telvovik
 			{
 				this.mnuWatermark.Enabled = false;
 			}
-			#endregion
 		}
 		private void mnuSelectAll_Click(object sender, System.EventArgs e)
 		{
@@ -691,14 +685,12 @@ namespace Telvovik
 				if (lvw.Items.Count > 0)
 				{
 					Cursor.Current = Cursors.WaitCursor;
-					#region " MFC Functionality "
 					// Focus is set first so the new selection shows as active in the list.
 					lvw.Focus();
 					for (int i = 0; i < lvw.Items.Count; i++)
 					{
 						lvw.Items[i].Selected = true;
 					}
-					#endregion
 					Cursor.Current = Cursors.Default;
 				}
 			}
@@ -711,13 +703,11 @@ namespace Telvovik
 				if (lvw.Items.Count > 0)
 				{
 					Cursor.Current = Cursors.WaitCursor;
-					#region " MFC Functionality "
 					lvw.Focus();
 					for (int i = 0; i < lvw.Items.Count; i++)
 					{
 						lvw.Items[i].Selected = !lvw.Items[i].Selected;
 					}
-					#endregion
 					Cursor.Current = Cursors.Default;
 				}
 			}
@@ -742,7 +732,6 @@ namespace Telvovik
 		}
 		private bool sortPages(int ColumnIndex, SortOrder Order)
 		{
-			#region " MFC Functionality "
 			try
 			{
 				// Setting Sorting applies the sorter once. Resetting it to None straight after
@@ -764,7 +753,6 @@ namespace Telvovik
 				// ignore it and still refresh.
 				return false;
 			}
-			#endregion
 		}
 		#endregion
 		#region " Menu Handlers - Tools Menu "

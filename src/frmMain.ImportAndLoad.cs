@@ -529,9 +529,9 @@ namespace Telvovik
 
 		// Makes a photo's output name from its file name, numbered while it is among the names t.
 
-		internal string getImageOutputName(FileInfo PhotoE, string t)
+		internal string getImageOutputName(FileInfo PhotoFile, string t)
 		{
-			string sA = Album.getInternetFilename(PhotoE.Name, Settings.ContentFilenameSafe,
+			string sA = Album.getInternetFilename(PhotoFile.Name, Settings.ContentFilenameSafe,
 				Settings.ContentFilenameCase, Settings.ContentExtensionCase);
 
 			// Numbering starts at 2, so clashes give photo.jpg, photo(2).jpg, photo(3).jpg.
@@ -539,8 +539,8 @@ namespace Telvovik
 			while (t.IndexOf("|" + sA + "|") > -1)
 			{
 				n++;
-				sA = Album.getInternetFilename(System.IO.Path.GetFileNameWithoutExtension(PhotoE.Name) +
-					"(" + n.ToString() + ")" + System.IO.Path.GetExtension(PhotoE.Name), Settings.ContentFilenameSafe,
+				sA = Album.getInternetFilename(System.IO.Path.GetFileNameWithoutExtension(PhotoFile.Name) +
+					"(" + n.ToString() + ")" + System.IO.Path.GetExtension(PhotoFile.Name), Settings.ContentFilenameSafe,
 					Settings.ContentFilenameCase, Settings.ContentExtensionCase);
 			}
 			return sA;
@@ -551,7 +551,7 @@ namespace Telvovik
 			int i;
 			string s, sA, t;
 			AlbumPage Page;
-			FileInfo PhotoE;
+			FileInfo PhotoFile;
 
 			// Check existing filenames
 
@@ -559,21 +559,19 @@ namespace Telvovik
 
 			// Check sort order
 
-			int s0 = Settings.AddImagesSorting;
-			
 			// Setting 1 sorts the file paths before they are added. Settings 2 and 3 sort the
 			// pages after adding instead.
-			if (s0 == 1)
+			if (Settings.AddImagesSorting == 1)
 			{
 				Array.Sort(WorkFiles);
 			}
 			
 			for (i = 0; i < WorkFiles.Length; i++)
 			{
-				PhotoE = new FileInfo(WorkFiles[i]);
+				PhotoFile = new FileInfo(WorkFiles[i]);
 				// Each name chosen is added to t, so duplicates within the same batch are numbered
 				// too.
-				sA = getImageOutputName(PhotoE, t);
+				sA = getImageOutputName(PhotoFile, t);
 				t += sA + "|";
 
 				switch (Settings.CaptionMode)
@@ -582,10 +580,10 @@ namespace Telvovik
 						s = "(Caption)";
 						break;
 					case 2: // Filename and Extension
-						s = PhotoE.Name;
+						s = PhotoFile.Name;
 						break;
 					case 3: // Filename
-						s = System.IO.Path.GetFileNameWithoutExtension(PhotoE.Name);
+						s = System.IO.Path.GetFileNameWithoutExtension(PhotoFile.Name);
 						break;
 					default :
 						s = "";
@@ -605,13 +603,13 @@ namespace Telvovik
 					// A "{CA=...}" part of the file name replaces the caption verbatim, with no
 					// cleanup or case conversion. "beach{CA=Sunset}.jpg" gives "Sunset". An empty
 					// "{CA=}" is ignored.
-					int CA0 = PhotoE.Name.IndexOf("{CA=");
+					int CA0 = PhotoFile.Name.IndexOf("{CA=");
 					if (CA0 > -1)
 					{
-						int CA1 = PhotoE.Name.IndexOf("}", CA0);
+						int CA1 = PhotoFile.Name.IndexOf("}", CA0);
 						if (CA1 > CA0 + 4)
 						{
-							s = PhotoE.Name.Substring(CA0 + 4, CA1 - CA0 - 4);
+							s = PhotoFile.Name.Substring(CA0 + 4, CA1 - CA0 - 4);
 						}
 					}
 				}
@@ -622,7 +620,7 @@ namespace Telvovik
 				Page = new AlbumPage(Album);
 				Page.SuspendStatus = true;
 				Page.Description = s;
-				Page.ImageSourcePath = PhotoE.FullName;
+				Page.ImageSourcePath = PhotoFile.FullName;
 				Page.ImageOutputName = sA;
 				Page.Insert(lvwPages, lvwPages.Items.Count);
 				Page.SuspendStatus = false;
@@ -690,13 +688,13 @@ namespace Telvovik
 
 			if (s > 1 && Settings.BackgroundLoadTip && Settings.SessionBackgroundLoadTip)
 			{
-				bool showThisAgain = false;
+				bool dontShowAgain = false;
 				ShowCustomDialog(this, "You can continue working while " +
 					Application.ProductName + " loads images in the background.",
 					Application.ProductName + " Tip", "Don't show this again",
-					ref showThisAgain, MessageBoxButtons.OK, "Bulb");
+					ref dontShowAgain, MessageBoxButtons.OK, "Bulb");
 				Settings.SessionBackgroundLoadTip = false;
-				Settings.BackgroundLoadTip = !showThisAgain;
+				Settings.BackgroundLoadTip = !dontShowAgain;
 			}
 		}
 
