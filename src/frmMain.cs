@@ -915,7 +915,7 @@ namespace Telvovik {
 			this.btnSave.ImageIndex = 2;
 			this.btnSave.ImageList = this.imlToolBar;
 			this.btnSave.Location = new System.Drawing.Point(92, 104);
-			this.btnSave.Name = "button3";
+			this.btnSave.Name = "btnSave";
 			this.btnSave.Size = new System.Drawing.Size(92, 24);
 			this.btnSave.TabIndex = 3;
 			this.btnSave.Text = "      Save Album";
@@ -1024,7 +1024,7 @@ namespace Telvovik {
 			this.btnAddPhotos.ImageIndex = 3;
 			this.btnAddPhotos.ImageList = this.imlToolBar;
 			this.btnAddPhotos.Location = new System.Drawing.Point(92, 8);
-			this.btnAddPhotos.Name = "button1";
+			this.btnAddPhotos.Name = "btnAddPhotos";
 			this.btnAddPhotos.Size = new System.Drawing.Size(92, 24);
 			this.btnAddPhotos.TabIndex = 0;
 			this.btnAddPhotos.Text = "      Add Photos";
