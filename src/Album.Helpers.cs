@@ -167,17 +167,17 @@ namespace Telvovik
 
 			else if (Bytes < 1000000)
 			{
-				return (String.Concat(((float)Bytes / 1024F).ToString("G3"), " KB"));
+				return (String.Concat((Bytes / 1024F).ToString("G3"), " KB"));
 			}
 
 			else if (Bytes < 1000000000)
 			{
-				return (String.Concat(((float)Bytes / 1048576F).ToString("G3"), " MB"));
+				return (String.Concat((Bytes / 1048576F).ToString("G3"), " MB"));
 			}
 
 			else
 			{
-				return (String.Concat(((float)Bytes / 1073741824F).ToString("G3"), " GB")); 
+				return (String.Concat((Bytes / 1073741824F).ToString("G3"), " GB")); 
 			}
 		}
 
@@ -266,7 +266,7 @@ namespace Telvovik
 			while (i < newText.Length)
 			{
 				sourceChar = char.Parse(newText.Substring(i,1));
-				sourceValue = (ushort)sourceChar;
+				sourceValue = sourceChar;
 
 				if (sourceValue > 127)
 				{
@@ -300,7 +300,7 @@ namespace Telvovik
 			while (i < newText.Length)
 			{
 				sourceChar = char.Parse(newText.Substring(i,1));
-				sourceValue = (ushort)sourceChar;
+				sourceValue = sourceChar;
 
 				if (sourceValue > 127)
 				{
@@ -417,7 +417,7 @@ namespace Telvovik
 			while (i < newText.Length)
 			{
 				sourceChar = char.Parse(newText.Substring(i,1));
-				sourceValue = (ushort)sourceChar;
+				sourceValue = sourceChar;
 
 				if (sourceValue > 127)
 				{
@@ -597,9 +597,9 @@ namespace Telvovik
 						
 						if (i == 0) {isUsedFirstLetter = true;}
 						// A letter is capitalised when it starts the text or follows a separator.
-						if (i > 0 && newText.IndexOfAny(separators, (int)(i - 1), (int)1) == (i - 1)) {isUsedFirstLetter = true;}
+						if (i > 0 && newText.IndexOfAny(separators, i - 1, 1) == (i - 1)) {isUsedFirstLetter = true;}
 						// A letter two characters after "{" is also capitalised.
-						if (i > 1 && newText.IndexOfAny(openBracer, (int)(i - 2), (int)1) == (i - 2)) {isUsedFirstLetter = true;}
+						if (i > 1 && newText.IndexOfAny(openBracer, i - 2, 1) == (i - 2)) {isUsedFirstLetter = true;}
 
 						if (isUsedFirstLetter)
 						{
