@@ -225,15 +225,15 @@ namespace Telvovik
 			// This function removes HTML markup from the string, and encodes what is left.
 
 			int tagOpen; tagOpen = newText.IndexOf("<");
-			int tagClose;
+			int tagLength;
 
 			while (tagOpen > -1)
 			{
 				// This is the length of the tag including ">". With no ">" after it, Math.Max
 				// gives tagOpen, so the length is 1 and only the "<" is removed. Replace then
 				// removes every identical copy of the tag.
-				tagClose = (Math.Max(newText.IndexOf(">", tagOpen), tagOpen) + 1) - tagOpen;
-				newText = newText.Replace(newText.Substring(tagOpen, tagClose), " ");
+				tagLength = (Math.Max(newText.IndexOf(">", tagOpen), tagOpen) + 1) - tagOpen;
+				newText = newText.Replace(newText.Substring(tagOpen, tagLength), " ");
 
 				tagOpen = newText.IndexOf("<");
 			}
@@ -564,7 +564,7 @@ namespace Telvovik
 			string newText = Text;
 			int i;
 			char[] separators; char[] openBracer;
-			bool isUsedFirstLetter;
+			bool capitalize;
 
 			// Any Case value other than 1 to 4 returns the text unchanged.
 			switch (Case)
@@ -593,15 +593,15 @@ namespace Telvovik
 					{
 						separators = new char[] {' ', '(', '{', '[', ',', ';', '.', '='};
 						openBracer = new char[] {'{'};
-						isUsedFirstLetter = false;
+						capitalize = false;
 						
-						if (i == 0) {isUsedFirstLetter = true;}
+						if (i == 0) {capitalize = true;}
 						// A letter is capitalised when it starts the text or follows a separator.
-						if (i > 0 && newText.IndexOfAny(separators, i - 1, 1) == (i - 1)) {isUsedFirstLetter = true;}
+						if (i > 0 && newText.IndexOfAny(separators, i - 1, 1) == (i - 1)) {capitalize = true;}
 						// A letter two characters after "{" is also capitalised.
-						if (i > 1 && newText.IndexOfAny(openBracer, i - 2, 1) == (i - 2)) {isUsedFirstLetter = true;}
+						if (i > 1 && newText.IndexOfAny(openBracer, i - 2, 1) == (i - 2)) {capitalize = true;}
 
-						if (isUsedFirstLetter)
+						if (capitalize)
 						{
 							newText = newText.Remove(i,1).Insert(i, newText.Substring(i,1).ToUpper());
 						}
@@ -753,10 +753,10 @@ namespace Telvovik
 			AlbumPagePreviewName = Path.ChangeExtension(Settings.UniqueString(), "html");
 			AlbumScriptPreviewName = Path.ChangeExtension(Settings.UniqueString(), "js");
 
-			string oldAction = "Replace All";
+			string overwriteMode = "Replace All";
 
 			// "Replace All" is passed by reference because BuildAlbumPage may change it.
-			BuildAlbumPage(Path.Combine(PreviewRootFolder.FullName, AlbumPagePreviewName), AlbumScriptPreviewName, ref oldAction);
+			BuildAlbumPage(Path.Combine(PreviewRootFolder.FullName, AlbumPagePreviewName), AlbumScriptPreviewName, ref overwriteMode);
 		}
 
 		
