@@ -329,9 +329,9 @@ namespace Telvovik
 
                 int iPos;
 
-                int iPos2;
+                int iPreviewStart;
 
-                int iPos3;
+                int iPreviewLength;
 
                 // Add all themes to the list
 
@@ -388,18 +388,18 @@ namespace Telvovik
                                 {
                                     // Skips the leading '|' and the trailing '>' of the matched
                                     // key, which is why 2 is added to the path length.
-                                    iPos2 = iPos + thm.ScriptSourcePath.Length + 2;
+                                    iPreviewStart = iPos + thm.ScriptSourcePath.Length + 2;
 
                                     // This is a length, not an end position: the next '|' index
                                     // minus the start of the preview name.
-                                    iPos3 = PrevSource.IndexOf("|", iPos2) - iPos2;
+                                    iPreviewLength = PrevSource.IndexOf("|", iPreviewStart) - iPreviewStart;
 
                                     // Extracts the preview name between the '>' after the matched
                                     // path and the next '|'. With PrevSource "|C:\t\a.js>p1|" and
-                                    // path "C:\t\a.js" (9 chars), iPos is 0, iPos2 is 11 and the
+                                    // path "C:\t\a.js" (9 chars), iPos is 0, iPreviewStart is 11 and the
                                     // length is 2, giving "p1". The trailing '|' appended with
                                     // every entry keeps that IndexOf from ever returning -1 here.
-                                    thm.ScriptPreviewName = PrevSource.Substring(iPos2, iPos3);
+                                    thm.ScriptPreviewName = PrevSource.Substring(iPreviewStart, iPreviewLength);
                                 }
                             }
                         }
@@ -439,14 +439,14 @@ namespace Telvovik
                                 {
                                     // Same offset rule as the script lookup: the path length plus
                                     // the '|' before it and the '>' after it.
-                                    iPos2 = iPos + thm.StylesheetSourcePath.Length + 2;
+                                    iPreviewStart = iPos + thm.StylesheetSourcePath.Length + 2;
 
-                                    // A length counted from iPos2, not an end index.
-                                    iPos3 = PrevStylesheet.IndexOf("|", iPos2) - iPos2;
+                                    // A length counted from iPreviewStart, not an end index.
+                                    iPreviewLength = PrevStylesheet.IndexOf("|", iPreviewStart) - iPreviewStart;
 
                                     // Reuses the preview name recorded for an earlier theme that
                                     // has the same resolved stylesheet file.
-                                    thm.StylesheetPreviewName = PrevStylesheet.Substring(iPos2, iPos3);
+                                    thm.StylesheetPreviewName = PrevStylesheet.Substring(iPreviewStart, iPreviewLength);
                                 }
                             }
                         }
