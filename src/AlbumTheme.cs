@@ -60,7 +60,7 @@ public class AlbumTheme
 		//make sure there are no duplicate names
 		bool NameIsUnique = false;
 		int Lcv;
-		AlbumTheme CompResult;
+		AlbumTheme OtherTheme;
 		int Counter = 1;
 		
 		// Tries Name, then Name(2), Name(3) and so on until no row matches. For example, if
@@ -69,9 +69,9 @@ public class AlbumTheme
 			for (Lcv = 0; Lcv < TargetListView.Items.Count; Lcv += 1)
 			{
 				//find duplicates
-				CompResult = new AlbumTheme(TargetListView.Items[Lcv]);
+				OtherTheme = new AlbumTheme(TargetListView.Items[Lcv]);
 				
-				if ((Counter == 1 && CompResult.Name == Name) || (Counter > 1 && CompResult.Name == Name + "(" + Counter + ")")) {
+				if ((Counter == 1 && OtherTheme.Name == Name) || (Counter > 1 && OtherTheme.Name == Name + "(" + Counter + ")")) {
 					//object already exists
 					break;
 				}
@@ -118,7 +118,7 @@ public class AlbumTheme
 			
 			//see if any other themes are using the same preview resources
 			
-			AlbumTheme CompResult;
+			AlbumTheme OtherTheme;
 			bool ScriptShared = false;
 			bool StylesheetShared = false;
 			int Lcv;
@@ -128,12 +128,12 @@ public class AlbumTheme
 				if (Lcv != BaseItem.Index) {
 					try {
 						//type doesn't matter, we're just comparing paths
-						CompResult = new AlbumTheme(fMain.lvwThemes.Items[Lcv]);
+						OtherTheme = new AlbumTheme(fMain.lvwThemes.Items[Lcv]);
 						
-						if (CompResult.ScriptPreviewName == ScriptPreviewName) {
+						if (OtherTheme.ScriptPreviewName == ScriptPreviewName) {
 							ScriptShared = true;
 						}
-						if (CompResult.StylesheetPreviewName == StylesheetPreviewName) {
+						if (OtherTheme.StylesheetPreviewName == StylesheetPreviewName) {
 							StylesheetShared = true;
 						}
 					} catch {}
