@@ -133,7 +133,7 @@ namespace Telvovik
             // UpdateImage treats as "regenerate this variant".
             if ((this.ImageWidthList.Length == 0) | (this.ImageHeightList.Length == 0) | (this.ImageBytesList.Length == 0))
             {
-                int[] temp = new int[(int) frmMain.lvwVariants.Items.Count];
+                int[] temp = new int[frmMain.lvwVariants.Items.Count];
                 this.ImageWidth = temp;
                 this.ImageHeight = temp;
                 this.ImageBytes = temp;
@@ -310,7 +310,7 @@ namespace Telvovik
                         frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
                         // Clearing the sizes to zero forces every variant to be regenerated from
                         // the new source on the UpdateImage call below.
-                        temp = new int[(int) frmMain.lvwVariants.Items.Count];
+                        temp = new int[frmMain.lvwVariants.Items.Count];
                         this.ImageWidth = temp;
                         this.ImageHeight = temp;
                         this.ImageBytes = temp;
@@ -519,7 +519,7 @@ namespace Telvovik
                         frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
                         // One array is shared by all three setters. This is harmless because each
                         // setter converts it to text straight away.
-                        temp = new int[(int) frmMain.lvwVariants.Items.Count];
+                        temp = new int[frmMain.lvwVariants.Items.Count];
                         this.ImageWidth = temp;
                         this.ImageHeight = temp;
                         this.ImageBytes = temp;
@@ -560,7 +560,7 @@ namespace Telvovik
                     {
                         this.setImageIndex(0);
                         frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
-                        temp = new int[(int) frmMain.lvwVariants.Items.Count];
+                        temp = new int[frmMain.lvwVariants.Items.Count];
                         this.ImageWidth = temp;
                         this.ImageHeight = temp;
                         this.ImageBytes = temp;
@@ -607,7 +607,7 @@ namespace Telvovik
             if (List.Length > 0)
             {
                 text = List.Split(new char[] {','});
-                array = new int[(int) (text.Length)];
+                array = new int[text.Length];
                 for (x = 0; x < text.Length; x++)
                 {
                     try
@@ -1184,9 +1184,9 @@ namespace Telvovik
                     g = Graphics.FromImage(padded);
                     g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
                     g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
-                    g.InterpolationMode = (System.Drawing.Drawing2D.InterpolationMode) frmMain.Settings.BuildInterpolation;
-                    g.PixelOffsetMode = (System.Drawing.Drawing2D.PixelOffsetMode) frmMain.Settings.BuildPixelOffset;
-                    g.SmoothingMode = (System.Drawing.Drawing2D.SmoothingMode) frmMain.Settings.BuildSmoothing;
+                    g.InterpolationMode = frmMain.Settings.BuildInterpolation;
+                    g.PixelOffsetMode = frmMain.Settings.BuildPixelOffset;
+                    g.SmoothingMode = frmMain.Settings.BuildSmoothing;
                     g.DrawImage(master, new Rectangle(frmMain.Settings.BuildEdgePadding, frmMain.Settings.BuildEdgePadding, master.Width, master.Height));
                     this.updateImagePause(BackgroundMode, frmMain.StopLoading);
 
