@@ -1271,10 +1271,10 @@ namespace Telvovik
                                 // existing output. The values are by ref and may come back
                                 // changed.
                                 string strOverwrite = "Replace All";
-                                string strDefaultFolder = "|";
+                                string strFileHistory = "|";
                                 FileInfo imageSource = new FileInfo(this.ImageSourcePath);
                                 FileInfo imageOutput = new FileInfo(Path.Combine(Path.Combine(frmMain.Album.PreviewImageFolder.FullName, imageVariant.PreviewPath), this.ImagePreviewName));
-                                imageVariant.GenerateImage(frmMain, frmMain.Settings, frmMain, ref strOverwrite, ref strDefaultFolder, ref master,
+                                imageVariant.GenerateImage(frmMain, frmMain.Settings, frmMain, ref strOverwrite, ref strFileHistory, ref master,
                                     flipRotate, (this.Watermark != 0), imageSource, imageOutput, out width[x], out height[x], out bytes[x]);
                             }
                             catch 
@@ -1415,9 +1415,9 @@ namespace Telvovik
             try
             {
                 FileInfo source = new FileInfo(this.MediaSourcePath);
-                FileInfo file2 = new FileInfo(Path.Combine(frmMain.Album.PreviewMediaFolder.FullName, this.MediaPreviewName));
+                FileInfo preview = new FileInfo(Path.Combine(frmMain.Album.PreviewMediaFolder.FullName, this.MediaPreviewName));
                 // The copy overwrites any existing file with the same name.
-                File.Copy(source.FullName, file2.FullName, true);
+                File.Copy(source.FullName, preview.FullName, true);
                 // The size is cast to int, so files larger than int.MaxValue bytes do not fit this
                 // field.
                 this.MediaBytes = (int) source.Length;
