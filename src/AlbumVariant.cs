@@ -69,7 +69,7 @@ namespace Telvovik {
 				do {
 					int i;
 					for (i = 0; i < TargetListView.Items.Count; i++) {
-						AlbumVariant TargetVariant = new AlbumVariant(TargetListView.Items[i] as ListViewItem);
+						AlbumVariant TargetVariant = new AlbumVariant(TargetListView.Items[i]);
 						// The first pass checks the plain name, and later passes check "Name(2)",
 						// "Name(3)" and so on until no row matches. With "Large" and "Large(2)"
 						// present, the new variant becomes "Large(3)". The new item is not in the
@@ -763,7 +763,7 @@ namespace Telvovik {
 				case "jpeg":
 					SaveCodec = GetEncoderInfo("image/jpeg");
 					SaveParameters = new EncoderParameters(2);
-					SaveParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)this.Quality);
+					SaveParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, this.Quality);
 					SaveParameters.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.ColorDepth, 24L);
 					break;
 				case "gif":
