@@ -189,17 +189,17 @@ namespace Telvovik {
 				for (int i = 0; i < fMain.lvwPages.Items.Count; i++) {
 					ListViewItem Item = fMain.lvwPages.Items[i];
 					AlbumPage Page = new AlbumPage(Item);
-					int[] ImageWidthList = Page.ImageWidth;
+					int[] ImageWidths = Page.ImageWidth;
 					// This zeroes only this variant's entry in each page; the list positions stay
 					// as they are.
-					ImageWidthList[this.BaseItem.Index] = 0;
-					Page.ImageWidth = ImageWidthList;
-					int[] ImageHeightList = Page.ImageHeight;
-					ImageHeightList[this.BaseItem.Index] = 0;
-					Page.ImageHeight = ImageHeightList;
-					int[] ImageBytesList = Page.ImageBytes;
-					ImageBytesList[this.BaseItem.Index] = 0;
-					Page.ImageBytes = ImageBytesList;
+					ImageWidths[this.BaseItem.Index] = 0;
+					Page.ImageWidth = ImageWidths;
+					int[] ImageHeights = Page.ImageHeight;
+					ImageHeights[this.BaseItem.Index] = 0;
+					Page.ImageHeight = ImageHeights;
+					int[] ImageBytes = Page.ImageBytes;
+					ImageBytes[this.BaseItem.Index] = 0;
+					Page.ImageBytes = ImageBytes;
 				}
 			}
 		}
