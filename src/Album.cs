@@ -374,9 +374,9 @@ namespace Telvovik
 			}
 			else
 			{
-				string FolderPath1 = Path.Combine(OutputRootFolder.FullName, AlbumImagePath);
-				string FolderPath2 = Path.Combine(OutputRootFolder.FullName, AlbumMediaPath);
-				string CommonPath1 = getCommonPath(FolderPath1, FolderPath2);
+				string ImageFolderPath = Path.Combine(OutputRootFolder.FullName, AlbumImagePath);
+				string MediaFolderPath = Path.Combine(OutputRootFolder.FullName, AlbumMediaPath);
+				string ImageMediaCommonPath = getCommonPath(ImageFolderPath, MediaFolderPath);
 				// getCommonPath ends in a separator, so the root is compared with one as well.
 				string RootPath = OutputRootFolder.FullName.Replace("/", "\\").TrimEnd('\\') + "\\";
 
@@ -385,29 +385,29 @@ namespace Telvovik
 				// whole. With root C:\out and paths img\a and img\b, the common path C:\out\img
 				// qualifies; with paths a and b, the common path equals the root and each folder
 				// is deleted on its own.
-				if ((CommonPath1.Replace("/", "\\").IndexOf(RootPath) == 0) && (CommonPath1.Length > RootPath.Length))
+				if ((ImageMediaCommonPath.Replace("/", "\\").IndexOf(RootPath) == 0) && (ImageMediaCommonPath.Length > RootPath.Length))
 				{
-					Status += DeleteSavedAlbumFolder(CommonPath1);
+					Status += DeleteSavedAlbumFolder(ImageMediaCommonPath);
 				}
 				else
 				{
-					Status += DeleteSavedAlbumFolder(FolderPath1);
-					Status += DeleteSavedAlbumFolder(FolderPath2);
+					Status += DeleteSavedAlbumFolder(ImageFolderPath);
+					Status += DeleteSavedAlbumFolder(MediaFolderPath);
 				}
 
-				string FolderPath3 = Path.Combine(OutputRootFolder.FullName, AlbumEnginePath);
-				string FolderPath4 = Path.Combine(OutputRootFolder.FullName, AlbumThemePath);
-				string CommonPath2 = getCommonPath(FolderPath3, FolderPath4);
+				string EngineFolderPath = Path.Combine(OutputRootFolder.FullName, AlbumEnginePath);
+				string ThemeFolderPath = Path.Combine(OutputRootFolder.FullName, AlbumThemePath);
+				string EngineThemeCommonPath = getCommonPath(EngineFolderPath, ThemeFolderPath);
 
 				// Same rule for the engine and theme folders.
-				if ((CommonPath2.Replace("/", "\\").IndexOf(RootPath) == 0) && (CommonPath2.Length > RootPath.Length))
+				if ((EngineThemeCommonPath.Replace("/", "\\").IndexOf(RootPath) == 0) && (EngineThemeCommonPath.Length > RootPath.Length))
 				{
-					Status += DeleteSavedAlbumFolder(CommonPath2);
+					Status += DeleteSavedAlbumFolder(EngineThemeCommonPath);
 				}
 				else
 				{
-					Status += DeleteSavedAlbumFolder(FolderPath3);
-					Status += DeleteSavedAlbumFolder(FolderPath4);
+					Status += DeleteSavedAlbumFolder(EngineFolderPath);
+					Status += DeleteSavedAlbumFolder(ThemeFolderPath);
 				}
 			}
 
