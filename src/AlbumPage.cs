@@ -133,7 +133,7 @@ namespace Telvovik
             // UpdateImage treats as "regenerate this variant".
             if ((this.ImageWidthList.Length == 0) | (this.ImageHeightList.Length == 0) | (this.ImageBytesList.Length == 0))
             {
-                int[] temp = new int[(int) frmMain.lvwVariants.Items.Count];
+                int[] temp = new int[frmMain.lvwVariants.Items.Count];
                 this.ImageWidth = temp;
                 this.ImageHeight = temp;
                 this.ImageBytes = temp;
@@ -310,7 +310,7 @@ namespace Telvovik
                         frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
                         // Clearing the sizes to zero forces every variant to be regenerated from
                         // the new source on the UpdateImage call below.
-                        temp = new int[(int) frmMain.lvwVariants.Items.Count];
+                        temp = new int[frmMain.lvwVariants.Items.Count];
                         this.ImageWidth = temp;
                         this.ImageHeight = temp;
                         this.ImageBytes = temp;
@@ -519,7 +519,7 @@ namespace Telvovik
                         frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
                         // One array is shared by all three setters. This is harmless because each
                         // setter converts it to text straight away.
-                        temp = new int[(int) frmMain.lvwVariants.Items.Count];
+                        temp = new int[frmMain.lvwVariants.Items.Count];
                         this.ImageWidth = temp;
                         this.ImageHeight = temp;
                         this.ImageBytes = temp;
@@ -560,7 +560,7 @@ namespace Telvovik
                     {
                         this.setImageIndex(0);
                         frmMain = (frmMain)BaseItem.ListView.TopLevelControl;
-                        temp = new int[(int) frmMain.lvwVariants.Items.Count];
+                        temp = new int[frmMain.lvwVariants.Items.Count];
                         this.ImageWidth = temp;
                         this.ImageHeight = temp;
                         this.ImageBytes = temp;
@@ -607,7 +607,7 @@ namespace Telvovik
             if (List.Length > 0)
             {
                 text = List.Split(new char[] {','});
-                array = new int[(int) (text.Length)];
+                array = new int[text.Length];
                 for (x = 0; x < text.Length; x++)
                 {
                     try
@@ -1184,9 +1184,9 @@ namespace Telvovik
                     g = Graphics.FromImage(padded);
                     g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
                     g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
-                    g.InterpolationMode = (System.Drawing.Drawing2D.InterpolationMode) frmMain.Settings.BuildInterpolation;
-                    g.PixelOffsetMode = (System.Drawing.Drawing2D.PixelOffsetMode) frmMain.Settings.BuildPixelOffset;
-                    g.SmoothingMode = (System.Drawing.Drawing2D.SmoothingMode) frmMain.Settings.BuildSmoothing;
+                    g.InterpolationMode = frmMain.Settings.BuildInterpolation;
+                    g.PixelOffsetMode = frmMain.Settings.BuildPixelOffset;
+                    g.SmoothingMode = frmMain.Settings.BuildSmoothing;
                     g.DrawImage(master, new Rectangle(frmMain.Settings.BuildEdgePadding, frmMain.Settings.BuildEdgePadding, master.Width, master.Height));
                     this.updateImagePause(BackgroundMode, frmMain.StopLoading);
 
@@ -1271,10 +1271,10 @@ namespace Telvovik
                                 // existing output. The values are by ref and may come back
                                 // changed.
                                 string strOverwrite = "Replace All";
-                                string strDefaultFolder = "|";
+                                string strFileHistory = "|";
                                 FileInfo imageSource = new FileInfo(this.ImageSourcePath);
                                 FileInfo imageOutput = new FileInfo(Path.Combine(Path.Combine(frmMain.Album.PreviewImageFolder.FullName, imageVariant.PreviewPath), this.ImagePreviewName));
-                                imageVariant.GenerateImage(frmMain, frmMain.Settings, frmMain, ref strOverwrite, ref strDefaultFolder, ref master,
+                                imageVariant.GenerateImage(frmMain, frmMain.Settings, frmMain, ref strOverwrite, ref strFileHistory, ref master,
                                     flipRotate, (this.Watermark != 0), imageSource, imageOutput, out width[x], out height[x], out bytes[x]);
                             }
                             catch 
@@ -1415,9 +1415,9 @@ namespace Telvovik
             try
             {
                 FileInfo source = new FileInfo(this.MediaSourcePath);
-                FileInfo file2 = new FileInfo(Path.Combine(frmMain.Album.PreviewMediaFolder.FullName, this.MediaPreviewName));
+                FileInfo preview = new FileInfo(Path.Combine(frmMain.Album.PreviewMediaFolder.FullName, this.MediaPreviewName));
                 // The copy overwrites any existing file with the same name.
-                File.Copy(source.FullName, file2.FullName, true);
+                File.Copy(source.FullName, preview.FullName, true);
                 // The size is cast to int, so files larger than int.MaxValue bytes do not fit this
                 // field.
                 this.MediaBytes = (int) source.Length;

@@ -69,7 +69,7 @@ namespace Telvovik {
 				do {
 					int i;
 					for (i = 0; i < TargetListView.Items.Count; i++) {
-						AlbumVariant TargetVariant = new AlbumVariant(TargetListView.Items[i] as ListViewItem);
+						AlbumVariant TargetVariant = new AlbumVariant(TargetListView.Items[i]);
 						// The first pass checks the plain name, and later passes check "Name(2)",
 						// "Name(3)" and so on until no row matches. With "Large" and "Large(2)"
 						// present, the new variant becomes "Large(3)". The new item is not in the
@@ -189,17 +189,17 @@ namespace Telvovik {
 				for (int i = 0; i < fMain.lvwPages.Items.Count; i++) {
 					ListViewItem Item = fMain.lvwPages.Items[i];
 					AlbumPage Page = new AlbumPage(Item);
-					int[] ImageWidthList = Page.ImageWidth;
+					int[] ImageWidths = Page.ImageWidth;
 					// This zeroes only this variant's entry in each page; the list positions stay
 					// as they are.
-					ImageWidthList[this.BaseItem.Index] = 0;
-					Page.ImageWidth = ImageWidthList;
-					int[] ImageHeightList = Page.ImageHeight;
-					ImageHeightList[this.BaseItem.Index] = 0;
-					Page.ImageHeight = ImageHeightList;
-					int[] ImageBytesList = Page.ImageBytes;
-					ImageBytesList[this.BaseItem.Index] = 0;
-					Page.ImageBytes = ImageBytesList;
+					ImageWidths[this.BaseItem.Index] = 0;
+					Page.ImageWidth = ImageWidths;
+					int[] ImageHeights = Page.ImageHeight;
+					ImageHeights[this.BaseItem.Index] = 0;
+					Page.ImageHeight = ImageHeights;
+					int[] ImageBytes = Page.ImageBytes;
+					ImageBytes[this.BaseItem.Index] = 0;
+					Page.ImageBytes = ImageBytes;
 				}
 			}
 		}
@@ -763,7 +763,7 @@ namespace Telvovik {
 				case "jpeg":
 					SaveCodec = GetEncoderInfo("image/jpeg");
 					SaveParameters = new EncoderParameters(2);
-					SaveParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)this.Quality);
+					SaveParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, this.Quality);
 					SaveParameters.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.ColorDepth, 24L);
 					break;
 				case "gif":
