@@ -12,8 +12,8 @@ namespace Telvovik
             // Translate embedded strings to album scripting variables
             string Vari = "album";
 
-            // This line must stay before line 65. It reads the older "LabelMedia" key into
-            // LabelMdiaIndTip, and line 65 then uses that value as its fallback. If a script has
+            // This line must stay before the "LabelMdiaIndTip" read. It reads the older "LabelMedia" key into
+            // LabelMdiaIndTip, and that read then uses this value as its fallback. If a script has
             // both keys, "LabelMdiaIndTip" wins. If it has only the older key, that value is kept.
             // If it has neither, the current value survives. Moving or removing this line means
             // scripts that carry only the older key lose that text.
@@ -22,7 +22,7 @@ namespace Telvovik
             // same when adding a key, so that the new entry is looked up the same way as the rest.
             Settings.LabelBasic       = getJavaScriptDecoded(getScriptString(Script, Vari + "BasicLabel",          1,   Settings.LabelBasic));
             Settings.LabelBasicMsg    = getJavaScriptDecoded(getScriptString(Script, Vari + "BasicMessage",        1,   Settings.LabelBasicMsg));
-            // The paired Prefix/Suffix entries, and the Midfix entries at lines 31 and 44, are
+            // The paired Prefix/Suffix entries, and the Midfix entries LabelIPixMidfix and LabelCtrMidfix, are
             // separate keys that wrap a value shown around them. Each half falls back on its own,
             // so a script may replace one half and keep the other.
             Settings.LabelCaptPrefix  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelCaptPrefix",     1,   Settings.LabelCaptPrefix));
@@ -42,7 +42,7 @@ namespace Telvovik
             Settings.LabelMFilSuffix  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelMFilSuffix",     1,   Settings.LabelMFilSuffix));
             Settings.LabelMBytPrefix  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelMBytPrefix",     1,   Settings.LabelMBytPrefix));
             Settings.LabelMBytSuffix  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelMBytSuffix",     1,   Settings.LabelMBytSuffix));
-            // From here to line 47, the navigation labels are read in the order they sit on the
+            // From here to LabelLast, the navigation labels are read in the order they sit on the
             // bar. These are the index side texts, first, previous, the counter pieces, next and
             // last. The counter is assembled from a prefix, a midfix and a suffix, so all three
             // need entries for a fully translated counter. A missing piece keeps its current text.
@@ -55,7 +55,7 @@ namespace Telvovik
             Settings.LabelCtrSuffix   = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelCtrSuffix",      1,   Settings.LabelCtrSuffix));
             Settings.LabelNext        = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelNext",           1,   Settings.LabelNext));
             Settings.LabelLast        = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelLast",           1,   Settings.LabelLast));
-            // The sharing entries, from here to line 64, come in index and page pairs, such as
+            // The sharing entries, from here to LabelSharPagDes, come in index and page pairs, such as
             // IndTip with PagTip and IndSub with PagSub. Each key is independent, so translating
             // one of a pair does not change the other.
             Settings.LabelShareIndex  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelShareIndex",     1,   Settings.LabelShareIndex));
@@ -79,10 +79,10 @@ namespace Telvovik
             Settings.LabelSharPagBod  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelSharPagBod",     1,   Settings.LabelSharPagBod));
             Settings.LabelSharPagTit  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelSharPagTit",     1,   Settings.LabelSharPagTit));
             Settings.LabelSharPagDes  = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelSharPagDes",     1,   Settings.LabelSharPagDes));
-            // This is the second read of LabelMdiaIndTip, and its fallback is whatever line 19
-            // left in the setting. Unlike line 19 it decodes with getJavaScriptDecodedRaw. So the
-            // final value is the decoded new key if that key is present. Otherwise it is the line
-            // 19 result passed once more through the raw decoder. Keep this line after line 19 so
+            // This is the second read of LabelMdiaIndTip, and its fallback is whatever the
+            // "LabelMedia" read left in the setting. Unlike that read it decodes with getJavaScriptDecodedRaw. So the
+            // final value is the decoded new key if that key is present. Otherwise it is that
+            // read's result passed once more through the raw decoder. Keep this line after that read so
             // the newer key has the last word.
             Settings.LabelMdiaIndTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelMdiaIndTip",  1,   Settings.LabelMdiaIndTip));
             Settings.LabelMdiaPagTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelMdiaPagTip",  1,   Settings.LabelMdiaPagTip));
@@ -97,7 +97,7 @@ namespace Telvovik
             Settings.LabelNBarNexTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelNBarNexTip",   1,   Settings.LabelNBarNexTip));
             Settings.LabelNBarLasTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelNBarLasTip",   1,   Settings.LabelNBarLasTip));
             Settings.LabelNBarIndTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelNBarIndTip",   1,   Settings.LabelNBarIndTip));
-            // The zoom bar labels run from here to line 99, mostly as a label followed by its
+            // The zoom bar labels run from here to LabelZBar200Tip, mostly as a label followed by its
             // tooltip. The label uses the plain decoder and the tooltip the raw one. LabelZBarTal
             // and LabelZBarWid have no tooltip key in this list.
             Settings.LabelZBarFit     = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelZBarFit",        1,   Settings.LabelZBarFit));
@@ -127,7 +127,7 @@ namespace Telvovik
             Settings.LabelQBarInd     = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelQBarInd",        1,   Settings.LabelQBarInd));
             Settings.LabelQBarIndTip  = getJavaScriptDecodedRaw(getScriptString(Script, Vari + "LabelQBarIndTip",   1,   Settings.LabelQBarIndTip));
             Settings.LabelQBarPag     = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelQBarPag",        1,   Settings.LabelQBarPag));
-            // The OBar labels run from here to line 119. Each feature, Cap, Nav, Zoo, Qua and Scr,
+            // The OBar labels run from here to LabelOBarScrOff. Each feature, Cap, Nav, Zoo, Qua and Scr,
             // has a name followed by On and Off texts, plus the shared LabelOBarOn and
             // LabelOBarOff above them. All of them use the plain decoder.
             Settings.LabelOBarOn      = getJavaScriptDecoded(getScriptString(Script, Vari + "LabelOBarOn",         1,   Settings.LabelOBarOn));
